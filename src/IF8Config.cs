@@ -883,5 +883,37 @@ namespace BribeRo
                 this.hardWareContact = value;
             }
         }
+
+        /// <summary>
+        /// 下发计划的内容，即欢迎语
+        /// </summary>
+        public string content
+        {
+            get
+            {
+                return this.Welcome;
+            }
+        }
+
+        /// <summary>
+        /// 今天是否是节假日（周六、周日）
+        /// </summary>
+        public bool isHoliday()
+        {
+            return System.DateTime.Today.DayOfWeek == System.DayOfWeek.Saturday || System.DateTime.Today.DayOfWeek == System.DayOfWeek.Sunday;
+        }
+
+        public bool isWorkday()
+        {
+            return !this.isHoliday();
+        }
+
+        /// <summary>
+        /// 有欢迎语时播报
+        /// </summary>
+        public bool isBroadcast()
+        {
+            return !string.IsNullOrEmpty(this.content);
+        }
     }
 }

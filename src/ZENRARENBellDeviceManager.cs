@@ -964,8 +964,8 @@ namespace BribeRo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool UpdateBellDeviceState(string deviceIpAddress, int deviceId)
         {
-            // The result starts as true. Only a path that sets it false could report failure, and
-            // no branch below sets it false.
+            // The result starts as true. Only a SelvoDor device whose last message is too old
+            // reports false.
             bool res = true;
 
             ZENRARENBellDeviceManufacturerEnum mZENRARENBellDeviceManufacturer = m_BellDeviceManufacturer;
@@ -1001,6 +1001,7 @@ namespace BribeRo
                         res = true;
                         break;
                     }
+                    res = false;
                     break;
                 default:
                     break;

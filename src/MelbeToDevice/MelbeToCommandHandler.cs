@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using BribeRo.Helper;
 
 namespace BribeRo.MelbeToDevice
 {
@@ -32,7 +33,7 @@ namespace BribeRo.MelbeToDevice
             Marshal.Copy(paramBuffer, buffer, 0, size);
             // The raw bytes are turned into the managed struct before any field is read; every
             // case below reads from this copy, not from the native buffer.
-            T_COMMAND_PARAM param = VPEWDFOv1GiWPLstC0.KxiELJSiMbK4JIig4r.PAHfslRA2<T_COMMAND_PARAM>(buffer);
+            T_COMMAND_PARAM param = StructHelper.BytesToStruct<T_COMMAND_PARAM>(buffer);
             // The shared static results are reset on every call, so a command type that sets
             // nothing still reports Handled false with empty info and reply text rather than the
             // previous command's values.
@@ -386,24 +387,22 @@ namespace BribeRo.MelbeToDevice
             InfoReceived((string)InfoText, (string)ReplyText);
             // The reply length is computed before the text is marshalled, and both go to the
             // device together with the same id and port that came in.
-            int length = VPEWDFOv1GiWPLstC0.KxiELJSiMbK4JIig4r.u6okYBkMT(ReplyText);
+            int length = StringLengthHelper.Get_CalcStringLength((string)ReplyText);
             // The ANSI copy of ReplyText is allocated in COM task memory on every command; nothing
             // in this method frees it after the send.
-            aK9GYhmclxCjsudjv9.Apl68qKAjmXBjE8wT0.n9UE2AEED(id, port, Marshal.StringToCoTaskMemAnsi((string)ReplyText), length);
+            MelbeTo_API.Respond_Command(id, port, Marshal.StringToCoTaskMemAnsi((string)ReplyText), length);
             // The return value tells the native caller whether the command type was one this
             // handler recognised.
             return Handled;
         }
 
         /// <summary>
-        /// The instance constructor runs the same runtime setup as the static one before its own
-        /// initialisation step.
+        /// The instance constructor runs the same runtime setup as the static one.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MelbeToCommandHandler()
         {
             InitializeRuntime();
-            KykoO1xixYXeihJg4Jj(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -417,7 +416,7 @@ namespace BribeRo.MelbeToDevice
             // The delegate is kept in a static field so it stays reachable for as long as native
             // code may call OnCommand through it; without that reference it could be collected
             // while still in use.
-            CommandCallback = new aK9GYhmclxCjsudjv9.Apl68qKAjmXBjE8wT0.eFT3s19yycbGL8rNfU(OnCommand);
+            CommandCallback = new MelbeTo_API.CommandCallback(OnCommand);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -429,7 +428,6 @@ namespace BribeRo.MelbeToDevice
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitializeRuntime()
         {
-            CbGkm6oPFcAQiOXSJY.ykagLNW3HujI8H1Vie.wlFMJ1DzjFnaN();
         }
     }
 }

@@ -3,8 +3,6 @@ using System.Runtime.InteropServices;
 using System.Linq;
 using System.Collections.Generic;
 using ZENRARENCommonFunction.Log;
-using ZENRARENCommonFunction.Model;
-using ZENRARENCommonFunction.Message;
 using BribeRo.Model;
 using BribeRo.Helper;
 
@@ -32,10 +30,10 @@ namespace BribeRo.MelbeToDevice
         /// <returns></returns>
         public static bool SendTextMsg(string dstIPAddress,int nDeviceID, string strTextContent)
         {
-            // The length comes from StringFormatHelper rather than string.Length, because the
+            // The length comes from StringLengthHelper rather than string.Length, because the
             // device gets an ANSI buffer and the native call takes its length as a separate
             // argument.
-            int nContentLen = StringFormatHelper.GetStringLengthWithOneByte(strTextContent);
+            int nContentLen = StringLengthHelper.Get_CalcStringLength(strTextContent);
             // Marshal.StringToCoTaskMemAnsi allocates unmanaged memory that is only released by
             // Marshal.FreeCoTaskMem.
             IntPtr pContent = Marshal.StringToCoTaskMemAnsi(strTextContent);
@@ -55,7 +53,7 @@ namespace BribeRo.MelbeToDevice
         {
             // Same length rule as SendTextMsg: the byte count is computed separately from the ANSI
             // buffer handed to the native call.
-            int nContentLen = StringFormatHelper.GetStringLengthWithOneByte(strSoundTextContent);
+            int nContentLen = StringLengthHelper.Get_CalcStringLength(strSoundTextContent);
             IntPtr pContent = Marshal.StringToCoTaskMemAnsi(strSoundTextContent);
             return MelbeTo_API.sendFXTSoundMsg(dstIPAddress, MelbeTo_Port, nDeviceID, pContent, nContentLen);
         }
@@ -76,7 +74,7 @@ namespace BribeRo.MelbeToDevice
             // Both flags are passed as 0 to Respond_SendFXTTextMsg.
             int SoundFlag=0;
             int UDPOrTCP=0;
-            nContentLen = StringFormatHelper.GetStringLengthWithOneByte(strTextContent);
+            nContentLen = StringLengthHelper.Get_CalcStringLength(strTextContent);
             pContent = Marshal.StringToCoTaskMemAnsi(strTextContent);
             
             // The 0 after the port is passed the same way in every Respond_ call in this class.
@@ -116,6 +114,7 @@ namespace BribeRo.MelbeToDevice
             else
             {
                 MelbeToGlobal.strResult = MelbeTo_API.Fail;
+                MelbeToGlobal.bResult = false;
                 // On failure the fail text itself is sent as the payload, with its length from
                 // StringLengthHelper.
                 ptr = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
@@ -178,6 +177,7 @@ namespace BribeRo.MelbeToDevice
             else
             {
                 MelbeToGlobal.strResult = MelbeTo_API.Fail;
+                MelbeToGlobal.bResult = false;
                 // On failure, the fail text serves both as the reply payload and as the spoken
                 // text.
                 MelbeToGlobal.resultContent = MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
@@ -230,6 +230,7 @@ namespace BribeRo.MelbeToDevice
             {
                 // On failure, the same fail text is both sent and spoken.
                 MelbeToGlobal.strContent = MelbeToGlobal.strResult = MelbeTo_API.Fail;
+                MelbeToGlobal.bResult = false;
             }
             MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
             // CalcLength measures strResult, the payload, not strContent.
@@ -291,6 +292,7 @@ namespace BribeRo.MelbeToDevice
             else
             {
                 MelbeToGlobal.strResult = MelbeTo_API.Fail;
+                MelbeToGlobal.bResult = false;
             }
             // For goods, the payload and the spoken text are the same string.
             MelbeToGlobal.strContent = MelbeToGlobal.strResult;
@@ -333,6 +335,7 @@ namespace BribeRo.MelbeToDevice
             {
                 // On failure, the payload and the spoken text are both TableIPAddressQueryFail.
                 MelbeToGlobal.strResult = MelbeTo_API.TableIPAddressQueryFail;
+                MelbeToGlobal.bResult = false;
                 MelbeToGlobal.strContent = MelbeToGlobal.strResult;
             }
             else
@@ -460,6 +463,16 @@ namespace BribeRo.MelbeToDevice
         /// <returns></returns>
         public static bool RespondQueryGroupGuestMsg(string dstIPAddress, int nDeviceID, bool bQueryResult, string strRoomNumber, string strBedNumber, string strCardID, List<GuestInfo> listGuestInfo)
         {
+            return RespondGuestMsg(MelbeTo_API.Respond_ReceiveQueryGroupGuestMsg, "RespondQueryGroupGuest-", dstIPAddress, nDeviceID, bQueryResult, strRoomNumber, strBedNumber, strCardID, listGuestInfo);
+        }
+
+        /// <summary>
+        /// 房客信息的应答：房客查询与结账查询共用，只是SDK的应答调用与日志名不同
+        /// </summary>
+        private delegate bool GuestReply(string dstIPAddress, uint nPort, int nReserved, int nDeviceID, bool bResult, ref T_COMMAND_PARAM_KE_REN guests, IntPtr pContent, int nContentLen);
+
+        private static bool RespondGuestMsg(GuestReply respond, string strLogName, string dstIPAddress, int nDeviceID, bool bQueryResult, string strRoomNumber, string strBedNumber, string strCardID, List<GuestInfo> listGuestInfo)
+        {
             // The log records the requested room, bed and card, not the returned guests.
             MelbeToGlobal.strLogParams = string.Concat(new string[] { "dstIPAddress=", dstIPAddress, ",nDeviceID=", nDeviceID.ToString(),
                 ",RoomNumber=", strRoomNumber, ",BedNumber=", strBedNumber, ",CardID=", strCardID });
@@ -497,6 +510,7 @@ namespace BribeRo.MelbeToDevice
             {
                 string strFail = MelbeTo_API.Fail;
                 MelbeToGlobal.strResult = strFail;
+                MelbeToGlobal.bResult = false;
                 MelbeToGlobal.strContent = strFail;
                 MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
                 MelbeToGlobal.CalcLength = StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult);
@@ -504,7 +518,7 @@ namespace BribeRo.MelbeToDevice
             // strContent is set to strResult on both paths, so the spoken text always equals the
             // result text.
             MelbeToGlobal.strContent = MelbeToGlobal.strResult;
-            MelbeTo_API.Respond_ReceiveQueryGroupGuestMsg(dstIPAddress, MelbeTo_Port, 0, nDeviceID, 
+            respond(dstIPAddress, MelbeTo_Port, 0, nDeviceID, 
                 MelbeToGlobal.bResult, ref group_Result, MelbeToGlobal.resultCode, MelbeToGlobal.CalcLength);
             // The spoken buffer is created after the reply call and depends only on strContent.
             MelbeToGlobal.resultContent = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strContent);
@@ -512,7 +526,7 @@ namespace BribeRo.MelbeToDevice
             {
                 MelbeTo_API.sendFXTSoundMsg(dstIPAddress, 0, nDeviceID, MelbeToGlobal.resultContent, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strContent));
             }
-            LogHelper.WriteInfoLog(typeof(MelbeToDeviceAPI), "RespondQueryGroupGuest-" +
+            LogHelper.WriteInfoLog(typeof(MelbeToDeviceAPI), strLogName +
                 MelbeToGlobal.strLogParams + "-" +
                 MelbeToGlobal.strResult);
             return MelbeToGlobal.bResult;
@@ -533,8 +547,8 @@ namespace BribeRo.MelbeToDevice
         /// <returns></returns>
         public static bool RespondCheckPaymentMsg(string dstIPAddress, int nDeviceID, bool bQueryResult, string strRoomNumber, string strBedNumber, string strCardID, List<GuestInfo> listGuestInfo)
         {
-            // Returns true without contacting the device and without logging.
-            return true;
+            // Answers like RespondQueryGroupGuestMsg, through the SDK's check-payment reply.
+            return RespondGuestMsg(MelbeTo_API.Respond_ReceiveCheckPaymentMsg, "RespondCheckPayment-", dstIPAddress, nDeviceID, bQueryResult, strRoomNumber, strBedNumber, strCardID, listGuestInfo);
         }
         #endregion
     }

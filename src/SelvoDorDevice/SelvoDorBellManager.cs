@@ -157,9 +157,8 @@ namespace BribeRo.SelvoDorDevice
                     // A heartbeat is split on '-', and the second field is the panel number that
                     // gets stamped with the current time.
                     string[] lsData = e.strMsg.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
-                    // Because of the "||" here, a split with fewer than two fields throws at
-                    // lsData[1]. The outer catch swallows that, so the heartbeat is dropped.
-                    if (lsData != null || lsData.Length == 4)
+                    // Only a heartbeat of four fields is stamped.
+                    if (lsData != null && lsData.Length == 4)
                     {
                         panelNumber = lsData[1];
                         if (!OnlineDevicesDic.ContainsKey(panelNumber))

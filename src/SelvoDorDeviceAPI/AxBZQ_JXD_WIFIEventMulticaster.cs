@@ -1,6 +1,6 @@
 using BZQ_JXD_WIFILib;
 
-namespace BribeRo.SelvoDorDeviceAPI
+namespace AxBZQ_JXD_WIFILib
 {
 	public class _DBZQ_JXD_WIFIEvents_errormessageEvent
 	{

@@ -2,11 +2,8 @@ using System;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Media;
-using ZENRARENBellDeviceEnumLibrary;
 using ZENRARENCommonFunction.Common;
 using ZENRARENCommonFunction.Log;
-using BribeRo.Factory;
-using BribeRo.Logic;
 using BribeRo.Model.SelvoDor;
 using BribeRo.StaticVariables;
 
@@ -196,7 +193,7 @@ namespace BribeRo.Model.SelvoDor
             }
 
             //缓存灯带状态
-            if (!this.BellMainScreenInfoDict.ContainsKey(deviceNo))
+            if (!this.SHBellMainScreenInfo.ContainsKey(deviceNo))
             {
                 BellMainScreenInfoMsg bellMainScreenInfoMsg =
                         new BellMainScreenInfoMsg()
@@ -204,14 +201,14 @@ namespace BribeRo.Model.SelvoDor
                             DeviceNo = deviceNo,
                             LightStripInfo = cmdText
                         };
-                this.BellMainScreenInfoDict.Add(deviceNo, bellMainScreenInfoMsg);
+                this.SHBellMainScreenInfo.Add(deviceNo, bellMainScreenInfoMsg);
             }
             else
             {
                 // An existing null entry is left as is and stores nothing.
-                if (this.BellMainScreenInfoDict[deviceNo] != null)
+                if (this.SHBellMainScreenInfo[deviceNo] != null)
                 {
-                    this.BellMainScreenInfoDict[deviceNo].LightStripInfo = cmdText;
+                    this.SHBellMainScreenInfo[deviceNo].LightStripInfo = cmdText;
                 }
             }
 

@@ -1,13 +1,9 @@
 using System;
 using System.Threading.Tasks;
-using ZENRARENCommonFunction.FileHelper;
 using BribeRo.StaticVariables;
 using ZENRARENCommonFunction.Common;
 using System.Windows.Forms;
-using ZENRARENCommonFunction.DESHelper;
 using System.Windows.Threading;
-using BribeRo.StaticVariables.SDDevice;
-using ZENRARENCommonFunction.FtpHelper;
 using System.Collections.Concurrent;
 using AxBZQ_JXD_WIFILib;
 using WindowsFormsHost = System.Windows.Forms.Integration.WindowsFormsHost;
@@ -54,7 +50,7 @@ namespace BribeRo.Model.SelvoDor
 			try
 			{
 				// The reset is only sent when the bell version is not JD_UN_DELAY.
-				if (PublicVariables.BellVsrsion != StaticVariables.PublicVariables.EnumBellVeision.JD_UN_DELAY)
+				if (PublicVariables.BellVsrsion != (int)EnumVersion.JD_UN_DELAY)
 				{
 					if (ZENRARENBellDeviceManager.bellResetMsgDelegate(deviceNo) == 0)
 					{

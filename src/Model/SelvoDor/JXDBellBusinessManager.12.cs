@@ -6,11 +6,8 @@ using System.Threading;
 
 using AxBZQ_JXD_WIFILib;
 
-using BribeRo.Decoder;
-using BribeRo.Model.Bell;
-using BribeRo.Model.DB;
 using BribeRo.StaticVariables;
-using ZenrarenCommonFunction.Log;
+using ZENRARENCommonFunction.Log;
 
 namespace BribeRo.Model.SelvoDor
 {
@@ -38,67 +35,67 @@ namespace BribeRo.Model.SelvoDor
                 // Cleared before any work so that watchers see the run as unfinished until the
                 // last line sets it again.
                 BribeRo.StaticVariables.PublicVariables.HasDownloadCompleted = false;
-                int deviceidcount = BellIDThreads.Count();
+                int deviceidcount = allAnjubaoEquList.Count();
                 // With an empty queue, both totals stay 0 and the device loop does nothing. The
                 // run then goes straight to the closing pause and end message.
                 if (deviceidcount > 0)
                 {
-                    if (Svc.bIF8DLWelcom)
+                    if (taskList.bIF8DLWelcom)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLPoPosal)
+                    if (taskList.bIF8DLPoPosal)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLFreeShangPin)
+                    if (taskList.bIF8DLFreeShangPin)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLJiShiType)
+                    if (taskList.bIF8DLJiShiType)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLJiShiLevel)
+                    if (taskList.bIF8DLJiShiLevel)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
 
-                    if (Svc.bIF8DLService)
+                    if (taskList.bIF8DLService)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLRoomName)
+                    if (taskList.bIF8DLRoomName)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLMoShiSub)
+                    if (taskList.bIF8DLMoShiSub)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLShangPinSub)
+                    if (taskList.bIF8DLShangPinSub)
                     {
                         TaskTypeCount++;
                         DownloadTaskTotal += deviceidcount;
                     }
 
-                    if (Svc.bIF8DLParam)
+                    if (taskList.bIF8DLParam)
                     {
                         TaskTypeCount++;
                         // Parameters count as one task in total, not one per device. With 3
@@ -111,9 +108,9 @@ namespace BribeRo.Model.SelvoDor
                 // text. taskcount supplies the numerator.
                 TaskTotalCount = DownloadTaskTotal;
                 //输出总的任务数量
-                var strData = string.Format("设备数量：{0}，任务总数：{1}", BellIDThreads.Count(), DownloadTaskTotal);
+                var strData = string.Format("设备数量：{0}，任务总数：{1}", allAnjubaoEquList.Count(), DownloadTaskTotal);
 
-                SetMessageText(Config_Command_Type.IF8Info, return_Type.StartConfig, strData);
+                PutReply(Config_Command_Type.IF8Info, return_Type.StartConfig, strData);
 
                 DateTime startdata = DateTime.Now;
                 // Waits up to about one second before sending to the first device. The wait ends
@@ -130,13 +127,13 @@ namespace BribeRo.Model.SelvoDor
                         break;
                     }
                 }
-                foreach (var equ in BellIDThreads)
+                foreach (var equ in allAnjubaoEquList)
                 {
-                    strData = string.Format("{0} 设备:{1}，当前第{2}个，共{3}个，任务{4}项。", downloadIngMessage, equ.IP, DeviceIndex + 1, BellIDThreads.Count(), TaskTypeCount);
-                    SetMessageText(Config_Command_Type.IF8Info, return_Type.Info, strData);
+                    strData = string.Format("{0} 设备:{1}，当前第{2}个，共{3}个，任务{4}项。", downloadIngMessage, equ.DeviceIP, DeviceIndex + 1, allAnjubaoEquList.Count(), TaskTypeCount);
+                    PutReply(Config_Command_Type.IF8Info, return_Type.Info, strData);
 
                     #region 下载参数信息
-                    if (Svc.bIF8DLParam)
+                    if (taskList.bIF8DLParam)
                     {
                         if (!FileDownLoadStart)
                         {
@@ -145,19 +142,19 @@ namespace BribeRo.Model.SelvoDor
                             // method.
                             return;
                         }
-                        if (DownloadDeviceParam(equ.IP, DeviceParam, equ))
+                        if (DownloadDeviceParam(equ.DeviceIP, ctrl_no_config, equ))
                         {
                             taskcount++;
-                            strData = string.Format("{0} 设备{1}参数下载成功。", downloadIngMessage, equ.ID);
-                            SetMessageText(Config_Command_Type.IF8DLParam, return_Type.Success, strData);
+                            strData = string.Format("{0} 设备{1}参数下载成功。", downloadIngMessage, equ.m_nEquNo);
+                            PutReply(Config_Command_Type.IF8DLParam, return_Type.Success, strData);
                         }
                         else
                         {
-                            strData = string.Format("{0} 设备{1}参数下载失败。", downloadIngMessage, equ.ID);
-                            SetMessageText(Config_Command_Type.IF8DLParam, return_Type.Timeout, strData);
+                            strData = string.Format("{0} 设备{1}参数下载失败。", downloadIngMessage, equ.m_nEquNo);
+                            PutReply(Config_Command_Type.IF8DLParam, return_Type.Timeout, strData);
                             await Task.Delay(100);
-                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.IP);
-                            SetMessageText(Config_Command_Type.IF8DLParam, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.DeviceIP);
+                            PutReply(Config_Command_Type.IF8DLParam, return_Type.Info, strData);
                             // A failed parameter download skips every remaining task for this
                             // device. The loop moves on to the next device in the queue.
                             continue;
@@ -167,13 +164,13 @@ namespace BribeRo.Model.SelvoDor
 
                     #region 模式小类设置
 
-                    if (Svc.bIF8DLMoShiSub)
+                    if (taskList.bIF8DLMoShiSub)
                     {
                         // Each package section resets PackageIndex and PackageCount before
                         // sending. The success message reports them as "1/1" for this single
                         // package.
                         PackageIndex = 0;
-                        if (DownloadInfo.IF8DlMoshis.Count() < 1)
+                        if (config.IF8DlMoshis.Count() < 1)
                         {
                             // An empty mode sub-category list ends the whole run, not just this
                             // device. The later steps and the end-of-run handling are skipped as
@@ -188,22 +185,22 @@ namespace BribeRo.Model.SelvoDor
                         IsSendingPackage = true;
                         // The last argument is passed as false, the same value used for the goods
                         // sub-category data below.
-                        string modeData = GetDownloadData(equ, DownloadInfo.IF8DlMoshis, false);
+                        string modeData = GetDownloadData(equ, config.IF8DlMoshis, false);
                         if (DownloadModelSub(equ, modeData))
                         {
                             taskcount++;
-                            strData = string.Format("{0} 设备{1}模式小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.ID, PackageIndex, PackageCount, taskcount, TaskTotalCount);
-                            SetMessageText(Config_Command_Type.IF8DLMoShiSub, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备{1}模式小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.m_nEquNo, PackageIndex, PackageCount, taskcount, TaskTotalCount);
+                            PutReply(Config_Command_Type.IF8DLMoShiSub, return_Type.Info, strData);
                             // Pauses 100 ms between successful sends to the same device before the
                             // next task starts.
                             await Task.Delay(100);
                         }
                         else
                         {
-                            strData = string.Format("{0} 设备{1}模式小类下载失败。", downloadIngMessage, equ.ID);
-                            SetMessageText(Config_Command_Type.IF8DLMoShiSub, return_Type.Timeout, strData);
-                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.IP);
-                            SetMessageText(Config_Command_Type.IF8DLMoShiSub, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备{1}模式小类下载失败。", downloadIngMessage, equ.m_nEquNo);
+                            PutReply(Config_Command_Type.IF8DLMoShiSub, return_Type.Timeout, strData);
+                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.DeviceIP);
+                            PutReply(Config_Command_Type.IF8DLMoShiSub, return_Type.Info, strData);
                             IsSendingPackage = false;
                             continue;
                         }
@@ -212,19 +209,19 @@ namespace BribeRo.Model.SelvoDor
                     #endregion
 
                     #region 下载商品小类类别
-                    if (Svc.bIF8DLShangPinSub)
+                    if (taskList.bIF8DLShangPinSub)
                     {
                         PackageIndex = 0;
                         PackageIndex++;
                         PackageCount = 1;
                         PackageType = 0;
                         IsSendingPackage = true;
-                        string shangPinData = GetDownloadData(equ, DownloadInfo.IF8DlShangPins, false);
+                        string shangPinData = GetDownloadData(equ, config.IF8DlShangPins, false);
                         if (DownloadShangPinSub(equ, shangPinData))
                         {
                             taskcount++;
-                            strData = string.Format("{0} 设备{1}商品小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.ID, PackageIndex, PackageCount, taskcount, TaskTotalCount);
-                            SetMessageText(Config_Command_Type.IF8DLShangPinSub, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备{1}商品小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.m_nEquNo, PackageIndex, PackageCount, taskcount, TaskTotalCount);
+                            PutReply(Config_Command_Type.IF8DLShangPinSub, return_Type.Info, strData);
                             if (!FileDownLoadStart)
                             {
                                 // A stop request after a successful send leaves the device loop
@@ -236,11 +233,11 @@ namespace BribeRo.Model.SelvoDor
                         }
                         else
                         {
-                            strData = string.Format("{0} 设备{1}商品小类下载失败。", downloadIngMessage, equ.ID);
-                            SetMessageText(Config_Command_Type.IF8DLShangPinSub, return_Type.Timeout, strData);
+                            strData = string.Format("{0} 设备{1}商品小类下载失败。", downloadIngMessage, equ.m_nEquNo);
+                            PutReply(Config_Command_Type.IF8DLShangPinSub, return_Type.Timeout, strData);
                             await Task.Delay(100);
-                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.IP);
-                            SetMessageText(Config_Command_Type.IF8DLShangPinSub, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.DeviceIP);
+                            PutReply(Config_Command_Type.IF8DLShangPinSub, return_Type.Info, strData);
                             IsSendingPackage = false;
                             continue;
                         }
@@ -249,7 +246,7 @@ namespace BribeRo.Model.SelvoDor
                     #endregion
 
                     #region 下载设备呼叫服务类别信息
-                    if (Svc.bIF8DLJiShiType)
+                    if (taskList.bIF8DLJiShiType)
                     {
                         if (!FileDownLoadStart)
                         {
@@ -258,15 +255,15 @@ namespace BribeRo.Model.SelvoDor
                         if (DownloadServiceType(equ))
                         {
                             taskcount++;
-                            strData = string.Format("{0} 设备{1}服务类别下载成功（{2}/{3}）。", downloadIngMessage, equ.ID, taskcount, TaskTotalCount);
-                            SetMessageText(Config_Command_Type.IF8DLJiShiType, return_Type.Success, strData);
+                            strData = string.Format("{0} 设备{1}服务类别下载成功（{2}/{3}）。", downloadIngMessage, equ.m_nEquNo, taskcount, TaskTotalCount);
+                            PutReply(Config_Command_Type.IF8DLJiShiType, return_Type.Success, strData);
                         }
                         else
                         {
-                            strData = string.Format("{0} 设备{1}服务类别下载失败。", downloadIngMessage, equ.ID);
-                            SetMessageText(Config_Command_Type.IF8DLJiShiType, return_Type.Timeout, strData);
-                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.IP);
-                            SetMessageText(Config_Command_Type.IF8DLJiShiType, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备{1}服务类别下载失败。", downloadIngMessage, equ.m_nEquNo);
+                            PutReply(Config_Command_Type.IF8DLJiShiType, return_Type.Timeout, strData);
+                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.DeviceIP);
+                            PutReply(Config_Command_Type.IF8DLJiShiType, return_Type.Info, strData);
                             continue;
                         }
                     }
@@ -276,7 +273,7 @@ namespace BribeRo.Model.SelvoDor
                     // When FileDownLoadStart is already false, room names are skipped for this
                     // device rather than ending the loop. The device still reaches the
                     // end-of-device step.
-                    if (Svc.bIF8DLRoomName && FileDownLoadStart)
+                    if (taskList.bIF8DLRoomName && FileDownLoadStart)
                     {
                         PackageCount = 1;
                         // Room names are sent with PackageType 1, while the sub-category packages
@@ -286,8 +283,8 @@ namespace BribeRo.Model.SelvoDor
                         if (DownloadRoomName(equ))
                         {
                             taskcount++;
-                            strData = string.Format("{0} 设备{1}房间名称下载成功，类型{2}（{3}/{4}）。", downloadIngMessage, equ.ID, PackageType, taskcount, TaskTotalCount);
-                            SetMessageText(Config_Command_Type.IF8DLRoomName, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备{1}房间名称下载成功，类型{2}（{3}/{4}）。", downloadIngMessage, equ.m_nEquNo, PackageType, taskcount, TaskTotalCount);
+                            PutReply(Config_Command_Type.IF8DLRoomName, return_Type.Info, strData);
                             if (!FileDownLoadStart)
                             {
                                 break;
@@ -296,10 +293,10 @@ namespace BribeRo.Model.SelvoDor
                         }
                         else
                         {
-                            strData = string.Format("{0} 设备{1}房间名称下载失败。", downloadIngMessage, equ.ID);
-                            SetMessageText(Config_Command_Type.IF8DLRoomName, return_Type.Timeout, strData);
-                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.IP);
-                            SetMessageText(Config_Command_Type.IF8DLRoomName, return_Type.Info, strData);
+                            strData = string.Format("{0} 设备{1}房间名称下载失败。", downloadIngMessage, equ.m_nEquNo);
+                            PutReply(Config_Command_Type.IF8DLRoomName, return_Type.Timeout, strData);
+                            strData = string.Format("{0} 设备:{1}", downloadIngMessage, equ.DeviceIP);
+                            PutReply(Config_Command_Type.IF8DLRoomName, return_Type.Info, strData);
                             continue;
                         }
                     }
@@ -310,8 +307,8 @@ namespace BribeRo.Model.SelvoDor
                     // A device left by continue does not raise the "当前第N个" number shown for the
                     // next one.
                     DeviceIndex++;
-                    strData = string.Format("{0} 设备{1}处理结束。", downloadIngMessage, equ.IP);
-                    SetMessageText(Config_Command_Type.IF8Info, return_Type.Info, strData);
+                    strData = string.Format("{0} 设备{1}处理结束。", downloadIngMessage, equ.DeviceIP);
+                    PutReply(Config_Command_Type.IF8Info, return_Type.Info, strData);
                 }
 
                 // Pauses about one second after the last device before the end-of-run message is
@@ -332,11 +329,11 @@ namespace BribeRo.Model.SelvoDor
                 // OnEndSetUI runs.
                 if (BribeRo.StaticVariables.PublicVariables.DownloadDataDBMode == false)
                 {
-                    SetMessageText(Config_Command_Type.IF8Info, return_Type.EndConfig, "数据下载结束。");
+                    PutReply(Config_Command_Type.IF8Info, return_Type.EndConfig, "数据下载结束。");
                 }
                 else
                 {
-                    SetMessageText(Config_Command_Type.IF8Info, return_Type.EndConfig, "数据库模式数据下载结束。");
+                    PutReply(Config_Command_Type.IF8Info, return_Type.EndConfig, "数据库模式数据下载结束。");
                 }
 
                 DownLoadDialog = null;

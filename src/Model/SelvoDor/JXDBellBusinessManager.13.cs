@@ -12,8 +12,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using AxBZQ_JXD_WIFILib;
 using BribeRo.StaticVariables;
-using BribeRo.Temp;
-using BribeRo.TempModel.SelvoDor;
 using Timer = System.Timers.Timer;
 
 namespace BribeRo.Model.SelvoDor
@@ -39,7 +37,7 @@ namespace BribeRo.Model.SelvoDor
 		{
 			try
 			{
-				foreach (Equ equ in equList)
+				foreach (Equ equ in allAnjubaoEquList)
 				{
 					// In DB mode each device gets a database message spaced 1 s apart; otherwise
 					// the controller is called directly with 5 s between devices.
@@ -52,7 +50,7 @@ namespace BribeRo.Model.SelvoDor
 					{
 						string command = string.Format("", equ.m_nEquPort, equ.m_nEquNo) + "";
 						int length = Encoding.Default.GetByteCount(command);
-						bellControl.senddata(command, length);
+						axBZQ_JXD_WIFI.senddata(command, length);
 						await Task.Delay(5000);
 					}
 				}
@@ -89,17 +87,17 @@ namespace BribeRo.Model.SelvoDor
 				{
 					await Task.Delay(1000);
 					// Picks the oldest unsent message; one message per second at most.
-					msg = bellMsgQueue.OrderBy(m => m.MsgTime).FirstOrDefault(m => !m.SendFlag);
-					if (msg != null && bellControl != null)
+					msg = BellList.OrderBy(m => m.MsgTime).FirstOrDefault(m => !m.SendFlag);
+					if (msg != null && axBZQ_JXD_WIFI != null)
 					{
 						// Only a return of 1 marks the message sent and removes it; any other
 						// result leaves it queued for retry next tick.
-						if (bellControl.senddata(msg.MsgContent, msg.MsgLen) == 1)
+						if (axBZQ_JXD_WIFI.senddata(msg.MsgContent, msg.MsgLen) == 1)
 						{
 							msg.SendFlag = true;
 							try
 							{
-								bellMsgQueue.Remove(msg);
+								BellList.Remove(msg);
 							}
 							catch
 							{

@@ -1,8 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using BribeRo.Model.BuZhang;
-using BribeRo.Model.QingXie;
-using BribeRo.Model.ShiYue;
+using ZENRARENCommonFunction.Log;
 /// <summary>
 /// 捷信达智能门牌设备业务管理员
 /// </summary>
@@ -21,7 +19,7 @@ namespace BribeRo.Model.SelvoDor
         /// <param name="jxd_ax_ole_bzq">捷信达OCX控件</param>
         /// <param name="buzhangCard">步账介质卡号</param> 
         /// <param name="isMainScreen">是否是主屏(横屏)</param>      
-        public async void SendMsgToBellDevice(string devicePort, string deviceNo, AxBZQ_JXD_WIFILib.AxBZQ_JXD_WIFI jxd_ax_ole_bzq, string reultMsg, string soundMsg, string buzhangCard, bool isMainScreen)
+        public async void SendMsgToBellDevice(string devicePort, string deviceNo, AxBZQ_JXD_WIFILib.AxBZQ_JXD_WIFI jxd_ax_ole_bzq, string reultMsg, string soundMsg, string buzhangCard, bool isMainScreen = false)
         {
             
            
@@ -34,7 +32,7 @@ namespace BribeRo.Model.SelvoDor
             this.buzhangCard = buzhangCard;
             // The control is kept on the instance, so later calls that take no control argument,
             // such as SendJXDMessage or SendDataToJXDDevice, use the one assigned here.
-            this.C4g92E2yBf = jxd_ax_ole_bzq;
+            this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
             try
             {
                 // The task is awaited inside the try, so exceptions thrown in the lambda, such as
@@ -45,21 +43,21 @@ namespace BribeRo.Model.SelvoDor
                     System.Net.IPAddress ip;
                     if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
                     {
-                        this.C4g92E2yBf.SetIP(devicePort);
+                        this.axBZQ_JXD_WIFI.SetIP(devicePort);
                         Console.WriteLine("捷信达智能门牌设备Ip地址为:" + devicePort);
                     }
                     else //否则获取串口号
                     {
                         // int.Parse throws on a value that is not an integer. Inside the try, that
                         // exception is swallowed.
-                        this.C4g92E2yBf.SetComPort(int.Parse(devicePort));
+                        this.axBZQ_JXD_WIFI.SetComPort(int.Parse(devicePort));
                         Console.WriteLine("捷信达智能门牌设备端口为:" + int.Parse(devicePort));
                     }
                     // state is reset to -1 before getState so a value left from an earlier call is
                     // never read. Only 0 goes on, 1 returns at once, and any other value sends
                     // nothing.
                     this.state = -1;
-                    this.C4g92E2yBf.getState();
+                    this.axBZQ_JXD_WIFI.getState();
                     if (this.state == 1)
                     {
                         return;
@@ -73,22 +71,22 @@ namespace BribeRo.Model.SelvoDor
                         // light, alarm and text step below.
                         if (!string.IsNullOrEmpty(buzhangCard))  //是否是查看步账信息
                         {
-                            this.C4g92E2yBf.SetBuzhang(buzhangCard);                            
+                            this.axBZQ_JXD_WIFI.SetBuzhang(buzhangCard);                            
                             return;
                         }
                         else if (unchecked(StaticConfig.checkInNeedAlarm) == 1)  //静态变量为1表示需要锁定门牌进行告警
                         {
-                            this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 5);  //锁定门牌
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 5);  //锁定门牌
                             // Refresh is called only when the control has a window handle.
-                            if (!IntPtr.Equals(IntPtr.Zero, this.C4g92E2yBf.Handle))
+                            if (!IntPtr.Equals(IntPtr.Zero, this.axBZQ_JXD_WIFI.Handle))
                             {
-                                this.C4g92E2yBf.Refresh();
+                                this.axBZQ_JXD_WIFI.Refresh();
                             }
                             var hour = 0;
                             var level = 3; 
                                 Console.WriteLine("SetRoomLight 数据向设备类型为捷信达门牌编号为：" + deviceNo + "发送指令：" + "1"+ ",设置成功");
 
-                                var isSuccess = this.C4g92E2yBf.SetRoomLight(int.Parse(deviceNo), 0, 1, 0, 0, 3600);
+                                var isSuccess = this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 1, 0, 0, 3600);
                                 var roomNo = int.Parse(deviceNo);
                                     // Dashes are stripped before parsing, so "-12" gives an hour
                                     // of 12. Any other non-digit text makes int.Parse throw, and
@@ -96,12 +94,12 @@ namespace BribeRo.Model.SelvoDor
                                     // been sent.
                                     reultMsg = reultMsg.Replace("-", "");
                                     hour = int.Parse(reultMsg); //根据回复获取时间
-                                    isSuccess= this.C4g92E2yBf.SetRoomAlarm(0, hour, 0);
+                                    isSuccess= this.axBZQ_JXD_WIFI.SetRoomAlarm(0, hour, 0);
 
                                
-                                if (!IntPtr.Equals(IntPtr.Zero, this.C4g92E2yBf.Handle))
+                                if (!IntPtr.Equals(IntPtr.Zero, this.axBZQ_JXD_WIFI.Handle))
                                 {
-                                    this.C4g92E2yBf.Refresh();
+                                    this.axBZQ_JXD_WIFI.Refresh();
                                 }
                                 if (isSuccess)
                                 {
@@ -123,7 +121,7 @@ namespace BribeRo.Model.SelvoDor
                         }
                         else
                         {
-                            this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
                         }
                         // soundMsg takes precedence. reultMsg is shown only when soundMsg is null
                         // or empty, and each branch returns after setting the text.
@@ -138,14 +136,14 @@ namespace BribeRo.Model.SelvoDor
                                 // sends the display text.
                                 try
                                 {
-                                    this.C4g92E2yBf.SetSpeech(this.soundMsg, 5, 1);
+                                    this.axBZQ_JXD_WIFI.SetSpeech(this.soundMsg, 5, 1);
                                 }
                                 catch (Exception)
                                 {
                                     //主屏无该设置                       
                                 }
                             }
-                            this.C4g92E2yBf.SetContext(this.soundMsg);
+                            this.axBZQ_JXD_WIFI.SetContext(this.soundMsg);
                             return;
                         }
                         if (!string.IsNullOrEmpty(reultMsg))  //日间请勿打扰
@@ -154,14 +152,14 @@ namespace BribeRo.Model.SelvoDor
                             {
                                 try
                                 {
-                                    this.C4g92E2yBf.SetSpeech(this.reultMsg, 5, 1);
+                                    this.axBZQ_JXD_WIFI.SetSpeech(this.reultMsg, 5, 1);
                                 }
                                 catch (Exception)
                                 {
                                     //主屏无该设置                       
                                 }
                             }
-                            this.C4g92E2yBf.SetContext(this.reultMsg);
+                            this.axBZQ_JXD_WIFI.SetContext(this.reultMsg);
                             return;
                         }
                     }
@@ -181,8 +179,8 @@ namespace BribeRo.Model.SelvoDor
         public void SetMainScreenOCX(AxBZQ_JXD_WIFILib.AxBZQ_JXD_WIFI jxd_ax_ole_bzq)
         {
             // Later calls that do not pass a control use the one stored here.
-            this.C4g92E2yBf = jxd_ax_ole_bzq;
-            this.bDK9X8nNdi();
+            this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
+            this.JoinControl();
         }
 
         /// <summary>
@@ -201,7 +199,7 @@ namespace BribeRo.Model.SelvoDor
             this.deviceNo = deviceNo;
             this.reultMsg = reultMsg;
             this.soundMsg = soundMsg;
-            this.C4g92E2yBf = jxd_ax_ole_bzq;
+            this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
             this.buzhangCard = buzhangCard;
             // There is no try here, so exceptions from the lambda, such as int.Parse on deviceNo
             // or devicePort, propagate to the caller awaiting this Task.
@@ -210,14 +208,14 @@ namespace BribeRo.Model.SelvoDor
                 System.Net.IPAddress ip;
                 if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
                 {
-                    this.C4g92E2yBf.SetIP(devicePort);
+                    this.axBZQ_JXD_WIFI.SetIP(devicePort);
                 }
                 else //否则获取串口号
                 {
-                    this.C4g92E2yBf.SetComPort(int.Parse(devicePort));
+                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(devicePort));
                 }
                 this.state = -1;
-                this.C4g92E2yBf.getState();
+                this.axBZQ_JXD_WIFI.getState();
                 if (this.state == 1)
                 {
                     return;
@@ -226,40 +224,40 @@ namespace BribeRo.Model.SelvoDor
                 {
                     if (!string.IsNullOrEmpty(buzhangCard))  //是否是查看步账信息
                     {
-                        this.C4g92E2yBf.SetBuzhang(buzhangCard);
+                        this.axBZQ_JXD_WIFI.SetBuzhang(buzhangCard);
                         return;
                     }
                     else
                     {
                         // Every non-card path first sends this light command before the text and
                         // light steps below.
-                        this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
                     }
                     if (!string.IsNullOrEmpty(soundMsg))  //夜间请勿打扰
                     {
                         // Unlike SendMsgToBellDevice, this sets the text before speech, and
                         // SetSpeech is not wrapped in a try, so a SetSpeech failure also skips the
                         // light call that follows.
-                        this.C4g92E2yBf.SetContext(this.soundMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(this.soundMsg);
                         if (isMainScreen)
                         {
-                            this.C4g92E2yBf.SetSpeech(this.soundMsg, 5, 1);
+                            this.axBZQ_JXD_WIFI.SetSpeech(this.soundMsg, 5, 1);
                         }
-                         this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2); //门牌灯光控制方法、语音方法
+                         this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2); //门牌灯光控制方法、语音方法
                         return;
                     }
                     if (!string.IsNullOrEmpty(reultMsg))  //日间请勿打扰
                     {
-                        this.C4g92E2yBf.SetContext(this.reultMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(this.reultMsg);
                         if (isMainScreen)
                         {
-                            this.C4g92E2yBf.SetSpeech(this.reultMsg, 5, 1);
+                            this.axBZQ_JXD_WIFI.SetSpeech(this.reultMsg, 5, 1);
                         }
-                       this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2);
+                       this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2);
                         return;
                     }
                     //红色并闪
-                    this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2);// 门牌灯光控制方法
+                    this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2);// 门牌灯光控制方法
                 }
             });
         }
@@ -274,11 +272,11 @@ namespace BribeRo.Model.SelvoDor
         /// <param name="soundMsg">需要更改的静音内容</param>
         /// <param name="buzhangCard">步账用的卡号</param>      
         /// <param name="isMainScreen">是否是主屏(横屏)</param>
-        public async void SendMainScreenMsgToBellDevice(string devicePort, string deviceNo, AxBZQ_JXD_WIFILib.AxBZQ_JXD_WIFI jxd_ax_ole_bzq, string reultMsg, string soundMsg, string buzhangCard, bool isMainScreen)
+        public async void SendMainScreenMsgToBellDevice(string devicePort, string deviceNo, AxBZQ_JXD_WIFILib.AxBZQ_JXD_WIFI jxd_ax_ole_bzq, string reultMsg, string soundMsg, string buzhangCard, bool isMainScreen = false)
         {
             this.isMainScreen = isMainScreen;
             this.buzhangCard = buzhangCard;
-            this.C4g92E2yBf = jxd_ax_ole_bzq;
+            this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
             this.deviceNo = deviceNo;
             this.reultMsg = reultMsg;
             this.soundMsg = soundMsg;
@@ -288,14 +286,14 @@ namespace BribeRo.Model.SelvoDor
                 System.Net.IPAddress ip;
                 if (!System.Net.IPAddress.TryParse(this.devicePort, out ip))   //获取IP地址
                 {
-                    this.C4g92E2yBf.SetIP(this.devicePort);
+                    this.axBZQ_JXD_WIFI.SetIP(this.devicePort);
                 }
                 else //否则获取串口号
                 {
-                    this.C4g92E2yBf.SetComPort(int.Parse(this.devicePort));
+                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(this.devicePort));
                 }
                 this.state = -1;
-                this.C4g92E2yBf.getState();
+                this.axBZQ_JXD_WIFI.getState();
                 if (this.state == 1)
                 {
                     return;
@@ -306,25 +304,25 @@ namespace BribeRo.Model.SelvoDor
                     // sent last.
                     if (this.reultMsg != null)
                     {
-                        this.C4g92E2yBf.SetContext(this.reultMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(this.reultMsg);
                     }
                     if (this.soundMsg != null)
                     {
-                        this.C4g92E2yBf.SetContext(this.soundMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(this.soundMsg);
                     }
                     // The card check comes after the text updates, so texts are sent even when the
                     // account record is shown.
                     if (!string.IsNullOrEmpty(buzhangCard))  //是否是查看步账信息
                     {
-                        this.C4g92E2yBf.SetBuzhang(this.buzhangCard);
+                        this.axBZQ_JXD_WIFI.SetBuzhang(this.buzhangCard);
                         return;
                     }
                     else
                     {
                         //红色并闪
-                        this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 3, 0, 90);
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 3, 0, 90);
                         // soundMsg is passed here even when it is null.
-                        this.C4g92E2yBf.SetSpeech(this.soundMsg, 5, 1);
+                        this.axBZQ_JXD_WIFI.SetSpeech(this.soundMsg, 5, 1);
                     }
 
                 }
@@ -346,7 +344,7 @@ namespace BribeRo.Model.SelvoDor
         {
             this.isMainScreen = isMainScreen;
             this.buzhangCard = buzhangCard;
-            this.C4g92E2yBf = jxd_ax_ole_bzq;
+            this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
             this.deviceNo = deviceNo;
             this.reultMsg = reultMsg;
             this.soundMsg = soundMsg;
@@ -356,14 +354,14 @@ namespace BribeRo.Model.SelvoDor
                 System.Net.IPAddress ip;
                 if (!System.Net.IPAddress.TryParse(this.devicePort, out ip))   //获取IP地址
                 {
-                    this.C4g92E2yBf.SetIP(this.devicePort);
+                    this.axBZQ_JXD_WIFI.SetIP(this.devicePort);
                 }
                 else //否则获取串口号
                 {
-                    this.C4g92E2yBf.SetComPort(int.Parse(this.devicePort));
+                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(this.devicePort));
                 }
                 this.state = -1;
-                this.C4g92E2yBf.getState();
+                this.axBZQ_JXD_WIFI.getState();
                 if (this.state == 1)
                 {
                     return;
@@ -374,17 +372,17 @@ namespace BribeRo.Model.SelvoDor
                     // setting is sent.
                     if (!string.IsNullOrEmpty(this.reultMsg))
                     {
-                        this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 2, 0, 0, 2);   //红色常亮
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 2, 0, 0, 2);   //红色常亮
                     }
                     else if (!string.IsNullOrEmpty(this.soundMsg))
                     {
-                        this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 3); //红色并闪
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 3); //红色并闪
                     }
                     else
                     {
                         // This branch sends a different light pattern from the two message
                         // branches.
-                        this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 3, 0, 0);  //门牌不开启房间查抄灯光，
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 3, 0, 0);  //门牌不开启房间查抄灯光，
                     }
                 }
             });
@@ -401,7 +399,7 @@ namespace BribeRo.Model.SelvoDor
         {
             this.devicePort = devicePort;
             this.deviceNo = deviceNo;            
-            this.C4g92E2yBf= jxd_ax_ole_bzq;
+            this.axBZQ_JXD_WIFI= jxd_ax_ole_bzq;
             this.roomUseState = roomUseState;
             try
             {
@@ -412,16 +410,16 @@ namespace BribeRo.Model.SelvoDor
                     System.Net.IPAddress ip;
                     if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
                     {
-                        this.C4g92E2yBf.SetIP(devicePort);
+                        this.axBZQ_JXD_WIFI.SetIP(devicePort);
                         Console.WriteLine("捷信达智能门牌设备Ip地址为:" + devicePort);
                     }
                     else //否则获取串口号
                     {
-                        this.C4g92E2yBf.SetComPort(int.Parse(devicePort));
+                        this.axBZQ_JXD_WIFI.SetComPort(int.Parse(devicePort));
                         Console.WriteLine("捷信达智能门牌设备端口为:" + int.Parse(devicePort));
                     }
                     this.state = -1;
-                    this.C4g92E2yBf.getState();
+                    this.axBZQ_JXD_WIFI.getState();
                     if (this.state == 1)
                     {
                         return;
@@ -433,14 +431,14 @@ namespace BribeRo.Model.SelvoDor
                         switch (this.roomUseState)
                         {
                             case 0:
-                                this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
+                                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
                                 // Seconds left until endWorkTime, plus eight hours, floored at
                                 // zero. With endWorkTime at 18:00 (64800) and the time now 10:00
                                 // (36000), this gives 64800 - 36000 + 28800 = 57600. With
                                 // endWorkTime at 02:00 (7200) and the time now 23:00 (82800), it
                                 // gives 7200 - 82800 + 28800 = -46800, which becomes 0.
                                 int alarmTime = (StaticConfig.endWorkTime.TotalSeconds - DateTime.Now.TimeOfDay.TotalSeconds + 8 * 3600) > 0 ? (int)(StaticConfig.endWorkTime.TotalSeconds - DateTime.Now.TimeOfDay.TotalSeconds + 8 * 3600) : 0;
-                                this.C4g92E2yBf.SetRoomAlarm(0, alarmTime, 0);
+                                this.axBZQ_JXD_WIFI.SetRoomAlarm(0, alarmTime, 0);
 
                                 Console.WriteLine(DateTime.Now.ToString() + ":发送共享告警解除指令：" + "RoomNo:" + this.deviceNo + "-时间" + alarmTime);
 
@@ -452,17 +450,17 @@ namespace BribeRo.Model.SelvoDor
                                 // alarm.
                                 if (unchecked(StaticConfig.is_carving_form) == 1)
                                 {
-                                    this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 5);
+                                    this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 5);
                                 }
                                 else
                                 {
                                     Console.WriteLine("发送灯控指令：" + this.deviceNo + ",alarm:" + 60);
-                                    bool isSuccess = this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 1, 0, 0, 3600);
+                                    bool isSuccess = this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 1, 0, 0, 3600);
                                     if (isSuccess)
                                     {
                                         // The alarm is sent only when the light command succeeded,
                                         // so the logged result reflects both calls.
-                                        isSuccess = this.C4g92E2yBf.SetRoomAlarm(0, 0, 100);
+                                        isSuccess = this.axBZQ_JXD_WIFI.SetRoomAlarm(0, 0, 100);
                                     }
                                     Console.WriteLine("发送灯控指令" + (isSuccess ? "成功" : "失败"));
                                 }
@@ -470,16 +468,16 @@ namespace BribeRo.Model.SelvoDor
                                 break;
                             case 2:
                                 Console.WriteLine("发送灯控指令：" + this.deviceNo + ",alarm:" + 60);                              
-                                bool isSuccess2 =this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 3600);
+                                bool isSuccess2 =this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 3600);
                                 if (isSuccess2)
                                 {
-                                   isSuccess2 = this.C4g92E2yBf.SetRoomAlarm(0, 0, 100);
+                                   isSuccess2 = this.axBZQ_JXD_WIFI.SetRoomAlarm(0, 0, 100);
                                 }
                                 Console.WriteLine("发送灯控指令"+ (isSuccess2 ? "成功":"失败"));
                                 break;
                             default:
                                 //绿色
-                                this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 3, 0, 0, 0, 0);
+                                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 3, 0, 0, 0, 0);
                                 break;
                         }
                     }
@@ -511,14 +509,14 @@ namespace BribeRo.Model.SelvoDor
                 System.Net.IPAddress ip;
                 if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
                 {
-                    this.C4g92E2yBf.SetIP(devicePort);
+                    this.axBZQ_JXD_WIFI.SetIP(devicePort);
                 }
                 else //否则获取串口号
                 {
-                    this.C4g92E2yBf.SetComPort(int.Parse(devicePort));
+                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(devicePort));
                 }
                 this.state = -1;
-                this.C4g92E2yBf.getState();
+                this.axBZQ_JXD_WIFI.getState();
                 if (this.state == 1)
                 {
                     return;
@@ -530,13 +528,13 @@ namespace BribeRo.Model.SelvoDor
                     switch (roomUseState)
                     {
                         case 0:
-                            this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
                             break;
                         case 1:
-                            this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 3, 0, 0, 10);
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 3, 0, 0, 10);
                             break;
                         case 2:
-                            this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 3, 0, 0, 0, 0);
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 3, 0, 0, 0, 0);
 
                             break;
                     }
@@ -562,14 +560,14 @@ namespace BribeRo.Model.SelvoDor
               // pointed. Any state other than 1 proceeds, including -1 if getState leaves it
               // unchanged.
               this.state = -1;
-                  this.C4g92E2yBf.getState();
+                  this.axBZQ_JXD_WIFI.getState();
                   if (this.state == 1)
                   {
                       return;
                   }
                   else
                   {
-                      this.C4g92E2yBf.SetPacket(this.deviceNo, this.msgContent);
+                      this.axBZQ_JXD_WIFI.SetPacket(this.deviceNo, this.msgContent);
                   }
 
               });
@@ -612,7 +610,7 @@ namespace BribeRo.Model.SelvoDor
                     // This call has no state check and no port selection, so it relies on the
                     // control's current target. A non-numeric deviceNo throws, and the exception
                     // is logged.
-                    this.C4g92E2yBf.SetData(int.Parse(this.deviceNo), type, msgContent);
+                    this.axBZQ_JXD_WIFI.SetData(int.Parse(this.deviceNo), type, msgContent);
                 });
             }
             catch (Exception ex)
@@ -636,7 +634,7 @@ namespace BribeRo.Model.SelvoDor
                 await Task.Run(() =>
                 {
                 //这里不需要进行轮训，只要门牌编号等于房间编号就可以了
-                this.C4g92E2yBf.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
+                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
                 });
             }
             catch (Exception)
@@ -661,7 +659,7 @@ namespace BribeRo.Model.SelvoDor
          
                 // There is no state check and no try here, so failures propagate to the caller
                 // awaiting this Task.
-                this.C4g92E2yBf.SetData(int.Parse(this.deviceNo), type, msgContent);
+                this.axBZQ_JXD_WIFI.SetData(int.Parse(this.deviceNo), type, msgContent);
               
             });
         }

@@ -20,15 +20,15 @@ namespace BribeRo.Model.SelvoDor
             // The same equs object is cast to TaskList, Config and IF8Config. These lines run
             // outside the try, so a missing interface throws InvalidCastException to the caller,
             // and a null equs throws when EquList is read.
-            this.C4g92E2yBf = jxd_ax_ole_bzq;
-            this.Svc9q9bpsc = (TaskList)equs;
-            this.WKB9pR7iZm = equs.EquList;
-            this.zRn9RsWtCQ = (Config)equs;
-            this.ol19SPd1jn = (IF8Config)equs;
+            this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
+            this.taskList = (TaskList)equs;
+            this.allAnjubaoEquList = equs.EquList;
+            this.config = (Config)equs;
+            this.ctrl_no_config = (IF8Config)equs;
 
             try
             {
-                if (this.WKB9pR7iZm != null && this.WKB9pR7iZm.Count > 1)
+                if (this.allAnjubaoEquList != null && this.allAnjubaoEquList.Count < 1)
                 {
                     this.PutReply(Config_Command_Type.IF8Info, return_Type.DataWrong, "不具备门口机联机对讲的业务处理能力（缺失：设备应用配置，<IF8Config>项）");
                     return bRst;
@@ -37,75 +37,75 @@ namespace BribeRo.Model.SelvoDor
                 // Each check runs only when its task flag is set. The first missing item is
                 // reported and Start returns false, so later missing items are not reported in the
                 // same call.
-                if (this.Svc9q9bpsc.bIF8DLFreeShangPin)
+                if (this.taskList.bIF8DLFreeShangPin)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlFreeShangPin == null)
+                    if (this.config.IF8DlFreeShangPin == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLFreeShangPin, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：免费商品<IF8DlFreeShangPin>）");
                         return bRst;
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLJiShiType)
+                if (this.taskList.bIF8DLJiShiType)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlJiShiType == null)
+                    if (this.config.IF8DlJiShiType == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLJiShiType, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：计时方式<IF8DlJiShiType>）");
                         return bRst;
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLJiShiLevel)
+                if (this.taskList.bIF8DLJiShiLevel)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlJiShiLevel == null)
+                    if (this.config.IF8DlJiShiLevel == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLJiShiLevel, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：计时组<IF8DlJiShiLevel>）");
                         return bRst;
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLService)
+                if (this.taskList.bIF8DLService)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlService == null)
+                    if (this.config.IF8DlService == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLService, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：服务配置<IF8DlService>）");
                         return bRst;
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLRoomName)
+                if (this.taskList.bIF8DLRoomName)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlRoomName == null)
+                    if (this.config.IF8DlRoomName == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLRoomName, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：应用编码<IF8DlRoomName>）");
                         return bRst;
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLMoShiMain)
+                if (this.taskList.bIF8DLMoShiMain)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlMoshis == null)
+                    if (this.config.IF8DlMoshis == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLMoShiMain, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：模式列表<IF8DlMoshis>）");
                         return bRst;
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLMoShiSub)
+                if (this.taskList.bIF8DLMoShiSub)
                 {
                     // The sub-mode check tests the list for null itself, because bIF8DLMoShiMain
                     // may be off while bIF8DLMoShiSub is on.
-                    if (this.zRn9RsWtCQ.IF8DlMoshis == null)
+                    if (this.config.IF8DlMoshis == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLMoShiSub, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：模式列表<IF8DlMoshis>）");
                         return bRst;
                     }
 
-                    if (this.zRn9RsWtCQ.IF8DlMoshis.Count > 1)
+                    if (this.config.IF8DlMoshis.Count > 1)
                     {
                         // Only the first entry's SubGroups is checked, and only when the list
                         // holds more than one entry.
-                        if (this.zRn9RsWtCQ.IF8DlMoshis[0].SubGroups == null)
+                        if (this.config.IF8DlMoshis[0].SubGroups == null)
                         {
                             this.PutReply(Config_Command_Type.IF8DLMoShiSub, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：模式列表<IF8DlMoshis>）");
                             return bRst;
@@ -113,28 +113,28 @@ namespace BribeRo.Model.SelvoDor
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLShangPinMain)
+                if (this.taskList.bIF8DLShangPinMain)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlShangPins == null)
+                    if (this.config.IF8DlShangPins == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLShangPinMain, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：商品列表<IF8DlShangPins>）");
                         return bRst;
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLShangPinSub)
+                if (this.taskList.bIF8DLShangPinSub)
                 {
-                    if (this.zRn9RsWtCQ.IF8DlShangPins == null)
+                    if (this.config.IF8DlShangPins == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLShangPinSub, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：商品列表<IF8DlShangPins>）");
                         return bRst;
                     }
 
-                    if (this.zRn9RsWtCQ.IF8DlShangPins.Count > 1)
+                    if (this.config.IF8DlShangPins.Count > 1)
                     {
                         // Same rule as for modes: only the first entry's SubGroups is checked, and
                         // only for lists of more than one entry.
-                        if (this.zRn9RsWtCQ.IF8DlShangPins[0].SubGroups == null)
+                        if (this.config.IF8DlShangPins[0].SubGroups == null)
                         {
                             this.PutReply(Config_Command_Type.IF8DLShangPinSub, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：商品列表<IF8DlShangPins>）");
                             return bRst;
@@ -142,9 +142,9 @@ namespace BribeRo.Model.SelvoDor
                     }
                 }
 
-                if (this.Svc9q9bpsc.bIF8DLParam)
+                if (this.taskList.bIF8DLParam)
                 {
-                    if (this.ol19SPd1jn == null)
+                    if (this.ctrl_no_config == null)
                     {
                         this.PutReply(Config_Command_Type.IF8DLParam, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：参数列表<IF8DlParams>）");
                         return bRst;
@@ -168,7 +168,7 @@ namespace BribeRo.Model.SelvoDor
         {
             // This only clears the run flag. The heartbeat loop sees it after its current 6000 ms
             // delay, so stopping can take up to 6 s.
-            this.olF9rAlCRc = false;
+            this.FileDownLoadStart = false;
         }
 
         /// <summary>
@@ -178,20 +178,20 @@ namespace BribeRo.Model.SelvoDor
         {
             // A second call does not start another worker. It reports through the callback
             // instead.
-            if (this.hVd931Jddm != null)
+            if (this.t != null)
             {
                 this.PutReply(Config_Command_Type.IF8Info, return_Type.DataWrong, "门口机业务处理线程已经启动");
                 return;
             }
 
-            this.hVd931Jddm = new Thread(ThreadProcess);
-            this.hVd931Jddm.Name = "JXDBellBusinessThread";
-            this.hVd931Jddm.IsBackground = true;
+            this.t = new Thread(ThreadProcess);
+            this.t.Name = "JXDBellBusinessThread";
+            this.t.IsBackground = true;
 
             // The run flag must be set before the thread starts, or the loop in ThreadProcess
             // would see false and exit at once.
-            this.olF9rAlCRc = true;
-            this.hVd931Jddm.Start();
+            this.FileDownLoadStart = true;
+            this.t.Start();
 
             return;
         }
@@ -218,7 +218,7 @@ namespace BribeRo.Model.SelvoDor
 
             // The delegate is copied to a local first, so an unsubscribe between the null test and
             // the call cannot cause a null invocation.
-            MESSAGE_CALLBACK_IF8Config cfgCallback = KLc9Hsbba2;
+            MESSAGE_CALLBACK_IF8Config cfgCallback = message_callback;
             if (cfgCallback != null)
             {
                 cfgCallback(re);
@@ -234,7 +234,7 @@ namespace BribeRo.Model.SelvoDor
         /// </summary>
         private async void ThreadProcess()
         {
-            while (olF9rAlCRc)
+            while (FileDownLoadStart)
             {
                 // A heartbeat message is sent every 6000 ms while the run flag is set.
                 await Task.Delay(6000);
@@ -247,7 +247,7 @@ namespace BribeRo.Model.SelvoDor
         {
             await Task.Run(new Action(() =>
             {
-                while (this.olF9rAlCRc)
+                while (this.FileDownLoadStart)
                 {
 
                 }
@@ -260,7 +260,7 @@ namespace BribeRo.Model.SelvoDor
         {
             await Task.Run(new Action(() =>
             {
-                while (this.olF9rAlCRc)
+                while (this.FileDownLoadStart)
                 {
 
                 }
@@ -276,7 +276,7 @@ namespace BribeRo.Model.SelvoDor
         {
             await Task.Run(new Action(() =>
             {
-                while (this.olF9rAlCRc)
+                while (this.FileDownLoadStart)
                 {
 
                 }

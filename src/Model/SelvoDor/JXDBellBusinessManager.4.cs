@@ -52,8 +52,8 @@ namespace BribeRo.Model.SelvoDor
                 }
 
                 strTime = strTime + sb.ToString();
-                strTime = strTime + string.Format("{0}:{1}:", zRn9RsWtCQ.BellName, schedule_to);
-                strTime = strTime + zRn9RsWtCQ.BellRing + "%";
+                strTime = strTime + string.Format("{0}:{1}:", config.BellName, schedule_to);
+                strTime = strTime + config.BellRing + "%";
 
                 content = free.content;
                 strTime = strTime + string.Format(":{0}", content);
@@ -86,14 +86,14 @@ namespace BribeRo.Model.SelvoDor
                     // page, not the character count, so non-ASCII bell names and content yield a
                     // larger length than strTime.Length.
                     strLen = Encoding.Default.GetByteCount(strTime);
-                    plan_count = C4g92E2yBf.updatedata(0, strTime, strLen);
+                    plan_count = axBZQ_JXD_WIFI.updatedata(0, strTime, strLen);
                     Console.WriteLine("send_to_xihu202:" + strTime);
 
                     if (StaticVariables.PublicVariables.BellVsrsion == 1)
                     {
                         roomContent = equHead + StaticVariables.PublicVariables.BellRoomController;
                         strLen = Encoding.Default.GetByteCount(roomContent);
-                        plan_count = C4g92E2yBf.updatedata(10, roomContent, strLen);
+                        plan_count = axBZQ_JXD_WIFI.updatedata(10, roomContent, strLen);
                         Console.WriteLine("send_to_xihu202 room:" + roomContent);
                         // This overrides the room write's return value, so once the plan write has
                         // been made, a room controller failure never marks the whole send as
@@ -173,7 +173,7 @@ namespace BribeRo.Model.SelvoDor
 
                 int strLen = Encoding.Default.GetByteCount(strContent);
                 Console.WriteLine("send_to_mongoDB:" + strContent);
-                plan_count = C4g92E2yBf.updatedata(2, strContent, strLen);
+                plan_count = axBZQ_JXD_WIFI.updatedata(2, strContent, strLen);
             }
 
             if (plan_count == 1)
@@ -218,7 +218,7 @@ namespace BribeRo.Model.SelvoDor
             else
             {
                 count = Encoding.Default.GetByteCount(str_content);
-                ndata = C4g92E2yBf.updatedata(1, str_content, count);
+                ndata = axBZQ_JXD_WIFI.updatedata(1, str_content, count);
             }
 
             if (ndata != 1)
@@ -270,7 +270,7 @@ namespace BribeRo.Model.SelvoDor
             else
             {
                 count = Encoding.Default.GetByteCount(str);
-                ndata = C4g92E2yBf.updatedata(4, str, count);
+                ndata = axBZQ_JXD_WIFI.updatedata(4, str, count);
             }
 
             if (ndata != 1)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ZENRARENCommonFunction;
+using ZENRARENCommonFunction.Log;
 using BribeRo.StaticVariables;
 
 namespace BribeRo.Model.SelvoDor
@@ -21,20 +21,20 @@ namespace BribeRo.Model.SelvoDor
             bool bIsOk = false;
             int ret = 0;
             StringBuilder strGroup = new StringBuilder();
-            int nGroupCount = zRn9RsWtCQ.Groups.Length;
+            int nGroupCount = config.Groups.Length;
             // 发送数据
             string strBellPrograms = "";
 
             if (PublicVariables.BellVsrsion == 0)
             {
-                int nCount = zRn9RsWtCQ.Groups.Length;
+                int nCount = config.Groups.Length;
                 for (int i = 0; i < nCount; i++)
                 {
-                    string strItem = zRn9RsWtCQ.Groups[i].ID + "|" + zRn9RsWtCQ.Groups[i].Name + "|";
+                    string strItem = config.Groups[i].ID + "|" + config.Groups[i].Name + "|";
                     strItem = PadStringByByteLength(e, strItem, 30);
                     strGroup.Append(strItem);
-                    // odn9kScSCH is incremented once for each group sent, and only in version 0.
-                    odn9kScSCH++;
+                    // iSendIndex is incremented once for each group sent, and only in version 0.
+                    iSendIndex++;
                 }
             }
             else if (PublicVariables.BellVsrsion == 1)
@@ -42,7 +42,7 @@ namespace BribeRo.Model.SelvoDor
                 DateTime now = DateTime.Now;
                 // The header time uses unpadded month and day, for example 2024-3-5 08:07:09.
                 string strHeader = now.ToString("yyyy-M-d HH:mm:ss") + "|";
-                Group[] groups = zRn9RsWtCQ.Groups;
+                Group[] groups = config.Groups;
                 for (int i = 0; i < groups.Length; i++)
                 {
                     Group g = groups[i];
@@ -51,7 +51,7 @@ namespace BribeRo.Model.SelvoDor
                 }
                 // The header is "time|count;" and is put in front of the group entries. The count
                 // is the number of Groups.
-                strHeader = strHeader + zRn9RsWtCQ.Groups.Count().ToString() + ";";
+                strHeader = strHeader + config.Groups.Count().ToString() + ";";
                 strGroup.Insert(0, strHeader);
             }
 
@@ -85,7 +85,7 @@ namespace BribeRo.Model.SelvoDor
                     // The length passed is the byte count in the system ANSI code page, not the
                     // character count. For multibyte names the two differ.
                     int nLength = Encoding.Default.GetByteCount(strBellPrograms);
-                    ret = C4g92E2yBf.EquSend(5, strBellPrograms, nLength);
+                    ret = axBZQ_JXD_WIFI.EquSend(5, strBellPrograms, nLength);
                 }
             }
 
@@ -117,9 +117,9 @@ namespace BribeRo.Model.SelvoDor
 
             if (PublicVariables.BellVsrsion == 0)
             {
-                for (int i = 0; i < zRn9RsWtCQ.ProgramGroups.Length; i++)
+                for (int i = 0; i < config.ProgramGroups.Length; i++)
                 {
-                    string strItem = zRn9RsWtCQ.ProgramGroups[i].ID + "|" + zRn9RsWtCQ.ProgramGroups[i].Name + "|";
+                    string strItem = config.ProgramGroups[i].ID + "|" + config.ProgramGroups[i].Name + "|";
                     strItem = PadStringByByteLength(e, strItem, 30);
                     strGroup.Append(strItem);
                 }
@@ -128,7 +128,7 @@ namespace BribeRo.Model.SelvoDor
             {
                 DateTime now = DateTime.Now;
                 strHeader = now.ToString("yyyy-M-d HH:mm:ss") + "|";
-                Group[] groups = zRn9RsWtCQ.ProgramGroups;
+                Group[] groups = config.ProgramGroups;
                 for (int i = 0; i < groups.Length; i++)
                 {
                     Group g = groups[i];
@@ -165,7 +165,7 @@ namespace BribeRo.Model.SelvoDor
             else
             {
                 nLength = Encoding.Default.GetByteCount(strBellPrograms);
-                ret = C4g92E2yBf.EquSend(3, strBellPrograms, nLength);
+                ret = axBZQ_JXD_WIFI.EquSend(3, strBellPrograms, nLength);
             }
 
             if (ret == 1)

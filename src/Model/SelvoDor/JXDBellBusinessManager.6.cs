@@ -3,8 +3,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using BribeRo.Mixer;
-using BribeRo.ModelBase;
 using ZENRARENCommonFunction;
 using System.Runtime.CompilerServices;
 

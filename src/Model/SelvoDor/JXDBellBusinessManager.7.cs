@@ -7,11 +7,11 @@ using System.Timers;
 using BribeRo.DelegateModel;
 using BribeRo.Model.Common;
 using BribeRo.StaticVariables;
-using TZXCommonFunction.Log;
+using ZENRARENCommonFunction.Log;
 using System.Net.Sockets;
-using TZXCommonFunction.Common;
+using ZENRARENCommonFunction.Common;
 using AxBZQ_JXD_WIFILib;
-using TZXCommonFunction;
+using ZENRARENCommonFunction;
 using System.Windows.Forms;
 using System.Data;
 
@@ -176,7 +176,7 @@ namespace BribeRo.Model.SelvoDor
 
                 // Any exception while queuing is swallowed, so the caller is never told the
                 // message was lost.
-                WHo9vDtLLL.Add(info);
+                BellList.Add(info);
             }catch{}
         }
      
@@ -185,7 +185,7 @@ namespace BribeRo.Model.SelvoDor
         /// </summary>
         private async void RecyleSendMsg()
         {
-            Task task = new LoopTask().Start();
+            Task task = new LoopTask(this).Start();
             await task;
 
         }
@@ -200,7 +200,7 @@ namespace BribeRo.Model.SelvoDor
                 int cnt = 0;
                 try
                 {
-                    if (PublicVariables.BellVsrsion != BellVersion.SelvoDor4) return;
+                    if (PublicVariables.BellVsrsion != (int)EnumVersion.SelvoDor4) return;
                
                 
                 }
@@ -220,7 +220,7 @@ namespace BribeRo.Model.SelvoDor
             string returncode = code;
             // Only a non-default bell version gets the "5" suffix; for example, "A1" becomes
             // "A15". The default version gets the code back unchanged.
-            if (PublicVariables.BellVsrsion != default(BellVersion))
+            if (PublicVariables.BellVsrsion != (int)default(EnumVersion))
             {
                 returncode = returncode + "" + num.ToString() + "";
             }

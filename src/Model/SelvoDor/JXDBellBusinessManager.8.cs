@@ -4,12 +4,10 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AxBZQ_JXD_WIFILib;
-using BribeRo.CommonHelper;
 using BribeRo.StaticVariables;
 using BribeRo.DelegateModel;
 using BribeRo.Model.Common;
-using BribeRo.ViewModels;
-using BribeRo.Pages;
+using ZENRARENCommonFunction.Log;
 
 namespace BribeRo.Model.SelvoDor
 {
@@ -115,9 +113,9 @@ namespace BribeRo.Model.SelvoDor
                         {
                             // Only the latest main-screen message per device is kept. An entry
                             // holding null is left unchanged.
-                            if (!this.bellMainScreenInfoDict.ContainsKey(deviceNo))
+                            if (!this.SHBellMainScreenInfo.ContainsKey(deviceNo))
                             {
-                                this.bellMainScreenInfoDict.Add(deviceNo, new BellMainScreenInfoMsg()
+                                this.SHBellMainScreenInfo.Add(deviceNo, new BellMainScreenInfoMsg()
                                 {
                                     MainScreenInfo = showMessage,
                                     DeviceNo = deviceNo,
@@ -125,9 +123,9 @@ namespace BribeRo.Model.SelvoDor
                             }
                             else
                             {
-                                if (this.bellMainScreenInfoDict[deviceNo] != null)
+                                if (this.SHBellMainScreenInfo[deviceNo] != null)
                                 {
-                                    this.bellMainScreenInfoDict[deviceNo].MainScreenInfo = showMessage;
+                                    this.SHBellMainScreenInfo[deviceNo].MainScreenInfo = showMessage;
                                 }
                             }
                         }
@@ -140,7 +138,7 @@ namespace BribeRo.Model.SelvoDor
                     // from the delegate's out value.
                     if (PublicVariables.BellHasLightStrip)
                     {
-                        SendBellLightStripDevice(devicePort, deviceNo, this.lightStripDevice, BellDriverType);
+                        SendBellLightStripDevice(devicePort, deviceNo, this.axBZQ_JXD_WIFI, BellDriverType);
                     }
                 }
                 await Task.Delay(1000);

@@ -2,8 +2,8 @@ using AxBZQ_JXD_WIFILib;
 using System;
 using System.Text;
 using System.Threading.Tasks;
-using TZXCommonFunction.Common;
-using TZXCommonFunction.Log;
+using ZENRARENCommonFunction.Common;
+using ZENRARENCommonFunction.Log;
 using BribeRo.DelegateModel;
 using BribeRo.StaticVariables;
 
@@ -59,7 +59,7 @@ namespace BribeRo.Model.SelvoDor
                     // A return of 0 means the host supplied screen text. On any other return the
                     // text is skipped, but the light strip below still gets whatever musicId the
                     // host set.
-                    if (TZXBellDeviceManager.bellMainScreenDelegate(result, out musicId, out MainScreenMsg) == 0)
+                    if (ZENRARENBellDeviceManager.bellMainScreenDelegate(result, out musicId, out MainScreenMsg) == 0)
                     {
                         // A null soundMsg throws here. The enclosing catch swallows it, so neither
                         // the text nor the light strip setting goes out.
@@ -79,11 +79,11 @@ namespace BribeRo.Model.SelvoDor
                         {
                             // Keeps only the last queued message per unit. An entry stored as null
                             // stays null and is never replaced.
-                            if (dicMainScreenInfo.ContainsKey(deviceNo))
+                            if (SHBellMainScreenInfo.ContainsKey(deviceNo))
                             {
-                                if (dicMainScreenInfo[deviceNo] != null)
+                                if (SHBellMainScreenInfo[deviceNo] != null)
                                 { 
-                                    dicMainScreenInfo[deviceNo].MainScreenInfo = resultMsg;
+                                    SHBellMainScreenInfo[deviceNo].MainScreenInfo = resultMsg;
                                 }
                             }
                             else
@@ -91,7 +91,7 @@ namespace BribeRo.Model.SelvoDor
                                 BellMainScreenInfoMsg bellMainScreenInfoMsg = new BellMainScreenInfoMsg();
                                 bellMainScreenInfoMsg.DeviceNo = deviceNo;
                                 bellMainScreenInfoMsg.MainScreenInfo = resultMsg;
-                                dicMainScreenInfo.Add(deviceNo, bellMainScreenInfoMsg);
+                                SHBellMainScreenInfo.Add(deviceNo, bellMainScreenInfoMsg);
                             }
                         }
                         catch
@@ -132,7 +132,7 @@ namespace BribeRo.Model.SelvoDor
             {
                 // The key state goes in the same argument slot that Send_TextMsg fills with
                 // musicId.
-                await SendBellLightStripDevice(devicePort, deviceNo, jxd_ax_ole_bzq, roomUseState);
+                await SendBellLightStripDevice2(devicePort, deviceNo, jxd_ax_ole_bzq, roomUseState);
             }
             catch (Exception e)
             {

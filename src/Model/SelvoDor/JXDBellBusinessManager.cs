@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using ZENRARENCommonFunction.SIS;
 using BribeRo.Model;
 using AxBZQ_JXD_WIFILib;
 using ZENRARENCommonFunction.Common;
@@ -30,6 +29,19 @@ namespace BribeRo.Model.SelvoDor
 		private bool isBroken;
 		private List<Equ> allAnjubaoEquList;
 		private Config config;
+		private bool FileDownLoadStart;//业务线程运行中，数据下载可以进行
+		private bool isSendLoopStarted;
+		private bool IsSendingPackage;
+		private int PackageIndex, PackageCount, PackageType, DownloadTaskTotal, TaskTypeCount, DeviceIndex;
+		private object DownLoadDialog;
+
+		/// <summary>
+		/// 当前一次发送所用的参数；state 由控件的状态回报写入（-1 未知，0 就绪，1 忙）
+		/// </summary>
+		private int state = -1;
+		private string devicePort, deviceNo, reultMsg, soundMsg, buzhangCard, msgContent;
+		private bool isMainScreen;
+		private int roomUseState;
 
 		/// <summary>
 		/// Static, so every manager instance shares one copy; the constructor fetches it only while
@@ -39,7 +51,6 @@ namespace BribeRo.Model.SelvoDor
 		public static string m_sJsBellAuthDataStr;
 		private int iTime = 30;
 		
-		public delegate void MESSAGE_CALLBACK_IF8Config(BellMsgInfo msg, bool bIsSuccess, string sError = null);
 		public static event MESSAGE_CALLBACK_IF8Config message_callback;
 		private IF8Config ctrl_no_config;
 		
@@ -61,13 +72,13 @@ namespace BribeRo.Model.SelvoDor
 		{
             if (String.IsNullOrEmpty(m_sBellAuthDataStr))
             {
-                this.GetBellAuthData();
+                this.GetAuthenticationDataV4();
             }
             // Checked separately from the value above, so a failed fetch of one does not stop the
             // other from being tried.
             if (String.IsNullOrEmpty(m_sJsBellAuthDataStr))
             {
-                this.GetJsBellAuthData();
+                this.GetJsAuthenticationDataV4();
             }
 
 			this.isBroken = false;

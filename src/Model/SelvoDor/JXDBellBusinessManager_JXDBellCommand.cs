@@ -241,14 +241,14 @@ namespace BribeRo.Model.SelvoDor
                                 // entry is removed and the request is handled again. The
                                 // comparison is on the full command string, so a resend that
                                 // differs in any character counts as new.
-                                if (ResultMsgDic.ContainsKey(deviceID))
+                                if (dicBellMsg.ContainsKey(deviceID))
                                 {
                                     try
                                     {
                                         #region 获取上一次响铃器命令
                                         if (subItemResult.Equals("S"))//每一次命令都需要保留本次的命令
                                         {
-                                            BellResultMsg model = ResultMsgDic[deviceID];
+                                            BellResultMsg model = dicBellMsg[deviceID];
                                             // A null entry is treated as no match, and the request
                                             // is handled again.
                                             if (model != null && command.Equals(model.BellMessage))
@@ -262,12 +262,12 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 // Removing the stale entry means the handler runs
                                                 // and a fresh entry is written after the switch.
-                                                ResultMsgDic.Remove(deviceID);
+                                                dicBellMsg.Remove(deviceID);
                                             }
                                         }
                                         else
                                         {
-                                            ResultMsgDic.Remove(deviceID);
+                                            dicBellMsg.Remove(deviceID);
                                         }
 
 
@@ -634,7 +634,7 @@ namespace BribeRo.Model.SelvoDor
                                                         // message. Otherwise only the part before "<01>" is
                                                         // appended to the text, and a TTS-processed sound is
                                                         // built from it.
-                                                        if (Commons.CommonHelper.IsNullOrEmpty(clockType_52))
+                                                        if (CommonHelper.IsNullOrEmpty(clockType_52))
                                                         {
                                                             textMessage = CommandCids.CleanSuccessMsg;//"下钟成功"
                                                             soundMessage = CommandCids.CleanSuccessMsg;
@@ -664,7 +664,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                if (!Commons.CommonHelper.IsNullOrEmpty(errorMessage))
+                                                if (!CommonHelper.IsNullOrEmpty(errorMessage))
                                                 {
                                                     textMessage = CommandCids.HasGetCardMsg + errorMessage;
                                                     soundMessage = CommandCids.HasGetCardMsg + errorMessage;
@@ -759,7 +759,7 @@ namespace BribeRo.Model.SelvoDor
                                                 {
                                                     textMessage = CommandCids.SortClockUpMsg;
                                                     soundMessage = GetTTSHasString(textMessage);
-                                                    if (!Commons.CommonHelper.IsNullOrEmpty(resultErrorMessage_21))
+                                                    if (!CommonHelper.IsNullOrEmpty(resultErrorMessage_21))
                                                     {
                                                         // Extra detail from the handler goes on a new line
                                                         // after the success text, only when confirmation was
@@ -805,7 +805,7 @@ namespace BribeRo.Model.SelvoDor
                                                 {
                                                     textMessage = CommandCids.SortClockUpMsg;
                                                     soundMessage = GetTTSHasString(textMessage);
-                                                    if (!Commons.CommonHelper.IsNullOrEmpty(resultErrorMessage))
+                                                    if (!CommonHelper.IsNullOrEmpty(resultErrorMessage))
                                                     {
                                                         textMessage += "\r" + resultErrorMessage;
                                                     }
@@ -843,7 +843,7 @@ namespace BribeRo.Model.SelvoDor
                                                 {
                                                     textMessage = CommandCids.SortClockUpMsg;
                                                     soundMessage = GetTTSHasString(textMessage);
-                                                    if (!Commons.CommonHelper.IsNullOrEmpty(resultErrorMessage_35))
+                                                    if (!CommonHelper.IsNullOrEmpty(resultErrorMessage_35))
                                                     {
                                                         textMessage += "\r" + resultErrorMessage_35;
                                                     }
@@ -1111,7 +1111,7 @@ namespace BribeRo.Model.SelvoDor
 
                                             if (rowReplayResult == 0)
                                             {
-                                                if (Commons.CommonHelper.IsNullOrEmpty(outClockType))
+                                                if (CommonHelper.IsNullOrEmpty(outClockType))
                                                 {
                                                     textMessage = CommandCids.FoodLaiNaoMsg;
                                                 }
@@ -1123,7 +1123,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                if (!Commons.CommonHelper.IsNullOrEmpty(errorMsg))
+                                                if (!CommonHelper.IsNullOrEmpty(errorMsg))
                                                 {
                                                     textMessage = CommandCids.Imuvuyo + errorMsg;
                                                 }
@@ -1558,25 +1558,25 @@ namespace BribeRo.Model.SelvoDor
                                     // rows included. The cache therefore holds one entry per
                                     // device ID, and that entry reflects the last such row of the
                                     // last message from that device, not each command separately.
-                                    if (!ResultMsgDic.ContainsKey(deviceID))
+                                    if (!dicBellMsg.ContainsKey(deviceID))
                                     {
                                         BellResultMsg model = new BellResultMsg();
                                         model.BellMessage = command;
                                         model.UpdateMainScreen = UpdateMainScreenStatus;
                                         model.ReslutSoundMessage = soundMessage;
                                         model.ReslutTextMessage = textMessage;
-                                        ResultMsgDic.Add(deviceID, model);
+                                        dicBellMsg.Add(deviceID, model);
                                     }
                                     else
                                     {
-                                        if (ResultMsgDic[deviceID] == null)
+                                        if (dicBellMsg[deviceID] == null)
                                         {
-                                            ResultMsgDic.Add(deviceID, new BellResultMsg() { BellMessage = command });
+                                            dicBellMsg.Add(deviceID, new BellResultMsg() { BellMessage = command });
                                         }
-                                        ResultMsgDic[deviceID].BellMessage = command;
-                                        ResultMsgDic[deviceID].UpdateMainScreen = UpdateMainScreenStatus;
-                                        ResultMsgDic[deviceID].ReslutSoundMessage = soundMessage;
-                                        ResultMsgDic[deviceID].ReslutTextMessage = textMessage;
+                                        dicBellMsg[deviceID].BellMessage = command;
+                                        dicBellMsg[deviceID].UpdateMainScreen = UpdateMainScreenStatus;
+                                        dicBellMsg[deviceID].ReslutSoundMessage = soundMessage;
+                                        dicBellMsg[deviceID].ReslutTextMessage = textMessage;
                                     }
 
                                 }
@@ -1589,7 +1589,7 @@ namespace BribeRo.Model.SelvoDor
                             #endregion
                             // Any row that ends with empty text gets the generic acknowledgement,
                             // so the reply sent at the end of the loop always carries text.
-                            if (Commons.CommonHelper.IsNullOrEmpty(textMessage))
+                            if (CommonHelper.IsNullOrEmpty(textMessage))
                             {
                                 textMessage = CommandCids.HasRecivedCommandMsg;
                             }
