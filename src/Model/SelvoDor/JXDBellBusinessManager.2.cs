@@ -284,13 +284,13 @@ namespace BribeRo.Model.SelvoDor
             await Task.Run(() =>
             {
                 System.Net.IPAddress ip;
-                if (!System.Net.IPAddress.TryParse(this.devicePort, out ip))   //获取IP地址
+                if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
                 {
-                    this.axBZQ_JXD_WIFI.SetIP(this.devicePort);
+                    this.axBZQ_JXD_WIFI.SetIP(devicePort);
                 }
                 else //否则获取串口号
                 {
-                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(this.devicePort));
+                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(devicePort));
                 }
                 this.state = -1;
                 this.axBZQ_JXD_WIFI.getState();
@@ -302,27 +302,27 @@ namespace BribeRo.Model.SelvoDor
                 {
                     // When both messages are non-null, SetContext is called twice and soundMsg is
                     // sent last.
-                    if (this.reultMsg != null)
+                    if (reultMsg != null)
                     {
-                        this.axBZQ_JXD_WIFI.SetContext(this.reultMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(reultMsg);
                     }
-                    if (this.soundMsg != null)
+                    if (soundMsg != null)
                     {
-                        this.axBZQ_JXD_WIFI.SetContext(this.soundMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(soundMsg);
                     }
                     // The card check comes after the text updates, so texts are sent even when the
                     // account record is shown.
                     if (!string.IsNullOrEmpty(buzhangCard))  //是否是查看步账信息
                     {
-                        this.axBZQ_JXD_WIFI.SetBuzhang(this.buzhangCard);
+                        this.axBZQ_JXD_WIFI.SetBuzhang(buzhangCard);
                         return;
                     }
                     else
                     {
                         //红色并闪
-                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 3, 0, 90);
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 3, 0, 90);
                         // soundMsg is passed here even when it is null.
-                        this.axBZQ_JXD_WIFI.SetSpeech(this.soundMsg, 5, 1);
+                        this.axBZQ_JXD_WIFI.SetSpeech(soundMsg, 5, 1);
                     }
 
                 }
@@ -634,7 +634,7 @@ namespace BribeRo.Model.SelvoDor
                 await Task.Run(() =>
                 {
                 //这里不需要进行轮训，只要门牌编号等于房间编号就可以了
-                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
+                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 0, 0, 0, 0);
                 });
             }
             catch (Exception)

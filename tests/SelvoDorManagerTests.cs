@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using AxBZQ_JXD_WIFILib;
+using BribeRo.DelegateModel;
+using BribeRo.Model.SelvoDor;
+using BribeRo.SelvoDorDevice;
+using BribeRo.StaticVariables;
+using Xunit;
+
+namespace BribeRo.Tests
+{
+    public class SelvoDorManagerTests : BellTestBase
+    {
+        private readonly List<return_state> reports = new List<return_state>();
+        private readonly JXDBellBusinessManager.MESSAGE_CALLBACK_IF8Config onReport;
+        private readonly AxBZQ_JXD_WIFI control;
+        private readonly JXDBellBusinessManager manager;
+
+        public SelvoDorManagerTests()
+        {
+            // Made here, after the base class has kept the control from installing the WinForms context.
+            control = new AxBZQ_JXD_WIFI();
+            onReport = r => { lock (reports) reports.Add(r); };
+            JXDBellBusinessManager.message_callback += onReport;
+            manager = Join(control);
+        }
+
+        public override void Dispose()
+        {
+            JXDBellBusinessManager.message_callback -= onReport;
+            manager.Stop();
+            ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_MelbeTo;
+            base.Dispose();
+        }
+
+        private return_state[] Reports()
+        {
+            lock (reports) return reports.ToArray();
+        }
+
+        private static Equs TwoDevices()
+        {
+            Equs equs = new Equs();
+            equs.EquList.Add(new Equ { DeviceIP = "127.0.0.1", m_nEquNo = 1, m_nEquPort = 6000 });
+            equs.EquList.Add(new Equ { DeviceIP = "127.0.0.1", m_nEquNo = 2, m_nEquPort = 6000 });
+            return equs;
+        }
+
+        [Fact]
+        public void SelvoDorTextAndSoundWithoutAControlReturnFalse()
+        {
+            ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor;
+
+            Assert.False(ZENRARENBellDeviceManager.SendTextMsg("127.0.0.1", 1, "<NO_AUDIO>"));
+            Assert.False(ZENRARENBellDeviceManager.SendSoundMsg("127.0.0.1", 1, "close"));
+        }
+
+        [Fact]
+        public void SelvoDorUpdateReportsAMissingSettingsPartElseStartsTheWorker()
+        {
+            ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor;
+
+            ZENRARENBellDeviceManager.UpdateInfoToDevice(new Equs());
+            Equs equs = TwoDevices();
+            equs.TaskList.bIF8DLService = true;
+            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
+            equs.Config.IF8DlService = new List<MainGroup>();
+            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
+            // The worker now runs, so a second start is refused.
+            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
+
+            return_state[] states = Reports();
+            Assert.Equal(new[] { Config_Command_Type.IF8Info, Config_Command_Type.IF8DLService, Config_Command_Type.IF8Info }, states.Select(s => s.Config_Command).ToArray());
+            Assert.All(states, s => Assert.Equal(return_Type.DataWrong, s.Reply_Code));
+            Assert.Contains("<IF8DlService>", states[1].Reply_Info);
+            Assert.EndsWith("门口机业务处理线程已经启动", states[2].Reply_Info);
+            Assert.All(equs.EquList, e => Assert.Equal(ZENRARENBellDeviceManager.CurrentBellPort, e.m_nEquPort));
+        }
+
+        [Fact]
+        public async Task QueuedDownloadSendsTheFlaggedSettingsDeviceByDevice()
+        {
+            PublicVariables.BellVsrsion = 1;
+            Equs equs = TwoDevices();
+            equs.TaskList.bIF8DLParam = equs.TaskList.bIF8DLMoShiSub = equs.TaskList.bIF8DLShangPinSub = equs.TaskList.bIF8DLJiShiType = equs.TaskList.bIF8DLRoomName = true;
+            List<MainGroup> groups = new List<MainGroup> { new MainGroup { ID = "1", Name = "足浴", SubGroups = new List<Group> { new Group { ID = "11", Name = "60分钟" } } } };
+            equs.Config.IF8DlMoshis = equs.Config.IF8DlShangPins = equs.Config.IF8DlJiShiType = equs.Config.IF8DlRoomName = groups;
+            equs.Config.Groups = new[] { new Group { ID = "5", Name = "加水" } };
+            equs.IF8Config.Welcome = "欢迎";
+
+            Assert.True(manager.Start(equs, control));
+            manager.DeviceDataDownloadByQueue();
+            await WaitUntilAsync(() => Reports().Any(r => r.Reply_Code == return_Type.EndConfig));
+
+            Assert.Contains(Reports(), r => r.Reply_Code == return_Type.StartConfig && r.Reply_Info.EndsWith("设备数量：2，任务总数：9"));
+            Assert.Equal(2, Reports().Count(r => r.Config_Command == Config_Command_Type.IF8DLParam && r.Reply_Code == return_Type.Success));
+            Assert.Equal(2, Reports().Count(r => r.Config_Command == Config_Command_Type.IF8DLRoomName && r.Reply_Code == return_Type.Info));
+            // Parameters, mode and goods sub-groups, service groups and room names, for each device.
+            foreach (string no in new[] { "01", "02" })
+            {
+                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(0,6000:" + no) && s.Contains("欢迎"));
+                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(1,6000:" + no) && s.Contains("11|60分钟|"));
+                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(4,6000:" + no) && s.Contains("11|60分钟|"));
+                Assert.Contains(control.Sent, s => s.StartsWith("EquSend(5,127.0.0.1|" + no.TrimStart('0') + "|") && s.Contains("5|加水|"));
+                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(2,6000:" + no + ":00:1*足浴%"));
+            }
+            Assert.True(PublicVariables.HasDownloadCompleted);
+        }
+
+        [Fact]
+        public void StoppedWorkerDownloadsNothing()
+        {
+            Equs equs = TwoDevices();
+            equs.TaskList.bIF8DLParam = true;
+            Assert.True(manager.Start(equs, control));
+            manager.Stop();
+
+            manager.DeviceDataDownloadByQueue();
+            WaitUntil(() => Reports().Any(r => r.Reply_Code == return_Type.Info));
+
+            Assert.DoesNotContain(control.Sent, s => s.StartsWith("updatedata("));
+            Assert.DoesNotContain(Reports(), r => r.Reply_Code == return_Type.EndConfig);
+        }
+
+        [Fact]
+        public void SelvoDorDeviceStateFollowsItsLastHeartbeat()
+        {
+            ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor;
+            Dictionary<string, DateTime> online = SelvoDorBellManager.Instance.OnlineDevicesDic;
+            online["201"] = DateTime.Now;
+            online["202"] = DateTime.Now.AddDays(-3);
+
+            Assert.True(ZENRARENBellDeviceManager.UpdateBellDeviceState("200", 200));
+            Assert.True(ZENRARENBellDeviceManager.UpdateBellDeviceState("201", 201));
+            Assert.False(ZENRARENBellDeviceManager.UpdateBellDeviceState("202", 202));
+        }
+
+        [Fact]
+        public void PublicSendsReachTheControl()
+        {
+            manager.SendJXDMessage("101", "欢迎");
+            WaitForCall(control, "SetPacket(");
+            manager.SendDataToJXDDevice("101", 3, "数据");
+            WaitForCall(control, "SetData(");
+            manager.RestBellDeviceMsg("102");
+            WaitForCall(control, "SetRoomLight(102,");
+            manager.SendMsgToBellDevice("6000", "103", control, "请稍候", "", "");
+            WaitForCall(control, "SetContext(");
+            manager.SendMainScreenMsgToBellDevice("6000", "104", control, "主屏", "播报", "");
+            WaitForCall(control, "SetSpeech(");
+            manager.SendBellLightStripDevice("6000", "105", control, 2);
+            WaitForCall(control, "SetRoomAlarm(");
+            manager.SendKeyboardMsg("6000", "106", control, 1);
+            WaitForCall(control, "SetRoomLight(106,");
+
+            Assert.Equal(new[]
+            {
+                "SetPacket(101,欢迎)", "SetData(101,3,数据)", "SetRoomLight(102,0,0,0,0,0)",
+                "SetComPort(6000)", "SetRoomLight(103,0,0,0,0,0)", "SetContext(请稍候)",
+                "SetComPort(6000)", "SetContext(主屏)", "SetContext(播报)", "SetRoomLight(104,1,0,3,0,90)", "SetSpeech(播报)",
+                "SetComPort(6000)", "SetRoomLight(105,1,0,0,0,3600)", "SetRoomAlarm(0,0,100)",
+                "SetComPort(6000)", "SetRoomLight(106,0,3,0,0,10)"
+            }, control.Sent);
+        }
+
+        [Fact]
+        public async Task MainScreenTextIsQueuedAndSentByTheQueueSender()
+        {
+            PublicVariables.BellVsrsion = 1;
+            ZENRARENBellDeviceManager.SetJXDBellMsgMode(false);
+            ZENRARENBellDeviceManager.SetBellMainScreenDelegate((BellDeviceOpenRoomResult r, out int state, out string text) => { state = 0; text = "主屏" + r.bellDeviceInfo.strDeviceID; return 0; });
+
+            await manager.Send_TextMsg("6000", "101", control, "", "播报", "", true);
+
+            Assert.Equal("senddata(START6000Send(101,主屏101)", WaitForCall(control, "senddata("));
+        }
+
+        [Fact]
+        public void QueuedMessagesAreDroppedInDbModeAndSentInDirectMode()
+        {
+            ZENRARENBellDeviceManager.SetJXDBellMsgMode(true);
+            manager.AddBellMsgTask("数据库模式", 15);
+            ZENRARENBellDeviceManager.SetJXDBellMsgMode(false);
+            manager.AddBellMsgTask("直连模式", 12);
+
+            Assert.Equal("senddata(直连模式)", WaitForCall(control, "senddata("));
+        }
+
+        [Fact]
+        public void MessagesDownloadsAndResetsGoToTheirHandlers()
+        {
+            var calls = new List<string>();
+            ZENRARENBellDeviceManager.SetBellMessageDelegate((no, text) => { lock (calls) calls.Add("message " + no + " " + text); return 0; });
+            ZENRARENBellDeviceManager.SetDownloadDataBellDelegate((no, type, text) => { lock (calls) calls.Add("download " + no + " " + type + " " + text); return 0; });
+            ZENRARENBellDeviceManager.SetBellResetMsgDelegate(no => { lock (calls) calls.Add("reset " + no); return 0; });
+
+            manager.SendMessage("101", "请到前台");
+            manager.PushBellMsgT("102", 2, "music/welcome.mp3");
+            manager.PushBellResetMsg("103");
+            WaitUntil(() => { lock (calls) return calls.Count == 3; });
+
+            Assert.Equal(new[] { "download 102 2 .mp3", "message 101 请到前台", "reset 103" }, calls.OrderBy(c => c));
+        }
+
+        [Fact]
+        public void EquipmentCheckSendsToEveryDevice()
+        {
+            Assert.True(manager.Start(TwoDevices(), control));
+
+            manager.StartEquipmentCheck();
+            WaitUntil(() => control.Sent.Count(s => s.StartsWith("SetPacket(")) == 2);
+
+            Assert.Equal(new[] { "SetPacket(1,)", "SetPacket(2,)" }, control.Sent.Where(s => s.StartsWith("SetPacket(")));
+        }
+    }
+}
