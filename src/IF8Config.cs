@@ -1,7 +1,7 @@
 namespace BribeRo
 {
     /// <summary>
-    /// This class is a plain settings holder. Every member is a read-write property over its own
+    /// This class is a plain settings holder. Every setting is a read-write property over its own
     /// private field, with no validation, no change notification and no link between switches. Any
     /// rule that ties two settings together has to live in the code that reads or writes them.
     /// </summary>

@@ -840,7 +840,7 @@ namespace BribeRo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static bool UpdateInfoToDevice(Equs equs)
         {
-            // This flag is the method's result and its starting value is false.
+            // This flag is the method's result: false until one vendor has taken the update.
             bool flag = false;
             try
             {
@@ -862,6 +862,7 @@ namespace BribeRo
                         // Start is called only after the port loop finishes, so no device is sent
                         // while it still carries an old port.
                         equs.Start();
+                        flag = true;
                         break;
                     case ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor:
                         // For this vendor each device carries CurrentBellPort. That value stays 0
@@ -873,6 +874,7 @@ namespace BribeRo
                         // The whole collection is passed on after every device has been stamped
                         // with the port.
                         SelvoDorBellManager.Instance.UpdateInfoToJXDBellDevice(equs);
+                        flag = true;
                         break;
                     // A vendor value matching neither case sends nothing.
                     default:

@@ -170,7 +170,7 @@ namespace BribeRo.Tests
             equs.TaskList.bIF8DLWelcom = true;
             equs.IF8Config.Welcome = "欢迎光临";
 
-            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
+            Assert.True(ZENRARENBellDeviceManager.UpdateInfoToDevice(equs));
 
             Assert.All(equs.EquList, e => Assert.Equal((uint)Port, e.m_nEquPort));
             Assert.Equal(new[] { "1:欢迎光临", "2:欢迎光临" },

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ZENRARENCommonFunction;
 using System.Runtime.CompilerServices;
 
 namespace BribeRo.Model.SelvoDor

@@ -11,7 +11,6 @@ using ZENRARENCommonFunction.Log;
 using System.Net.Sockets;
 using ZENRARENCommonFunction.Common;
 using AxBZQ_JXD_WIFILib;
-using ZENRARENCommonFunction;
 using System.Windows.Forms;
 using System.Data;
 
