@@ -50,13 +50,14 @@ namespace BribeRo
             {
                 return;
             }
+            string strWelcome = IF8Config.Welcome;
+            int nContentLen = StringLengthHelper.Get_CalcStringLength(strWelcome);
+            IntPtr pContent = Marshal.StringToCoTaskMemAnsi(strWelcome);
             foreach (Equ equ in EquList)
             {
-                string strWelcome = IF8Config.Welcome;
-                IntPtr pContent = Marshal.StringToCoTaskMemAnsi(strWelcome);
-                MelbeTo_API.SendFXTTextMsg(equ.DeviceIP, equ.m_nEquPort, equ.m_nEquNo, pContent, StringLengthHelper.Get_CalcStringLength(strWelcome));
-                Marshal.FreeCoTaskMem(pContent);
+                MelbeTo_API.SendFXTTextMsg(equ.DeviceIP, equ.m_nEquPort, equ.m_nEquNo, pContent, nContentLen);
             }
+            Marshal.FreeCoTaskMem(pContent);
         }
     }
 
