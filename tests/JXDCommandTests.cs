@@ -49,7 +49,7 @@ namespace BribeRo.Tests
                 result = "";
                 return 0;
             });
-            Assert.Equal("0", Reply("06;C=5;"));
+            Assert.Equal("0", Reply("06;{12044}:5;"));
             Assert.Equal("5", room.strKeRenCardID);
             Assert.Equal("101", room.bellDeviceInfo.strDeviceID);
         }
@@ -65,13 +65,13 @@ namespace BribeRo.Tests
                 return 0;
             });
             string msgStr;
-            AxBZQ_JXD_WIFI control = Send(Head + "02;K=88;C=5;", out msgStr);
+            AxBZQ_JXD_WIFI control = Send(Head + "02;{12160}:88;{12044}:5;", out msgStr);
             Assert.Equal("SetBuzhang(88)", WaitForCall(control, ContextCall, "SetBuzhang("));
             Assert.Equal(new[] { "SetComPort(6000)", "SetBuzhang(88)" }, control.Sent);
             Assert.Equal("88", checkout.strBuZhangNumber);
             Assert.Equal("5", checkout.strKeRenCardID);
 
-            Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("02;C=5;"));
+            Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("02;{12044}:5;"));
         }
 
         [Fact]
@@ -101,8 +101,8 @@ namespace BribeRo.Tests
                 calls.Add(r.strJiShiNumber + "|" + oldRoom + "|" + newRoom + "|" + guestCard);
                 return 0;
             });
-            Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("09;J=7;R=305;C=5;"));
-            Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("13;J=7;R=306;C=5;"));
+            Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("09;{12088}:7;R=305;{12044}:5;"));
+            Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("13;{12088}:7;R=306;{12044}:5;"));
             Assert.Equal(new[] { "7|305||5", "|306||5" }, calls);
         }
 
@@ -130,16 +130,16 @@ namespace BribeRo.Tests
                 return 0;
             });
 
-            Assert.Equal(CommandCids.FoodLaidGuiMsg, Reply("50;J=7;C=5;M=3;O=2;"));
-            Assert.Equal(CommandCids.AddAManClockSuccess, Reply("51;J=7;A=2;"));
+            Assert.Equal(CommandCids.FoodLaidGuiMsg, Reply("50;{12088}:7;{12044}:5;{12190}:3;O=2;"));
+            Assert.Equal(CommandCids.AddAManClockSuccess, Reply("51;{12088}:7;A=2;"));
             string msgStr;
-            AxBZQ_JXD_WIFI control = Send(Head + "11;J=7;", out msgStr);
+            AxBZQ_JXD_WIFI control = Send(Head + "11;{12088}:7;", out msgStr);
             string temporary = CommandCids.FoodLaiNaoMsg + "30分钟\r8号";
             Assert.Equal(temporary, ReplyOf(control));
             Assert.Contains("SetSpeech(" + temporary + ")", control.Sent);
             // Clock off speaks the technician named in the clock text, and the main screen of the
             // device the handler names shows the bell message.
-            control = Send(Head + "52;J=7;C=5;T=请到前台;", out msgStr);
+            control = Send(Head + "52;{12088}:7;{12044}:5;{12226}:请到前台;", out msgStr);
             WaitUntil(() => control.Sent.Contains(ContextCall + CommandCids.CleanSuccessMsg + "张三)") && control.Sent.Contains("SetRoomLight(202,1,0,3,0,90)"));
             Assert.Contains(ContextCall + "请到前台)", control.Sent);
 
@@ -167,12 +167,12 @@ namespace BribeRo.Tests
                 return 0;
             });
 
-            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("15;M=3;F=2;Y=1;XF=1;"));
-            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("27;J=7;"));
-            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("35;J=7;"));
+            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("15;{12190}:3;F=2;Y=1;XF=1;"));
+            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("27;{12088}:7;"));
+            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("35;{12088}:7;"));
             confirm = true;
             string msgStr;
-            AxBZQ_JXD_WIFI control = Send(Head + "21;J=7;", out msgStr);
+            AxBZQ_JXD_WIFI control = Send(Head + "21;{12088}:7;", out msgStr);
             Assert.Equal(CommandCids.SortClockUpMsg, ReplyOf(control));
             Assert.Contains("SetSpeech(" + CommandCids.SortClockUpMsg + ")", control.Sent);
 
@@ -202,7 +202,7 @@ namespace BribeRo.Tests
             });
 
             PublicVariables.BellVsrsion = 0;
-            Assert.Equal(CommandCids.BuZhangDefaultMsg, Reply("08;CNTs=2;GID=11;CNTs=3;GID=12;CNTs=4;C=5;"));
+            Assert.Equal(CommandCids.BuZhangDefaultMsg, Reply("08;CNTs=2;GID=11;CNTs=3;GID=12;CNTs=4;{12044}:5;"));
             Assert.Equal(new[] { "11x3", "12x4" }, order.GoodsInfos.Select(g => g.nGoodsID + "x" + g.nGoodsCount));
             Assert.Equal("5", order.strKeRenCardID);
             Assert.Equal("商品数量错误", Reply("08;CNTs=0;"));
@@ -227,9 +227,9 @@ namespace BribeRo.Tests
             AxBZQ_JXD_WIFI control = Send(Head + "16;R=9;", out msgStr);
             Assert.Equal(CommandCids.ChangeTechniciansumMsg, ReplyOf(control));
             Assert.Contains("SetSpeech(" + CommandCids.ChangeTechniciansumMsg + ")", control.Sent);
-            Assert.Equal(CommandCids.ChangeTechniciansumMsg, Reply("16;J=7;R=9;N=12;"));
+            Assert.Equal(CommandCids.ChangeTechniciansumMsg, Reply("16;{12088}:7;R=9;N=12;"));
             // Swapping a technician for the same one succeeds without asking the handler.
-            Assert.Equal(CommandCids.ChangeTechniciansumMsg, Reply("16;J=7;R=9;N=9;"));
+            Assert.Equal(CommandCids.ChangeTechniciansumMsg, Reply("16;{12088}:7;R=9;N=9;"));
             Assert.Equal(2, changes.Count);
             Assert.Equal(new[] { "9", "", "" }, new[] { changes[0].strTechnicianStaffCardID, changes[0].strOutTechnicianStaffCardID, changes[0].strInTechnicianStaffCardID });
             Assert.Equal(new[] { "9", "12" }, new[] { changes[1].strOutTechnicianStaffCardID, changes[1].strInTechnicianStaffCardID });
@@ -240,7 +240,7 @@ namespace BribeRo.Tests
                 back = r;
                 return 0;
             });
-            Assert.Equal(CommandCids.ReturnTheHomeMsg, Reply("40;R=9;C=5;"));
+            Assert.Equal(CommandCids.ReturnTheHomeMsg, Reply("40;R=9;{12044}:5;"));
             Assert.Equal(new[] { "9", "5" }, new[] { back.strJiShiNumber, back.strKeRenCardID });
 
             ChangeModeResult mode = null;
@@ -249,7 +249,7 @@ namespace BribeRo.Tests
                 mode = r;
                 return 0;
             });
-            Assert.Equal(CommandCids.FoodLaiNaoMsg, Reply("53;J=7;M=4;C=5;"));
+            Assert.Equal(CommandCids.FoodLaiNaoMsg, Reply("53;{12088}:7;{12190}:4;{12044}:5;"));
             Assert.Equal(new[] { "4", "7", "5" }, new[] { mode.strNewModelNo, mode.strJishiCardID, mode.strKeRenCardID });
         }
 
@@ -302,7 +302,7 @@ namespace BribeRo.Tests
                 return 0;
             });
 
-            foreach (string row in new[] { "25;J=7;C=5;", "26;C=5;", "88;J=7;", "85;J=7;", "59;C=5;", "55;CCN=8001;PCN=123;", "56;C=5;" })
+            foreach (string row in new[] { "25;{12088}:7;{12044}:5;", "26;{12044}:5;", "88;{12088}:7;", "85;{12088}:7;", "59;{12044}:5;", "55;CCN=8001;PCN=123;", "56;{12044}:5;" })
             {
                 Assert.Equal(CommandCids.Maladroit, Reply(row));
             }
@@ -310,7 +310,7 @@ namespace BribeRo.Tests
 
             // An empty reservation list counts as a failed query.
             reservations.Clear();
-            Assert.Equal(CommandCids.FoodldouLedouMsg, Reply("59;C=5;"));
+            Assert.Equal(CommandCids.FoodldouLedouMsg, Reply("59;{12044}:5;"));
         }
 
         [Fact]
@@ -329,7 +329,7 @@ namespace BribeRo.Tests
 
             string msgStr;
             var devices = new Dictionary<string, DateTime>();
-            AxBZQ_JXD_WIFI control = Send(Head + "63;M=205;", out msgStr, devices);
+            AxBZQ_JXD_WIFI control = Send(Head + "63;{12190}:205;", out msgStr, devices);
             Assert.Equal(CommandCids.HasRecivedCommandMsgSmall, ReplyOf(control));
             Assert.InRange(devices["205"], DateTime.Now.AddHours(-1).AddMinutes(-1), DateTime.Now.AddHours(-1));
             Assert.InRange(devices["101"], DateTime.Now.AddMinutes(-1), DateTime.Now);
@@ -343,7 +343,7 @@ namespace BribeRo.Tests
                 result = "";
                 return 0;
             });
-            control = Send(Head + "67;C=5;", out msgStr);
+            control = Send(Head + "67;{12044}:5;", out msgStr);
             Assert.Equal(CommandCids.HasRecivedCommandMsgSmall, ReplyOf(control));
             Assert.Contains("SetSpeech(" + CommandCids.HasRecivedCommandMsgSmall + ")", control.Sent);
             Assert.Equal("5", door.strKeRenCardID);
@@ -414,7 +414,7 @@ namespace BribeRo.Tests
             Assert.Equal(1, calls);
 
             // Any other raw command from the device is handled again.
-            Assert.Equal(CommandCids.HasRecivedCommandMsg, NextReply(manager, control, command + "C=5;"));
+            Assert.Equal(CommandCids.HasRecivedCommandMsg, NextReply(manager, control, command + "{12044}:5;"));
             Assert.Equal(2, calls);
         }
 

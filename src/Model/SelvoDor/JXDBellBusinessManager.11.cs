@@ -85,7 +85,7 @@ namespace BribeRo.Model.SelvoDor
 			// swallowed here instead.
 			try
 			{
-				await CheckEquipmentAsync();
+				await SendToAllEquipmentAsync();
 			}
 			catch
 			{

@@ -142,7 +142,7 @@ namespace BribeRo.Model.SelvoDor
                             // method.
                             return;
                         }
-                        if (DownloadDeviceParam(equ.DeviceIP, ctrl_no_config, equ))
+                        if (send_to_xihu202(equ.DeviceIP, ctrl_no_config, equ))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}参数下载成功。", downloadIngMessage, equ.m_nEquNo);
@@ -185,8 +185,8 @@ namespace BribeRo.Model.SelvoDor
                         IsSendingPackage = true;
                         // The last argument is passed as false, the same value used for the goods
                         // sub-category data below.
-                        string modeData = GetDownloadData(equ, config.IF8DlMoshis, false);
-                        if (DownloadModelSub(equ, modeData))
+                        string modeData = AddGroupOfRingTask(equ, config.IF8DlMoshis, false);
+                        if (send_to_xihu101(equ, modeData))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}模式小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.m_nEquNo, PackageIndex, PackageCount, taskcount, TaskTotalCount);
@@ -216,8 +216,8 @@ namespace BribeRo.Model.SelvoDor
                         PackageCount = 1;
                         PackageType = 0;
                         IsSendingPackage = true;
-                        string shangPinData = GetDownloadData(equ, config.IF8DlShangPins, false);
-                        if (DownloadShangPinSub(equ, shangPinData))
+                        string shangPinData = AddGroupOfRingTask(equ, config.IF8DlShangPins, false);
+                        if (send_to_xihu102(equ, shangPinData))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}商品小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.m_nEquNo, PackageIndex, PackageCount, taskcount, TaskTotalCount);
@@ -252,7 +252,7 @@ namespace BribeRo.Model.SelvoDor
                         {
                             break;
                         }
-                        if (DownloadServiceType(equ))
+                        if (UPLoadDataToDB(equ))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}服务类别下载成功（{2}/{3}）。", downloadIngMessage, equ.m_nEquNo, taskcount, TaskTotalCount);
@@ -280,7 +280,7 @@ namespace BribeRo.Model.SelvoDor
                         // use 0. The type is echoed in the success message.
                         PackageType = 1;
                         IsSendingPackage = true;
-                        if (DownloadRoomName(equ))
+                        if (send_to_mongoDB(equ, config.IF8DlRoomName))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}房间名称下载成功，类型{2}（{3}/{4}）。", downloadIngMessage, equ.m_nEquNo, PackageType, taskcount, TaskTotalCount);

@@ -25,15 +25,10 @@ namespace BribeRo.Model.SelvoDor
         private const string StateMessageHead = "State=";
 
         /// <summary>
-        /// 命令行中每种字段的标识，字段写作 标识+值，例如 K=1001
+        /// 命令行中其余字段的标识，字段写作 标识+值，例如 GID=12；卡号、钟种与门铃消息由 ParseKeys/GetKeyValue 按名称读取
         /// </summary>
         private static readonly Dictionary<KeyType, string> KeyIdentifiers = new Dictionary<KeyType, string>
         {
-            { KeyType.GuestKey, "C=" },
-            { KeyType.ServerKey, "J=" },
-            { KeyType.MinisterKey, "K=" },
-            { KeyType.TechnicianKey, "M=" },
-            { KeyType.DeviceKey, "T=" },
             { KeyType.ChangeRoom, "R=" },
             { KeyType.ReplaceService, "N=" },
             { KeyType.OperationClockType, "O=" },
@@ -94,18 +89,6 @@ namespace BribeRo.Model.SelvoDor
             string identifier = KeyIdentifiers[keyType];
             string field = fields.FirstOrDefault(p => p.StartsWith(identifier));
             return field == null ? "" : field.Substring(identifier.Length);
-        }
-
-        /// <summary>
-        /// 读取客人卡、技师卡、楼层长卡、钟种与门铃消息
-        /// </summary>
-        private void ParsingCommandByIdentifier(string[] fields, out string guestKey, out string serverKey, out string ministerKey, out string technicianKey, out string deviceKey)
-        {
-            guestKey = this.SearchInstruction(fields, KeyType.GuestKey);
-            serverKey = this.SearchInstruction(fields, KeyType.ServerKey);
-            ministerKey = this.SearchInstruction(fields, KeyType.MinisterKey);
-            technicianKey = this.SearchInstruction(fields, KeyType.TechnicianKey);
-            deviceKey = this.SearchInstruction(fields, KeyType.DeviceKey);
         }
 
         private bool IsKeyName(string name, string key)
@@ -217,52 +200,9 @@ namespace BribeRo.Model.SelvoDor
             }
             return false;
         }
-
-        /// <summary>
-        /// 检查设备：向每台设备发送一次
-        /// </summary>
-        private Task CheckEquipmentAsync()
-        {
-            return this.SendToAllEquipmentAsync();
-        }
         #endregion
 
         #region 数据下载
-        private bool DownloadDeviceParam(string deviceIP, IF8Config param, Equ equ)
-        {
-            return this.send_to_xihu202(deviceIP, param, equ);
-        }
-
-        private string GetDownloadData(Equ equ, List<MainGroup> groups, bool updateMode)
-        {
-            return this.AddGroupOfRingTask(equ, groups, updateMode);
-        }
-
-        private bool DownloadModelSub(Equ equ, string data)
-        {
-            return this.send_to_xihu101(equ, data);
-        }
-
-        private bool DownloadShangPinSub(Equ equ, string data)
-        {
-            return this.send_to_xihu102(equ, data);
-        }
-
-        private bool DownloadServiceType(Equ equ)
-        {
-            return this.UPLoadDataToDB(equ);
-        }
-
-        private bool DownloadRoomName(Equ equ)
-        {
-            return this.send_to_mongoDB(equ, this.config.IF8DlRoomName);
-        }
-
-        private string FormatString(Equ equ, string data, int nLength)
-        {
-            return this.PadStringByByteLength(equ, data, nLength);
-        }
-
         /// <summary>
         /// 下载结束：不再处于发送数据包状态
         /// </summary>

@@ -148,7 +148,7 @@ namespace BribeRo.Model.SelvoDor
                     // Trim returns a new string and its result is discarded here, so this call
                     // leaves str_content_run_time unchanged.
                     str_content_run_time.Trim();
-                    str_content_run_time = FormatString(opt, str_content_run_time, 30);
+                    str_content_run_time = PadStringByByteLength(opt, str_content_run_time, 30);
                     sbContent.Append(str_content_run_time);
                 }
 

@@ -113,7 +113,7 @@ namespace BribeRo.Model.SelvoDor
                 string[] commandArray = commondValue.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 // Parsing runs before the empty check, so with an empty payload it receives an
                 // empty array.
-                ParsingCommandByIdentifier(commandArray, out kerenCardId,out jishiCardID,out bzCardID,out modelNo, out bellMsg);
+                ParseKeys(commandArray, out kerenCardId,out jishiCardID,out bzCardID,out modelNo, out bellMsg);
                 // An empty payload still gets a reply, with empty text, empty sound and no card
                 // ID.
                 if (commandArray == null || commandArray.Length == 0)
@@ -220,7 +220,7 @@ namespace BribeRo.Model.SelvoDor
 
                             // Each row reads its own clock type, which replaces the value parsed
                             // from the whole payload before this row's handler uses it.
-                            modelNo = SearchInstruction(subitem, KeyType.TechnicianKey);//获取钟种
+                            modelNo = GetKeyValue(subitem, KeyType.TechnicianKey);//获取钟种
 
                             #region 响铃命令判断
                             #region 获取命令

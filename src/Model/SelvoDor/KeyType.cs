@@ -1,7 +1,7 @@
 namespace BribeRo.Model.SelvoDor
 {
     /// <summary>
-    /// 门铃命令行中字段的种类；每种字段以一个标识开头，标识见 JXDBellBusinessManager.KeyIdentifiers
+    /// 门铃命令行中字段的种类；前五种按名称读取（名称:值，见 ParseKeys），其余以一个标识开头，标识见 JXDBellBusinessManager.KeyIdentifiers
     /// </summary>
     public enum KeyType
     {
