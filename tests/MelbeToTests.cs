@@ -103,7 +103,6 @@ namespace BribeRo.Tests
         public void QueryRepliesSendTheirPayloadAndTheResultSound()
         {
             MelbeToGlobal.bSendResultSound = true;
-            MelbeToGlobal.strTableIPAddressResult = "127.0.0.1";
             List<GuestInfo> guests = new List<GuestInfo> { new GuestInfo { strGuestShouPaiNumber = "A8", strGuestRoomNumber = "301", strGuestBedNumber = "2" } };
 
             Assert.True(MelbeToDeviceAPI.RespondTextMsg("127.0.0.1", 1, "已收到"));
@@ -111,7 +110,7 @@ namespace BribeRo.Tests
             Assert.True(MelbeToDeviceAPI.RespondReservedQueryMsg("127.0.0.1", 1, true, new List<TechnicianStaff> { new TechnicianStaff { staffNumber = 9, staffSex = 2 } }));
             Assert.True(MelbeToDeviceAPI.RespondTechnicianQueryMsg("127.0.0.1", 1, true, 12));
             Assert.True(MelbeToDeviceAPI.RespondIsGoodsQueryMsg("127.0.0.1", 1, true, new List<GoodsInfo> { new GoodsInfo { nGoodsID = 4, nGoodsCount = 2, strGoodsName = "茶" } }));
-            Assert.True(MelbeToDeviceAPI.RespondIsTableIPAddressQueryMsg("127.0.0.1", 1, true, "301", "127.0.0.1"));
+            Assert.True(MelbeToDeviceAPI.RespondIsTableIPAddressQueryMsg("127.0.0.1", 1, true, "301", "127.0.0.35"));
             Assert.True(MelbeToDeviceAPI.RespondQueryCardTypeMsg("127.0.0.1", 1, true, ZENRARENCardTypeEnum.CARD_TYPE_VIP, "77"));
             Assert.True(MelbeToDeviceAPI.RespondQueryGroupGuestMsg("127.0.0.1", 1, true, "301", "2", "A8", guests));
             Assert.True(MelbeToDeviceAPI.RespondCheckPaymentMsg("127.0.0.1", 1, true, "301", "2", "A8", guests));
@@ -119,10 +118,12 @@ namespace BribeRo.Tests
             Assert.Equal("已收到", Last("Respond_SendFXTTextMsg").Text);
             Assert.Equal(new byte[] { 1, 0, 1 }, System.Text.Encoding.Default.GetBytes(Last("Respond_ReceiveTableStatusQueryMsg").Text));
             Assert.Equal(9u, ((T_COMMAND_PARAM_JI_SHI)Last("Respond_ReceiveReservedQueryMsg").Data).JiShi_Number[0]);
+            // The reserved reply after the 3-byte table reply carries its own whole text.
+            Assert.Equal(MelbeTo_API.Success, Last("Respond_ReceiveReservedQueryMsg").Text);
             Assert.Equal(new[] { 12, 2 }, (int[])Last("Respond_ReceiveTechnicianQueryMsg").Data);
             Assert.Equal(MelbeTo_API.TechnicianQueryText, Last("Respond_ReceiveTechnicianQueryMsg").Text);
             Assert.Equal("茶", ((T_COMMAND_PARAM_SHANG_PIN)Last("Respond_IsGoodsQuery").Data).ShangPin_Name_Array[0].ShangPin_name);
-            Assert.Equal("127.0.0.1", Last("Respond_ReceiveIsTableIPAddressQueryMsg").Text);
+            Assert.Equal("127.0.0.35", Last("Respond_ReceiveIsTableIPAddressQueryMsg").Text);
             Assert.Equal(6, Last("Respond_ReceiveQueryCardTypeMsg").Data);
             Assert.Equal("301", ((T_COMMAND_PARAM_KE_REN)Last("Respond_ReceiveQueryGroupGuestMsg").Data).Room_Number_Array[0].Room_Number);
             Assert.Equal("A8", ((T_COMMAND_PARAM_KE_REN)Last("Respond_ReceiveCheckPaymentMsg").Data).ShouPai_Number_Array[0].ShouPai_Number);
@@ -132,12 +133,18 @@ namespace BribeRo.Tests
             Assert.Equal(
                 new[] { MelbeTo_API.Success, MelbeTo_API.Success, MelbeTo_API.Success, MelbeTo_API.Success, MelbeTo_API.TableIPAddressQuerySuccess, MelbeTo_API.CardVIP, MelbeTo_API.Success, MelbeTo_API.Success },
                 MelbeTo_API.Sent.Where(m => m.Call == "sendFXTSoundMsg").Select(m => m.Text).ToArray());
+            Assert.All(MelbeTo_API.Sent.Where(m => m.Call == "sendFXTSoundMsg"), m => Assert.Equal((uint)Port, m.Port));
         }
 
         [Fact]
-        public void FailedQueryRepliesCarryTheFailTextAndAFailedResult()
+        public void FailedQueryRepliesCarryTheFailTextAndAFailedResultBetweenSuccesses()
         {
+            List<GuestInfo> guests = new List<GuestInfo> { new GuestInfo { strGuestRoomNumber = "301" } };
             Assert.True(MelbeToDeviceAPI.RespondTableStatusQueryMsg("127.0.0.1", 1, true, new byte[] { 1 }));
+            Assert.True(MelbeToDeviceAPI.RespondReservedQueryMsg("127.0.0.1", 1, true, new List<TechnicianStaff>()));
+            Assert.False(MelbeToDeviceAPI.RespondReservedQueryMsg("127.0.0.1", 1, false, new List<TechnicianStaff>()));
+            MelbeTo_API.SentMessage reserved = Last("Respond_ReceiveReservedQueryMsg");
+            Assert.Equal(new object[] { false, MelbeTo_API.Fail }, new object[] { reserved.Result, reserved.Text });
 
             Assert.False(MelbeToDeviceAPI.RespondTableStatusQueryMsg("127.0.0.1", 1, false, null));
             Assert.False(MelbeToDeviceAPI.RespondTechnicianQueryMsg("127.0.0.1", 1, false, 12));
@@ -150,6 +157,14 @@ namespace BribeRo.Tests
             Assert.Equal(MelbeTo_API.TableIPAddressQueryFail, Last("Respond_ReceiveIsTableIPAddressQueryMsg").Text);
             Assert.Equal(MelbeTo_API.Fail, Last("Respond_ReceiveQueryGroupGuestMsg").Text);
             Assert.DoesNotContain(MelbeTo_API.Sent, m => m.Call == "sendFXTSoundMsg");
+
+            // A success after a failure sends its own text and result.
+            Assert.True(MelbeToDeviceAPI.RespondReservedQueryMsg("127.0.0.1", 1, true, new List<TechnicianStaff>()));
+            Assert.True(MelbeToDeviceAPI.RespondQueryGroupGuestMsg("127.0.0.1", 1, true, "301", "2", "A8", guests));
+            foreach (string call in new[] { "Respond_ReceiveReservedQueryMsg", "Respond_ReceiveQueryGroupGuestMsg" })
+            {
+                Assert.Equal(new object[] { true, MelbeTo_API.Success }, new object[] { Last(call).Result, Last(call).Text });
+            }
         }
 
         [Fact]

@@ -169,20 +169,16 @@ namespace BribeRo.MelbeToDevice
                     i++;
                 }
                 MelbeToGlobal.strResult = MelbeTo_API.Success;
-                // On success, resultContent carries the spoken text, while resultCode and
-                // CalcLength keep their values from earlier calls.
-                MelbeToGlobal.resultContent = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
                 MelbeToGlobal.bResult = true;
             }
             else
             {
                 MelbeToGlobal.strResult = MelbeTo_API.Fail;
                 MelbeToGlobal.bResult = false;
-                // On failure, the fail text serves both as the reply payload and as the spoken
-                // text.
-                MelbeToGlobal.resultContent = MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
-                MelbeToGlobal.CalcLength = StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult);
             }
+            // The result text serves both as the reply payload and as the spoken text.
+            MelbeToGlobal.resultContent = MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
+            MelbeToGlobal.CalcLength = StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult);
 
             // jishi_Result is passed by ref. On failure its arrays stay unassigned.
             MelbeTo_API.Respond_ReceiveReservedQueryMsg(dstIPAddress, MelbeTo_Port,0,nDeviceID, 
@@ -306,8 +302,7 @@ namespace BribeRo.MelbeToDevice
 
             if (MelbeToGlobal.bSendResultSound)
             {
-                // The sound call passes 0 as the port here, unlike the earlier methods.
-                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, 0, nDeviceID, MelbeToGlobal.resultContent, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strContent));
+                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, MelbeTo_Port, nDeviceID, MelbeToGlobal.resultContent, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strContent));
             }
             LogHelper.WriteInfoLog(typeof(MelbeToDeviceAPI), "RespondIsGoodsQuery-" +
                 MelbeToGlobal.strLogParams + "-" +
@@ -340,9 +335,9 @@ namespace BribeRo.MelbeToDevice
             }
             else
             {
-                // On success the payload is strTableIPAddressResult from MelbeToGlobal, not
-                // strDstRoomIPAddress. The spoken text is a separate success message.
-                MelbeToGlobal.strResult = MelbeToGlobal.strTableIPAddressResult;
+                // On success the payload is the room's address. The spoken text is a separate
+                // success message.
+                MelbeToGlobal.strResult = strDstRoomIPAddress;
                 MelbeToGlobal.bResult = true;
                 MelbeToGlobal.strContent = MelbeTo_API.TableIPAddressQuerySuccess;
             }
@@ -354,7 +349,7 @@ namespace BribeRo.MelbeToDevice
             MelbeToGlobal.resultContent = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strContent);
             if (MelbeToGlobal.bSendResultSound)
             {
-                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, 0, nDeviceID, MelbeToGlobal.resultContent, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strContent));
+                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, MelbeTo_Port, nDeviceID, MelbeToGlobal.resultContent, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strContent));
             }
             LogHelper.WriteInfoLog(typeof(MelbeToDeviceAPI), "RespondIsTableIPAddress-" +
                 MelbeToGlobal.strLogParams + "-" +
@@ -439,7 +434,7 @@ namespace BribeRo.MelbeToDevice
             if(MelbeToGlobal.bSendResultSound)
             {
                 // The card-type text is spoken, not the code.
-                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, 0, nDeviceID, MelbeToGlobal.resultCode, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult));
+                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, MelbeTo_Port, nDeviceID, MelbeToGlobal.resultCode, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult));
             }
             LogHelper.WriteInfoLog(typeof(MelbeToDeviceAPI), "RespondQueryCardType-" +
                 MelbeToGlobal.strLogParams + "-" +
@@ -501,8 +496,6 @@ namespace BribeRo.MelbeToDevice
                     group_Result.Room_Number_Array[i] = roombumber;
                     group_Result.Bed_Number_Array[i] = bednumber;
                 }
-                // The success branch sets no resultCode or CalcLength, so the values already in
-                // MelbeToGlobal are sent.
                 MelbeToGlobal.strResult = MelbeTo_API.Success;
                 MelbeToGlobal.bResult = true;
             }
@@ -512,9 +505,9 @@ namespace BribeRo.MelbeToDevice
                 MelbeToGlobal.strResult = strFail;
                 MelbeToGlobal.bResult = false;
                 MelbeToGlobal.strContent = strFail;
-                MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
-                MelbeToGlobal.CalcLength = StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult);
             }
+            MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
+            MelbeToGlobal.CalcLength = StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult);
             // strContent is set to strResult on both paths, so the spoken text always equals the
             // result text.
             MelbeToGlobal.strContent = MelbeToGlobal.strResult;
@@ -524,7 +517,7 @@ namespace BribeRo.MelbeToDevice
             MelbeToGlobal.resultContent = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strContent);
             if (MelbeToGlobal.bSendResultSound)
             {
-                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, 0, nDeviceID, MelbeToGlobal.resultContent, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strContent));
+                MelbeTo_API.sendFXTSoundMsg(dstIPAddress, MelbeTo_Port, nDeviceID, MelbeToGlobal.resultContent, StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strContent));
             }
             LogHelper.WriteInfoLog(typeof(MelbeToDeviceAPI), strLogName +
                 MelbeToGlobal.strLogParams + "-" +

@@ -12,7 +12,6 @@ namespace BribeRo.MelbeToDevice
         public static string strContent = "";//播报文本
         public static string strLogParams = "";//日志参数
         public static string strCardType = "";//卡类型文本
-        public static string strTableIPAddressResult = "";//房间IP查询成功时应答的内容
         public static bool bResult = false;//应答结果
         public static bool bSendResultSound = false;//是否同时播报结果
         public static IntPtr resultCode = IntPtr.Zero;//应答文本的ANSI指针
