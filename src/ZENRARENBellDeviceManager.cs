@@ -998,7 +998,7 @@ namespace BribeRo
                     // Without that check a missing IP would throw KeyNotFoundException.
                     DateTime dt = OnlineDevicesDic[deviceIpAddress];
 
-                    if (dt.AddSeconds(180000) > DateTime.Now)
+                    if (dt.AddMilliseconds(180000) > DateTime.Now)
                     {
                         res = true;
                         break;

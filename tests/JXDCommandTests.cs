@@ -52,6 +52,14 @@ namespace BribeRo.Tests
             Assert.Equal("0", Reply("06;{12044}:5;"));
             Assert.Equal("5", room.strKeRenCardID);
             Assert.Equal("101", room.bellDeviceInfo.strDeviceID);
+
+            // A failure shows the handler's reason, not the sound code.
+            ZENRARENBellDeviceManager.SetBellDeviceOpenRoomDelegate((BellDeviceOpenRoomResult r, out string result) =>
+            {
+                result = "房已满";
+                return 1;
+            });
+            Assert.Equal("开房失败:房已满", Reply("06;{12044}:5;"));
         }
 
         [Fact]
@@ -137,11 +145,12 @@ namespace BribeRo.Tests
             string temporary = CommandCids.FoodLaiNaoMsg + "30分钟\r8号";
             Assert.Equal(temporary, ReplyOf(control));
             Assert.Contains("SetSpeech(" + temporary + ")", control.Sent);
-            // Clock off speaks the technician named in the clock text, and the main screen of the
-            // device the handler names shows the bell message.
+            // Clock off shows the clock text, and the main screen of the device the handler names
+            // shows the bell message, which no empty text then wipes.
             control = Send(Head + "52;{12088}:7;{12044}:5;{12226}:请到前台;", out msgStr);
-            WaitUntil(() => control.Sent.Contains(ContextCall + CommandCids.CleanSuccessMsg + "张三)") && control.Sent.Contains("SetRoomLight(202,1,0,3,0,90)"));
+            WaitUntil(() => control.Sent.Contains(ContextCall + CommandCids.CleanSuccessMsg + "房间3 技师：张三)") && control.Sent.Contains("SetRoomLight(202,1,0,3,0,90)"));
             Assert.Contains(ContextCall + "请到前台)", control.Sent);
+            Assert.DoesNotContain(ContextCall + ")", control.Sent);
 
             var expectedKinds = new[] { ZENRARENClockTypeEnum.CLOCK_TYPE_SHANG_ZHONG, ZENRARENClockTypeEnum.CLOCK_TYPE_JIA_ZHONG, ZENRARENClockTypeEnum.CLOCK_TYPE_XIA_ZHONG };
             Assert.Equal(expectedKinds, kinds.ToArray());
@@ -173,7 +182,7 @@ namespace BribeRo.Tests
             confirm = true;
             string msgStr;
             AxBZQ_JXD_WIFI control = Send(Head + "21;{12088}:7;", out msgStr);
-            Assert.Equal(CommandCids.SortClockUpMsg, ReplyOf(control));
+            Assert.Equal(CommandCids.SortClockUpMsg + "\r8号", ReplyOf(control));
             Assert.Contains("SetSpeech(" + CommandCids.SortClockUpMsg + ")", control.Sent);
 
             var expectedKinds = new[]
@@ -302,10 +311,9 @@ namespace BribeRo.Tests
                 return 0;
             });
 
-            foreach (string row in new[] { "25;{12088}:7;{12044}:5;", "26;{12044}:5;", "88;{12088}:7;", "85;{12088}:7;", "59;{12044}:5;", "55;CCN=8001;PCN=123;", "56;{12044}:5;" })
-            {
-                Assert.Equal(CommandCids.Maladroit, Reply(row));
-            }
+            // The bell shows each query's result.
+            string[] rows = { "25;{12088}:7;{12044}:5;", "26;{12044}:5;", "88;{12088}:7;", "85;{12088}:7;", "59;{12044}:5;", "55;CCN=8001;PCN=123;", "56;{12044}:5;" };
+            Assert.Equal(new[] { "8号空闲", "302", "3楼", "8号", CommandCids.HasRecivedCommandMsg, "余额100", "消费50" }, rows.Select(Reply).ToArray());
             Assert.Equal(new[] { "25:7/5", "26:5", "88:7", "85:7", "59:5", "55:8001/8001/123", "56:5" }, asked);
 
             // An empty reservation list counts as a failed query.

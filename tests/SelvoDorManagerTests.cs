@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using AxBZQ_JXD_WIFILib;
 using BribeRo.DelegateModel;
@@ -31,6 +32,7 @@ namespace BribeRo.Tests
         {
             JXDBellBusinessManager.message_callback -= onReport;
             manager.Stop();
+            InstanceField("axOCX").SetValue(SelvoDorBellManager.Instance, null);
             ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_MelbeTo;
             base.Dispose();
         }
@@ -38,6 +40,26 @@ namespace BribeRo.Tests
         private return_state[] Reports()
         {
             lock (reports) return reports.ToArray();
+        }
+
+        private static FieldInfo InstanceField(string name)
+        {
+            return typeof(SelvoDorBellManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
+        /// <summary>
+        /// Joins SelvoDorBellManager to the control as InitJXDBellDevice does, without the WPF host
+        /// that does not run here: the control, its two event handlers, and the business manager.
+        /// </summary>
+        private static void JoinInstance(AxBZQ_JXD_WIFI control)
+        {
+            SelvoDorBellManager instance = SelvoDorBellManager.Instance;
+            InstanceField("axOCX").SetValue(instance, control);
+            MethodInfo onData = typeof(SelvoDorBellManager).GetMethod("OnDataArrivalLs", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo onError = typeof(SelvoDorBellManager).GetMethod("OnErrorMsgEvent", BindingFlags.NonPublic | BindingFlags.Instance);
+            control.dataarrival += (_DBZQ_JXD_WIFIEvents_dataarrivalEventHandler)Delegate.CreateDelegate(typeof(_DBZQ_JXD_WIFIEvents_dataarrivalEventHandler), instance, onData);
+            control.errormessage += (_DBZQ_JXD_WIFIEvents_errormessageEventHandler)Delegate.CreateDelegate(typeof(_DBZQ_JXD_WIFIEvents_errormessageEventHandler), instance, onError);
+            Join(control, (JXDBellBusinessManager)InstanceField("jxdBellBusinessMng").GetValue(instance));
         }
 
         private static Equs TwoDevices()
@@ -49,62 +71,63 @@ namespace BribeRo.Tests
         }
 
         [Fact]
-        public void SelvoDorTextAndSoundWithoutAControlReturnFalse()
+        public void SelvoDorTextNeedsTheControlAndAPlainTextIsSentInBothModes()
         {
             ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor;
 
             Assert.False(ZENRARENBellDeviceManager.SendTextMsg("127.0.0.1", 1, "<NO_AUDIO>"));
             Assert.False(ZENRARENBellDeviceManager.SendSoundMsg("127.0.0.1", 1, "close"));
+
+            JoinInstance(control);
+            ZENRARENBellDeviceManager.SetJXDBellMsgMode(true);
+            Assert.True(ZENRARENBellDeviceManager.SendTextMsg("101", 1, "请到前台"));
+            Assert.Equal("SetPacket(101,<No_Audio_Text>请到前台)", WaitForCall(control, "SetPacket("));
+            ZENRARENBellDeviceManager.SetJXDBellMsgMode(false);
+            Assert.True(ZENRARENBellDeviceManager.SendTextMsg("101", 1, "请到前台"));
+            Assert.Contains("senddata(CallPhone_ScreenShow=-6000-Device_PhoneCode=1;ISWINDOWTEXT:<No_Audio_Text>请到前台)", control.Sent);
         }
 
         [Fact]
-        public void SelvoDorUpdateReportsAMissingSettingsPartElseStartsTheWorker()
+        public async Task SelvoDorUpdateChecksTheSettingsAndDownloadsTheFlaggedOnesToEveryBell()
         {
             ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor;
-
-            ZENRARENBellDeviceManager.UpdateInfoToDevice(new Equs());
-            Equs equs = TwoDevices();
-            equs.TaskList.bIF8DLService = true;
-            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
-            equs.Config.IF8DlService = new List<MainGroup>();
-            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
-            // The worker now runs, so a second start is refused.
-            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
-
-            return_state[] states = Reports();
-            Assert.Equal(new[] { Config_Command_Type.IF8Info, Config_Command_Type.IF8DLService, Config_Command_Type.IF8Info }, states.Select(s => s.Config_Command).ToArray());
-            Assert.All(states, s => Assert.Equal(return_Type.DataWrong, s.Reply_Code));
-            Assert.Contains("<IF8DlService>", states[1].Reply_Info);
-            Assert.EndsWith("门口机业务处理线程已经启动", states[2].Reply_Info);
-            Assert.All(equs.EquList, e => Assert.Equal(ZENRARENBellDeviceManager.CurrentBellPort, e.m_nEquPort));
-        }
-
-        [Fact]
-        public async Task QueuedDownloadSendsTheFlaggedSettingsDeviceByDevice()
-        {
+            ZENRARENBellDeviceManager.CurrentBellPort = 6000;
             PublicVariables.BellVsrsion = 1;
+            JoinInstance(control);
             Equs equs = TwoDevices();
-            equs.TaskList.bIF8DLParam = equs.TaskList.bIF8DLMoShiSub = equs.TaskList.bIF8DLShangPinSub = equs.TaskList.bIF8DLJiShiType = equs.TaskList.bIF8DLRoomName = true;
+            equs.TaskList.bIF8DLParam = equs.TaskList.bIF8DLMoShiSub = equs.TaskList.bIF8DLShangPinSub = equs.TaskList.bIF8DLJiShiType = equs.TaskList.bIF8DLRoomName = equs.TaskList.bIF8DLService = true;
             List<MainGroup> groups = new List<MainGroup> { new MainGroup { ID = "1", Name = "足浴", SubGroups = new List<Group> { new Group { ID = "11", Name = "60分钟" } } } };
             equs.Config.IF8DlMoshis = equs.Config.IF8DlShangPins = equs.Config.IF8DlJiShiType = equs.Config.IF8DlRoomName = groups;
             equs.Config.Groups = new[] { new Group { ID = "5", Name = "加水" } };
             equs.IF8Config.Welcome = "欢迎";
 
-            Assert.True(manager.Start(equs, control));
-            manager.DeviceDataDownloadByQueue();
-            await WaitUntilAsync(() => Reports().Any(r => r.Reply_Code == return_Type.EndConfig));
+            // No device, then a missing settings part: each is reported and nothing is sent.
+            ZENRARENBellDeviceManager.UpdateInfoToDevice(new Equs());
+            ZENRARENBellDeviceManager.UpdateInfoToDevice(equs);
+            return_state[] states = Reports();
+            Assert.Equal(new[] { Config_Command_Type.IF8Info, Config_Command_Type.IF8DLService }, states.Select(s => s.Config_Command).ToArray());
+            Assert.All(states, s => Assert.Equal(return_Type.DataWrong, s.Reply_Code));
+            Assert.Contains("<IF8DlService>", states[1].Reply_Info);
 
-            Assert.Contains(Reports(), r => r.Reply_Code == return_Type.StartConfig && r.Reply_Info.EndsWith("设备数量：2，任务总数：9"));
-            Assert.Equal(2, Reports().Count(r => r.Config_Command == Config_Command_Type.IF8DLParam && r.Reply_Code == return_Type.Success));
-            Assert.Equal(2, Reports().Count(r => r.Config_Command == Config_Command_Type.IF8DLRoomName && r.Reply_Code == return_Type.Info));
-            // Parameters, mode and goods sub-groups, service groups and room names, for each device.
+            // The update alone downloads, and again while the worker it started still runs.
+            equs.Config.IF8DlService = new List<MainGroup>();
+            Assert.True(ZENRARENBellDeviceManager.UpdateInfoToDevice(equs));
+            await WaitUntilAsync(() => Reports().Count(r => r.Reply_Code == return_Type.EndConfig) == 1);
+            Assert.True(ZENRARENBellDeviceManager.UpdateInfoToDevice(equs));
+            await WaitUntilAsync(() => Reports().Count(r => r.Reply_Code == return_Type.EndConfig) == 2);
+
+            Assert.Contains(Reports(), r => r.Reply_Info.EndsWith("门口机业务处理线程已经启动"));
+            Assert.Contains(Reports(), r => r.Reply_Code == return_Type.StartConfig && r.Reply_Info.EndsWith("设备数量：2，任务总数：11"));
+            Assert.Equal(4, Reports().Count(r => r.Config_Command == Config_Command_Type.IF8DLParam && r.Reply_Code == return_Type.Success));
+            Assert.All(equs.EquList, e => Assert.Equal(6000u, e.m_nEquPort));
+            // Parameters, mode and goods sub-groups, service groups and room names, for each device, once per update.
             foreach (string no in new[] { "01", "02" })
             {
-                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(0,6000:" + no) && s.Contains("欢迎"));
-                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(1,6000:" + no) && s.Contains("11|60分钟|"));
-                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(4,6000:" + no) && s.Contains("11|60分钟|"));
-                Assert.Contains(control.Sent, s => s.StartsWith("EquSend(5,127.0.0.1|" + no.TrimStart('0') + "|") && s.Contains("5|加水|"));
-                Assert.Contains(control.Sent, s => s.StartsWith("updatedata(2,6000:" + no + ":00:1*足浴%"));
+                Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(0,6000:" + no) && s.Contains("欢迎")));
+                Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(1,6000:" + no) && s.Contains("11|60分钟|")));
+                Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(4,6000:" + no) && s.Contains("11|60分钟|")));
+                Assert.Equal(2, control.Sent.Count(s => s.StartsWith("EquSend(5,127.0.0.1|" + no.TrimStart('0') + "|") && s.Contains("5|加水|")));
+                Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(2,6000:" + no + ":00:1*足浴%")));
             }
             Assert.True(PublicVariables.HasDownloadCompleted);
         }
@@ -117,7 +140,6 @@ namespace BribeRo.Tests
             Assert.True(manager.Start(equs, control));
             manager.Stop();
 
-            manager.DeviceDataDownloadByQueue();
             WaitUntil(() => Reports().Any(r => r.Reply_Code == return_Type.Info));
 
             Assert.DoesNotContain(control.Sent, s => s.StartsWith("updatedata("));
@@ -125,16 +147,26 @@ namespace BribeRo.Tests
         }
 
         [Fact]
-        public void SelvoDorDeviceStateFollowsItsLastHeartbeat()
+        public void SelvoDorDeviceStateFollowsItsLastHeartbeatAndAPanelEventGetsItsMainScreen()
         {
             ZENRARENBellDeviceManager.m_BellDeviceManufacturer = ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor;
+            JoinInstance(control);
+            AxBZQ_JXD_WIFIEventMulticaster events = new AxBZQ_JXD_WIFIEventMulticaster(control);
             Dictionary<string, DateTime> online = SelvoDorBellManager.Instance.OnlineDevicesDic;
-            online["201"] = DateTime.Now;
-            online["202"] = DateTime.Now.AddDays(-3);
+            online["201"] = DateTime.Now.AddMinutes(-10);
+            events.errormessage("CallPhone_TCP_Send(-201-1-0)", 28);
+            online["202"] = DateTime.Now.AddMinutes(-2);
+            online["203"] = DateTime.Now.AddMinutes(-4);
 
             Assert.True(ZENRARENBellDeviceManager.UpdateBellDeviceState("200", 200));
             Assert.True(ZENRARENBellDeviceManager.UpdateBellDeviceState("201", 201));
-            Assert.False(ZENRARENBellDeviceManager.UpdateBellDeviceState("202", 202));
+            Assert.True(ZENRARENBellDeviceManager.UpdateBellDeviceState("202", 202));
+            Assert.False(ZENRARENBellDeviceManager.UpdateBellDeviceState("203", 203));
+
+            // A panel named by its IP address is reached through SetIP.
+            events.errormessage("EventClassNumber:1;EventType:2;CallPhone_SelfCode:105;CallPhone_IP:127.0.0.5;", 70);
+            WaitForCall(control, "SetRoomLight(105,");
+            Assert.Contains("SetIP(127.0.0.5)", control.Sent);
         }
 
         [Fact]

@@ -33,14 +33,14 @@ namespace BribeRo.Tests
         }
 
         /// <summary>
-        /// A new manager joined to the control the way SelvoDorBellManager joins it. The join
-        /// starts the manager's endless send loop on the caller's synchronization context (a
-        /// host's UI thread); here it is made on a new thread that has none, so no test waits
-        /// on that loop.
+        /// A manager (a new one unless given) joined to the control the way SelvoDorBellManager
+        /// joins it. The join starts the manager's endless send loop on the caller's
+        /// synchronization context (a host's UI thread); here it is made on a new thread that has
+        /// none, so no test waits on that loop.
         /// </summary>
-        protected static JXDBellBusinessManager Join(AxBZQ_JXD_WIFI control)
+        protected static JXDBellBusinessManager Join(AxBZQ_JXD_WIFI control, JXDBellBusinessManager manager = null)
         {
-            JXDBellBusinessManager manager = new JXDBellBusinessManager();
+            manager = manager ?? new JXDBellBusinessManager();
             Thread thread = new Thread(() => manager.SetMainScreenOCX(control));
             thread.Start();
             thread.Join();

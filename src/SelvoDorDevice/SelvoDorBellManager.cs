@@ -307,7 +307,8 @@ namespace BribeRo.SelvoDorDevice
                     return true;
                 }
 
-                if (strTextContent.Equals("<NO_AUDIO>"))
+                // "<NO_AUDIO>", and in direct mode every other text, is sent as screen text.
+                if (strTextContent.Equals("<NO_AUDIO>") || !PublicVariables.SendMsgDBMode)
                 {
                     tempStr = "CallPhone_ScreenShow=-" + nPort + "-Device_PhoneCode=" + nDeviceID + ";ISWINDOWTEXT:" + textLableStr;
                     // The length passed is the byte count in the system default code page, not the
@@ -320,11 +321,11 @@ namespace BribeRo.SelvoDorDevice
                     return res;
                 }
 
-                // In the remaining case the text is sent only in DB mode. Otherwise nothing is
-                // sent and the method returns false.
+                // In DB mode the remaining text is handed on, and the method reports true.
                 if (PublicVariables.SendMsgDBMode)
                 {
                     jxdBellBusinessMng.SendJXDMessage(dstIPAddress, textLableStr);
+                    res = true;
                 }
             }
             catch

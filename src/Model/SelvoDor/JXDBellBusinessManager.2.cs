@@ -40,16 +40,14 @@ namespace BribeRo.Model.SelvoDor
                 // escaping this async void method.
                 await Task.Run(() =>
                 {
-                    System.Net.IPAddress ip;
-                    if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
+                    int port;
+                    if (!int.TryParse(devicePort, out port))   //获取IP地址
                     {
                         this.axBZQ_JXD_WIFI.SetIP(devicePort);
                         Console.WriteLine("捷信达智能门牌设备Ip地址为:" + devicePort);
                     }
                     else //否则获取串口号
                     {
-                        // int.Parse throws on a value that is not an integer. Inside the try, that
-                        // exception is swallowed.
                         this.axBZQ_JXD_WIFI.SetComPort(int.Parse(devicePort));
                         Console.WriteLine("捷信达智能门牌设备端口为:" + int.Parse(devicePort));
                     }
@@ -123,8 +121,8 @@ namespace BribeRo.Model.SelvoDor
                         {
                             this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
                         }
-                        // soundMsg takes precedence. reultMsg is shown only when soundMsg is null
-                        // or empty, and each branch returns after setting the text.
+                        // With a sound, the sound is spoken and reultMsg is shown; without one,
+                        // reultMsg is shown. Each branch returns after setting the text.
                         if (!string.IsNullOrEmpty(soundMsg))  //夜间请勿打扰
                         {
 
@@ -143,7 +141,7 @@ namespace BribeRo.Model.SelvoDor
                                     //主屏无该设置                       
                                 }
                             }
-                            this.axBZQ_JXD_WIFI.SetContext(this.soundMsg);
+                            this.axBZQ_JXD_WIFI.SetContext(reultMsg);
                             return;
                         }
                         if (!string.IsNullOrEmpty(reultMsg))  //日间请勿打扰
@@ -201,12 +199,12 @@ namespace BribeRo.Model.SelvoDor
             this.soundMsg = soundMsg;
             this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
             this.buzhangCard = buzhangCard;
-            // There is no try here, so exceptions from the lambda, such as int.Parse on deviceNo
-            // or devicePort, propagate to the caller awaiting this Task.
+            // There is no try here, so exceptions from the lambda, such as int.Parse on deviceNo,
+            // propagate to the caller awaiting this Task.
             await Task.Run(() =>
             {
-                System.Net.IPAddress ip;
-                if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
+                int port;
+                if (!int.TryParse(devicePort, out port))   //获取IP地址
                 {
                     this.axBZQ_JXD_WIFI.SetIP(devicePort);
                 }
@@ -283,8 +281,8 @@ namespace BribeRo.Model.SelvoDor
             this.devicePort = devicePort;
             await Task.Run(() =>
             {
-                System.Net.IPAddress ip;
-                if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
+                int port;
+                if (!int.TryParse(devicePort, out port))   //获取IP地址
                 {
                     this.axBZQ_JXD_WIFI.SetIP(devicePort);
                 }
@@ -300,13 +298,12 @@ namespace BribeRo.Model.SelvoDor
                 }
                 else if (this.state == 0)
                 {
-                    // When both messages are non-null, SetContext is called twice and soundMsg is
-                    // sent last.
+                    // A sound with text is shown after reultMsg; an empty one leaves reultMsg shown.
                     if (reultMsg != null)
                     {
                         this.axBZQ_JXD_WIFI.SetContext(reultMsg);
                     }
-                    if (soundMsg != null)
+                    if (!string.IsNullOrEmpty(soundMsg))
                     {
                         this.axBZQ_JXD_WIFI.SetContext(soundMsg);
                     }
@@ -351,8 +348,8 @@ namespace BribeRo.Model.SelvoDor
             this.devicePort = devicePort;
             await Task.Run(() =>
             {
-                System.Net.IPAddress ip;
-                if (!System.Net.IPAddress.TryParse(this.devicePort, out ip))   //获取IP地址
+                int port;
+                if (!int.TryParse(this.devicePort, out port))   //获取IP地址
                 {
                     this.axBZQ_JXD_WIFI.SetIP(this.devicePort);
                 }
@@ -407,8 +404,8 @@ namespace BribeRo.Model.SelvoDor
                 // thread.
                 await Task.Run(async () =>
                 {
-                    System.Net.IPAddress ip;
-                    if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
+                    int port;
+                    if (!int.TryParse(devicePort, out port))   //获取IP地址
                     {
                         this.axBZQ_JXD_WIFI.SetIP(devicePort);
                         Console.WriteLine("捷信达智能门牌设备Ip地址为:" + devicePort);
@@ -506,8 +503,8 @@ namespace BribeRo.Model.SelvoDor
             this.roomUseState = roomUseState;
             await Task.Run(() =>
             {
-                System.Net.IPAddress ip;
-                if (!System.Net.IPAddress.TryParse(devicePort, out ip))   //获取IP地址
+                int port;
+                if (!int.TryParse(devicePort, out port))   //获取IP地址
                 {
                     this.axBZQ_JXD_WIFI.SetIP(devicePort);
                 }

@@ -151,8 +151,10 @@ namespace BribeRo.Model.SelvoDor
                     }
                 }
 
-                // The worker starts only after every enabled check has passed.
+                // The worker starts, and the flagged settings are downloaded, only after every
+                // enabled check has passed.
                 this.bellThread_Process();
+                this.DeviceDataDownloadByQueue();
             }
             catch
             {
