@@ -388,9 +388,11 @@ namespace BribeRo.MelbeToDevice
             // The reply length is computed before the text is marshalled, and both go to the
             // device together with the same id and port that came in.
             int length = StringLengthHelper.Get_CalcStringLength((string)ReplyText);
-            // The ANSI copy of ReplyText is allocated in COM task memory on every command; nothing
-            // in this method frees it after the send.
-            MelbeTo_API.Respond_Command(id, port, Marshal.StringToCoTaskMemAnsi((string)ReplyText), length);
+            // The ANSI copy of ReplyText is allocated in COM task memory on every command and freed
+            // after the send.
+            IntPtr pReply = Marshal.StringToCoTaskMemAnsi((string)ReplyText);
+            MelbeTo_API.Respond_Command(id, port, pReply, length);
+            Marshal.FreeCoTaskMem(pReply);
             // The return value tells the native caller whether the command type was one this
             // handler recognised.
             return Handled;

@@ -16,7 +16,7 @@ namespace BribeRo.MelbeToDevice
     public class MelbeToDeviceAPI
     {
         /// <summary>
-        /// Port used for device replies. Some sound calls below pass 0 instead of this value.
+        /// Port used for device replies and for the spoken results.
         /// </summary>
         public static uint MelbeTo_Port = 8900;
 
@@ -35,9 +35,11 @@ namespace BribeRo.MelbeToDevice
             // argument.
             int nContentLen = StringLengthHelper.Get_CalcStringLength(strTextContent);
             // Marshal.StringToCoTaskMemAnsi allocates unmanaged memory that is only released by
-            // Marshal.FreeCoTaskMem.
+            // Marshal.FreeCoTaskMem, once the native call has returned.
             IntPtr pContent = Marshal.StringToCoTaskMemAnsi(strTextContent);
-            return MelbeTo_API.SendFXTTextMsg(dstIPAddress, MelbeTo_Port, nDeviceID, pContent, nContentLen);
+            bool b = MelbeTo_API.SendFXTTextMsg(dstIPAddress, MelbeTo_Port, nDeviceID, pContent, nContentLen);
+            Marshal.FreeCoTaskMem(pContent);
+            return b;
         }
         #endregion
 
@@ -55,7 +57,9 @@ namespace BribeRo.MelbeToDevice
             // buffer handed to the native call.
             int nContentLen = StringLengthHelper.Get_CalcStringLength(strSoundTextContent);
             IntPtr pContent = Marshal.StringToCoTaskMemAnsi(strSoundTextContent);
-            return MelbeTo_API.sendFXTSoundMsg(dstIPAddress, MelbeTo_Port, nDeviceID, pContent, nContentLen);
+            bool b = MelbeTo_API.sendFXTSoundMsg(dstIPAddress, MelbeTo_Port, nDeviceID, pContent, nContentLen);
+            Marshal.FreeCoTaskMem(pContent);
+            return b;
         }
         #endregion
 
@@ -79,6 +83,7 @@ namespace BribeRo.MelbeToDevice
             
             // The 0 after the port is passed the same way in every Respond_ call in this class.
             bool b=MelbeTo_API.Respond_SendFXTTextMsg(dstIPAddress, MelbeTo_Port, 0, nDeviceID, SoundFlag, UDPOrTCP, pContent,nContentLen);
+            Marshal.FreeCoTaskMem(pContent);
             // The log reuses strLogParams and strResult from MelbeToGlobal. This method sets
             // neither, so the entry shows whatever the last reply stored there.
             LogHelper.WriteInfoLog(typeof(MelbeToDeviceAPI), "SendTextMsg-" +
@@ -102,11 +107,13 @@ namespace BribeRo.MelbeToDevice
             // Holds either the caller's byte buffer or the ANSI fail text, depending on the query
             // result.
             IntPtr ptr=new IntPtr();
+            GCHandle pin = new GCHandle();
             if(bQueryResult)
             {
                 MelbeToGlobal.bResult = true;
-                // On success the native side reads the caller's bytes in place, and CalcLength is
-                // the full array length.
+                // On success the native side reads the caller's bytes in place, pinned until the
+                // reply is sent, and CalcLength is the full array length.
+                pin = GCHandle.Alloc(buf, GCHandleType.Pinned);
                 ptr=Marshal.UnsafeAddrOfPinnedArrayElement(buf, 0);  
                 MelbeToGlobal.CalcLength=buf.Length;
                 MelbeToGlobal.strResult = MelbeTo_API.Success;
@@ -121,6 +128,7 @@ namespace BribeRo.MelbeToDevice
                 MelbeToGlobal.CalcLength = StringLengthHelper.Get_CalcStringLength(MelbeToGlobal.strResult);
             }
             MelbeTo_API.Respond_ReceiveTableStatusQueryMsg(dstIPAddress, MelbeTo_Port, 0, nDeviceID, MelbeToGlobal.bResult, ptr, MelbeToGlobal.CalcLength);
+            if (pin.IsAllocated) pin.Free();
             // The result text is marshalled again so the optional sound message can speak it.
             MelbeToGlobal.resultCode = Marshal.StringToCoTaskMemAnsi(MelbeToGlobal.strResult);
             // The spoken result is sent only when bSendResultSound is set. It goes out after the
