@@ -111,7 +111,10 @@ namespace BribeRo.Tests
             });
             Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("09;{12088}:7;R=305;{12044}:5;"));
             Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("13;{12088}:7;R=306;{12044}:5;"));
-            Assert.Equal(new[] { "7|305||5", "|306||5" }, calls);
+            // A V2 bell's request of several lines is merged into one row.
+            PublicVariables.BellVsrsion = (int)EnumVersion.V2;
+            Assert.Equal(CommandCids.HasRecivedBuZhangSummaryMsg, Reply("09;R=307;{12044}:6;<LF>09;R=308;"));
+            Assert.Equal(new[] { "7|305||5", "|306||5", "|307||6" }, calls);
         }
 
         [Fact]
@@ -176,7 +179,7 @@ namespace BribeRo.Tests
                 return 0;
             });
 
-            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("15;{12190}:3;F=2;Y=1;XF=1;"));
+            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("15;{12190}:3;M=2;F=4;Y=1;XF=1;"));
             Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("27;{12088}:7;"));
             Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("35;{12088}:7;"));
             confirm = true;
@@ -193,7 +196,7 @@ namespace BribeRo.Tests
             Assert.Equal(expectedKinds, kinds.ToArray());
             Assert.Equal(expectedKinds, requests.Select(r => r.zenraRenDispatchingTechnicianTypeEnum).ToArray());
             DispatchingTechnicianResult pai = requests[0];
-            Assert.Equal(new[] { "3", "2", "1", "1" }, new[] { pai.strModelNo, pai.strMaleJiShiCount, pai.strAnyJiShiCount, pai.strJiShiType });
+            Assert.Equal(new[] { "3", "2", "4", "1", "1" }, new[] { pai.strModelNo, pai.strMaleJiShiCount, pai.strFeMaleJiShiCount, pai.strAnyJiShiCount, pai.strJiShiType });
             Assert.All(requests.Skip(1), r => Assert.Equal("7", r.strTechnicianStaffCardID));
         }
 
@@ -315,6 +318,10 @@ namespace BribeRo.Tests
             string[] rows = { "25;{12088}:7;{12044}:5;", "26;{12044}:5;", "88;{12088}:7;", "85;{12088}:7;", "59;{12044}:5;", "55;CCN=8001;PCN=123;", "56;{12044}:5;" };
             Assert.Equal(new[] { "8号空闲", "302", "3楼", "8号", CommandCids.HasRecivedCommandMsg, "余额100", "消费50" }, rows.Select(Reply).ToArray());
             Assert.Equal(new[] { "25:7/5", "26:5", "88:7", "85:7", "59:5", "55:8001/8001/123", "56:5" }, asked);
+
+            // More than the ten slots: the first ten are kept.
+            reservations.AddRange(Enumerable.Range(1, 10).Select(i => new TechnicianInfoResult { uintJiShiNumber = (uint)i }));
+            Assert.Equal(CommandCids.HasRecivedCommandMsg, Reply("59;{12044}:5;"));
 
             // An empty reservation list counts as a failed query.
             reservations.Clear();

@@ -117,13 +117,13 @@ namespace BribeRo.Tests
             await WaitUntilAsync(() => Reports().Count(r => r.Reply_Code == return_Type.EndConfig) == 2);
 
             Assert.Contains(Reports(), r => r.Reply_Info.EndsWith("门口机业务处理线程已经启动"));
-            Assert.Contains(Reports(), r => r.Reply_Code == return_Type.StartConfig && r.Reply_Info.EndsWith("设备数量：2，任务总数：11"));
+            Assert.Contains(Reports(), r => r.Reply_Code == return_Type.StartConfig && r.Reply_Info.EndsWith("设备数量：2，任务总数：12"));
             Assert.Equal(4, Reports().Count(r => r.Config_Command == Config_Command_Type.IF8DLParam && r.Reply_Code == return_Type.Success));
             Assert.All(equs.EquList, e => Assert.Equal(6000u, e.m_nEquPort));
             // Parameters, mode and goods sub-groups, service groups and room names, for each device, once per update.
             foreach (string no in new[] { "01", "02" })
             {
-                Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(0,6000:" + no) && s.Contains("欢迎")));
+                Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(0,6000:" + no) && s.Contains("%欢迎:01:00:00:100:0:")));
                 Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(1,6000:" + no) && s.Contains("11|60分钟|")));
                 Assert.Equal(2, control.Sent.Count(s => s.StartsWith("updatedata(4,6000:" + no) && s.Contains("11|60分钟|")));
                 Assert.Equal(2, control.Sent.Count(s => s.StartsWith("EquSend(5,127.0.0.1|" + no.TrimStart('0') + "|") && s.Contains("5|加水|")));
@@ -133,17 +133,38 @@ namespace BribeRo.Tests
         }
 
         [Fact]
-        public void StoppedWorkerDownloadsNothing()
+        public void ARunEndedEarlyStillEndsAndAStoppedWorkerStartsAgain()
         {
+            Assert.False(manager.Start(new Equs { EquList = null }, control));
+
+            // A download that fails ends its run.
             Equs equs = TwoDevices();
+            equs.TaskList.bIF8DLJiShiType = true;
+            equs.Config.IF8DlJiShiType = new List<MainGroup>();
+            equs.Config.Groups = null;
+            Assert.True(manager.Start(equs, control));
+            WaitUntil(() => !PublicVariables.IsDownloadIngData);
+            Assert.True(PublicVariables.HasDownloadCompleted);
+
+            // An empty mode list ends the run before any download.
+            equs = TwoDevices();
+            equs.TaskList.bIF8DLMoShiSub = true;
+            equs.Config.IF8DlMoshis = new List<MainGroup>();
+            manager.Stop();
+            Assert.True(manager.Start(equs, control));
+            WaitUntil(() => Reports().Any(r => r.Reply_Code == return_Type.EndConfig));
+            Assert.False(PublicVariables.IsDownloadIngData);
+
+            // A stop ends the next run before its first download; the worker then starts again.
             equs.TaskList.bIF8DLParam = true;
+            manager.Stop();
             Assert.True(manager.Start(equs, control));
             manager.Stop();
-
-            WaitUntil(() => Reports().Any(r => r.Reply_Code == return_Type.Info));
-
+            WaitUntil(() => Reports().Count(r => r.Reply_Code == return_Type.EndConfig) == 2);
+            Assert.True(PublicVariables.HasDownloadCompleted);
+            Assert.False(PublicVariables.IsDownloadIngData);
             Assert.DoesNotContain(control.Sent, s => s.StartsWith("updatedata("));
-            Assert.DoesNotContain(Reports(), r => r.Reply_Code == return_Type.EndConfig);
+            Assert.DoesNotContain(Reports(), r => r.Reply_Info.EndsWith("门口机业务处理线程已经启动"));
         }
 
         [Fact]

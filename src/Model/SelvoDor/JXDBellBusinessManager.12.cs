@@ -20,7 +20,7 @@ namespace BribeRo.Model.SelvoDor
         {
             // This is async void, so callers cannot await it or see its exceptions. Completion is
             // signalled through HasDownloadCompleted, and the catch below ends the run quietly on
-            // any error.
+            // any error, clearing the busy flag as the end of a run does.
             try
             {
                 BribeRo.StaticVariables.PublicVariables.IsDownloadIngData = true;
@@ -98,10 +98,9 @@ namespace BribeRo.Model.SelvoDor
                     if (taskList.bIF8DLParam)
                     {
                         TaskTypeCount++;
-                        // Parameters count as one task in total, not one per device. With 3
-                        // devices and only mode sub-categories, room names and parameters enabled,
-                        // DownloadTaskTotal = 3 + 3 + 1 = 7.
-                        DownloadTaskTotal++;
+                        // Parameters count as one task per device, like every other task, since
+                        // each device's successful parameter download raises the done count.
+                        DownloadTaskTotal += deviceidcount;
                     }
                 }
                 // TaskTotalCount keeps the total as the denominator of the "(done/total)" progress
@@ -137,10 +136,9 @@ namespace BribeRo.Model.SelvoDor
                     {
                         if (!FileDownLoadStart)
                         {
-                            // Returning here ends the whole run at once. It skips the end-of-run
-                            // messages, the UI callback and the flag updates at the bottom of the
-                            // method.
-                            return;
+                            // A stop request leaves the device loop. The end-of-run messages, the
+                            // UI callback and the flag updates at the bottom of the method still run.
+                            break;
                         }
                         if (send_to_xihu202(equ.DeviceIP, ctrl_no_config, equ))
                         {
@@ -172,10 +170,9 @@ namespace BribeRo.Model.SelvoDor
                         PackageIndex = 0;
                         if (config.IF8DlMoshis.Count() < 1)
                         {
-                            // An empty mode sub-category list ends the whole run, not just this
-                            // device. The later steps and the end-of-run handling are skipped as
-                            // well.
-                            return;
+                            // An empty mode sub-category list ends the device loop, not just this
+                            // device. The end-of-run handling below still runs.
+                            break;
                         }
                         PackageIndex++;
                         PackageCount = 1;
@@ -351,6 +348,8 @@ namespace BribeRo.Model.SelvoDor
             }
             catch
             {
+                BribeRo.StaticVariables.PublicVariables.IsDownloadIngData = false;
+                BribeRo.StaticVariables.PublicVariables.HasDownloadCompleted = true;
             }
         }
 

@@ -33,6 +33,7 @@ namespace BribeRo.Model.SelvoDor
             { KeyType.ReplaceService, "N=" },
             { KeyType.OperationClockType, "O=" },
             { KeyType.CPAEstimateNum, "A=" },
+            { KeyType.MalePAIChengZhong, "M=" },
             { KeyType.FemalePAIChengZhong, "F=" },
             { KeyType.AnyJiShiCount, "Y=" },
             { KeyType.GoodsCount, "CNTs=" },

@@ -28,7 +28,7 @@ namespace BribeRo.Model.SelvoDor
 
             try
             {
-                if (this.allAnjubaoEquList != null && this.allAnjubaoEquList.Count < 1)
+                if (this.allAnjubaoEquList == null || this.allAnjubaoEquList.Count < 1)
                 {
                     this.PutReply(Config_Command_Type.IF8Info, return_Type.DataWrong, "不具备门口机联机对讲的业务处理能力（缺失：设备应用配置，<IF8Config>项）");
                     return bRst;
@@ -101,10 +101,9 @@ namespace BribeRo.Model.SelvoDor
                         return bRst;
                     }
 
-                    if (this.config.IF8DlMoshis.Count > 1)
+                    if (this.config.IF8DlMoshis.Count > 0)
                     {
-                        // Only the first entry's SubGroups is checked, and only when the list
-                        // holds more than one entry.
+                        // Only the first entry's SubGroups is checked.
                         if (this.config.IF8DlMoshis[0].SubGroups == null)
                         {
                             this.PutReply(Config_Command_Type.IF8DLMoShiSub, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：模式列表<IF8DlMoshis>）");
@@ -130,10 +129,9 @@ namespace BribeRo.Model.SelvoDor
                         return bRst;
                     }
 
-                    if (this.config.IF8DlShangPins.Count > 1)
+                    if (this.config.IF8DlShangPins.Count > 0)
                     {
-                        // Same rule as for modes: only the first entry's SubGroups is checked, and
-                        // only for lists of more than one entry.
+                        // Same rule as for modes: only the first entry's SubGroups is checked.
                         if (this.config.IF8DlShangPins[0].SubGroups == null)
                         {
                             this.PutReply(Config_Command_Type.IF8DLShangPinSub, return_Type.DataWrong, "不具备门口机业务处理能力（缺少：商品列表<IF8DlShangPins>）");
@@ -155,12 +153,13 @@ namespace BribeRo.Model.SelvoDor
                 // enabled check has passed.
                 this.bellThread_Process();
                 this.DeviceDataDownloadByQueue();
+                bRst = true;
             }
             catch
             {
             }
 
-            return true;
+            return bRst;
         }
 
         /// <summary>
@@ -168,9 +167,11 @@ namespace BribeRo.Model.SelvoDor
         /// </summary>
         public void Stop()
         {
-            // This only clears the run flag. The heartbeat loop sees it after its current 6000 ms
-            // delay, so stopping can take up to 6 s.
+            // This clears the run flag, and the worker, so that the next Start starts a new one.
+            // The heartbeat loop sees the flag after its current 6000 ms delay, so stopping can
+            // take up to 6 s.
             this.FileDownLoadStart = false;
+            this.t = null;
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace BribeRo.Model.SelvoDor
                 strTime = strTime + config.BellRing + "%";
 
                 content = free.content;
-                strTime = strTime + string.Format(":{0}", content);
+                strTime = strTime + string.Format("{0}:", content);
                 // The trailing fields are fixed values written in this order; the device parses
                 // them by position, so each one keeps its trailing ':' separator.
                 strTime = strTime + string.Format("{0}:", "01");

@@ -237,28 +237,26 @@ namespace BribeRo.Model.SelvoDor
             strResult = strResult.Replace("|", "｜");
             strResult = strResult.Replace(";", "；");
             strResult = strResult.Replace("\n", "");
-            strResult = strResult.Replace("\n", "");
+            strResult = strResult.Replace("\r", "");
 
             try
             {
-                // The length test uses the trimmed name before any replacements. The loop below
-                // measures the replaced text, and each replaced full-width character can take more
-                // bytes than the ASCII it replaces.
-                if (Encoding.Default.GetByteCount(strName) > nMaxLength)
+                // The length test and the loop below both measure the replaced text, since each
+                // full-width character can take more bytes than the ASCII it replaces.
+                if (Encoding.Default.GetByteCount(strResult) > nMaxLength)
                 {
                     string strCut = "";
                     string strSource = strResult;
                     for (int i = 0; i < strSource.Length; i++)
                     {
                         char c = strSource[i];
-                        strCut = strCut + c.ToString();
-                        // The cut stops at the first character that reaches the limit, so the
-                        // result can be longer than nMaxLength. Example: limit 15 with fourteen
-                        // 1-byte characters followed by a 2-byte character gives 16 bytes.
-                        if (Encoding.Default.GetByteCount(strCut) >= nMaxLength)
+                        // The cut stops before the first character that would pass the limit, so
+                        // the result is never longer than nMaxLength.
+                        if (Encoding.Default.GetByteCount(strCut + c.ToString()) > nMaxLength)
                         {
                             break;
                         }
+                        strCut = strCut + c.ToString();
                     }
                     strResult = strCut;
                 }

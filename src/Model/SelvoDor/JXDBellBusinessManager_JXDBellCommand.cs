@@ -192,13 +192,12 @@ namespace BribeRo.Model.SelvoDor
                         StringBuilder commandStr = new StringBuilder();
                         foreach (var item in commandCharacterArray)
                         {
-                            commandStr.Append(item + "<LF>");
+                            commandStr.Append(item + ";");
                         }
-                        commandStr.Append(chapterStr.ToString());
-                        // Every collected field is joined with <LF> and split again, so after the
-                        // merge each field is its own row and the loop below dispatches on each
-                        // field's text. The first row is the first line's request identifier, and
-                        // the display-text rows come last.
+                        commandStr.Append("<LF>" + chapterStr.ToString());
+                        // The collected fields are joined with ';' into one row, which starts with
+                        // the first line's request identifier, and split again, so the display-text
+                        // rows come after it.
                         commandHostArray = commandStr.ToString().Split(new string[] { "<LF>" }, StringSplitOptions.RemoveEmptyEntries);
                         isSpring = true;
                     }
@@ -701,8 +700,8 @@ namespace BribeRo.Model.SelvoDor
                                             pzTechnicianResult.strKeRenCardID = kerenCardId;
                                             pzTechnicianResult.strBedNumber = "";
                                             pzTechnicianResult.strModelNo = modelNo;
-                                            pzTechnicianResult.strMaleJiShiCount = SearchInstruction(subitem, KeyType.FemalePAIChengZhong);
-                                            pzTechnicianResult.strFeMaleJiShiCount = SearchInstruction(subitem, KeyType.AnyJiShiCount);
+                                            pzTechnicianResult.strMaleJiShiCount = SearchInstruction(subitem, KeyType.MalePAIChengZhong);
+                                            pzTechnicianResult.strFeMaleJiShiCount = SearchInstruction(subitem, KeyType.FemalePAIChengZhong);
                                             pzTechnicianResult.strAnyJiShiCount = SearchInstruction(subitem, KeyType.AnyJiShiCount);
                                             pzTechnicianResult.strJiShiType = technicianKey;
                                             string reslutPZ = "";
@@ -1294,14 +1293,12 @@ namespace BribeRo.Model.SelvoDor
                                             // 0.
                                             if (rowReplayResult == 0 && technicianDetail != null && technicianDetail.Count() > 0)
                                             {
-                                                // Ten slots. An eleventh technician makes the index
-                                                // throw, and the outer catch turns that into the
-                                                // error reply.
+                                                // Ten slots: the first ten technicians are kept.
                                                 yuyueResult.JiShi_Number = new uint[10];
                                                 yuyueResult.JiShi_Sex = new uint[10];
                                                 //将一个字符串的执行编号转成UINT
                                                 int row_59 = 0;
-                                                foreach (var technician in technicianDetail)
+                                                foreach (var technician in technicianDetail.Take(10))
                                                 { 
                                                     yuyueResult.JiShi_Number[row_59] = technician.uintJiShiNumber;
                                                     // A sex value of 1 is kept as 1; any other value is
@@ -1448,7 +1445,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
 
 
-                                            _common.WriteLog(Common.LogLevel.INFO, DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss sss") + "-wifi端口" + deviceIPAddress + "，响铃器" + deviceID + "发来命令：" + command);
+                                            _common.WriteLog(Common.LogLevel.INFO, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss fff") + "-wifi端口" + deviceIPAddress + "，响铃器" + deviceID + "发来命令：" + command);
                                             // Called with the same clock-type value that was just
                                             // written to the dictionary.
                                             RestBellDeviceMsg(modelNo);

@@ -14,7 +14,8 @@ namespace BribeRo.Model.SelvoDor
         ReplaceService,//换入的技师
         OperationClockType,//上钟类型
         CPAEstimateNum,//加钟次数
-        FemalePAIChengZhong,//排钟技师人数
+        MalePAIChengZhong,//排钟男技师人数
+        FemalePAIChengZhong,//排钟女技师人数
         AnyJiShiCount,//任意技师人数
         GoodsCount,//商品数量
         GoodsID,//商品编号
