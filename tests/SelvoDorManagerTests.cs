@@ -216,6 +216,18 @@ namespace BribeRo.Tests
                 "SetComPort(6000)", "SetRoomLight(105,1,0,0,0,3600)", "SetRoomAlarm(0,0,100)",
                 "SetComPort(6000)", "SetRoomLight(106,0,3,0,0,10)"
             }, control.Sent);
+
+            // Sends made together each reach their own room with their own text; a room that is
+            // not a number ends its main-screen send quietly.
+            int before = control.Sent.Count;
+            manager.SendMainScreenMsgToBellDevice("6000", "A1", control, "甲", "", "");
+            manager.SendMsgToBellDevice("6000", "107", control, "乙", "", "");
+            manager.SendMsgToBellDevice("6000", "108", control, "丙", "", "");
+            WaitUntil(() => control.Sent.Skip(before).Count(s => s.StartsWith("SetContext(")) == 3);
+            List<string> sent = control.Sent.Skip(before).ToList();
+            Assert.Contains("SetRoomLight(107,0,0,0,0,0)", sent);
+            Assert.Contains("SetRoomLight(108,0,0,0,0,0)", sent);
+            Assert.Equal(new[] { "SetContext(丙)", "SetContext(乙)", "SetContext(甲)" }, sent.Where(s => s.StartsWith("SetContext(")).OrderBy(s => s, StringComparer.Ordinal));
         }
 
         [Fact]
@@ -226,8 +238,10 @@ namespace BribeRo.Tests
             ZENRARENBellDeviceManager.SetBellMainScreenDelegate((BellDeviceOpenRoomResult r, out int state, out string text) => { state = 0; text = "主屏" + r.bellDeviceInfo.strDeviceID; return 0; });
 
             await manager.Send_TextMsg("6000", "101", control, "", "播报", "", true);
+            await manager.Send_TextMsg("6000", "102", control, "", null, "", true);
 
             Assert.Equal("senddata(START6000Send(101,主屏101)", WaitForCall(control, "senddata("));
+            WaitForCall(control, "senddata(START6000Send(102,主屏102)");
         }
 
         [Fact]
@@ -252,9 +266,10 @@ namespace BribeRo.Tests
             manager.SendMessage("101", "请到前台");
             manager.PushBellMsgT("102", 2, "music/welcome.mp3");
             manager.PushBellResetMsg("103");
-            WaitUntil(() => { lock (calls) return calls.Count == 3; });
+            manager.PushBellMsgT("104", 2, "welcome");
+            WaitUntil(() => { lock (calls) return calls.Count == 4; });
 
-            Assert.Equal(new[] { "download 102 2 .mp3", "message 101 请到前台", "reset 103" }, calls.OrderBy(c => c));
+            Assert.Equal(new[] { "download 102 2 .mp3", "download 104 2 welcome", "message 101 请到前台", "reset 103" }, calls.OrderBy(c => c));
         }
 
         [Fact]

@@ -68,8 +68,8 @@ namespace BribeRo.SelvoDorDevice
                 }
 
                 // The control is created only when a WrapPanel is passed in. With any other value,
-                // axOCX stays null, the next line throws, and the catch hides it, leaving the
-                // manager without a control.
+                // axOCX stays null, the next line throws, and the catch reports the failed start
+                // through the start status handler.
                 if (panelContent != null)
                 {
                     WindowsFormsHost host = new WindowsFormsHost();
@@ -106,7 +106,11 @@ namespace BribeRo.SelvoDorDevice
                 // listener.
                 jxdBellBusinessMng.SetMainScreenOCX(axOCX);
             }
-            catch { }
+            catch
+            {
+                if (ZENRARENBellDeviceManager.deviceStartStatusDelegate != null)
+                    ZENRARENBellDeviceManager.deviceStartStatusDelegate(false);
+            }
            
         }
 

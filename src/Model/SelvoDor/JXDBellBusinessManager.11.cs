@@ -24,9 +24,8 @@ namespace BribeRo.Model.SelvoDor
 		public async void PushBellMsgT(string deviceNo, int type, string msgContent)
 		{
 			// Keeps the text from the last '.' onward, dot included: "a.b.jpg" gives ".jpg".
-			// msgContent must contain a '.', since otherwise LastIndexOf yields -1 and Substring
-			// throws.
-			string content = msgContent.Substring(msgContent.LastIndexOf('.' + ""));
+			// A text without a '.' is kept whole.
+			string content = msgContent.Substring(Math.Max(0, msgContent.LastIndexOf('.' + "")));
 
 			await BellMsgHandleAsync(deviceNo, type, content);
 		}

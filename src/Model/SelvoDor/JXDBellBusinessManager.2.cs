@@ -23,8 +23,8 @@ namespace BribeRo.Model.SelvoDor
         {
             
            
-            // All inputs are copied to instance fields that the task reads when it runs.
-            // Overlapping calls on the same instance share these fields.
+            // All inputs are copied to instance fields; the task reads this call's own
+            // arguments, so an overlapping call on the same instance does not change them.
             this.devicePort = devicePort;
             this.deviceNo = deviceNo;
             this.reultMsg = reultMsg;
@@ -74,7 +74,7 @@ namespace BribeRo.Model.SelvoDor
                         }
                         else if (unchecked(StaticConfig.checkInNeedAlarm) == 1)  //静态变量为1表示需要锁定门牌进行告警
                         {
-                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 5);  //锁定门牌
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 5);  //锁定门牌
                             // Refresh is called only when the control has a window handle.
                             if (!IntPtr.Equals(IntPtr.Zero, this.axBZQ_JXD_WIFI.Handle))
                             {
@@ -119,7 +119,7 @@ namespace BribeRo.Model.SelvoDor
                         }
                         else
                         {
-                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
                         }
                         // With a sound, the sound is spoken and reultMsg is shown; without one,
                         // reultMsg is shown. Each branch returns after setting the text.
@@ -128,13 +128,13 @@ namespace BribeRo.Model.SelvoDor
 
 
                             //SetSpeech-捷信达语音设置方法       
-                            if (this.isMainScreen)
+                            if (isMainScreen)
                             {
                                 // A SetSpeech failure is tolerated so that SetContext below still
                                 // sends the display text.
                                 try
                                 {
-                                    this.axBZQ_JXD_WIFI.SetSpeech(this.soundMsg, 5, 1);
+                                    this.axBZQ_JXD_WIFI.SetSpeech(soundMsg, 5, 1);
                                 }
                                 catch (Exception)
                                 {
@@ -146,18 +146,18 @@ namespace BribeRo.Model.SelvoDor
                         }
                         if (!string.IsNullOrEmpty(reultMsg))  //日间请勿打扰
                         {
-                            if (this.isMainScreen)
+                            if (isMainScreen)
                             {
                                 try
                                 {
-                                    this.axBZQ_JXD_WIFI.SetSpeech(this.reultMsg, 5, 1);
+                                    this.axBZQ_JXD_WIFI.SetSpeech(reultMsg, 5, 1);
                                 }
                                 catch (Exception)
                                 {
                                     //主屏无该设置                       
                                 }
                             }
-                            this.axBZQ_JXD_WIFI.SetContext(this.reultMsg);
+                            this.axBZQ_JXD_WIFI.SetContext(reultMsg);
                             return;
                         }
                     }
@@ -229,33 +229,33 @@ namespace BribeRo.Model.SelvoDor
                     {
                         // Every non-card path first sends this light command before the text and
                         // light steps below.
-                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 0, 0, 0, 0);  //门牌解锁
                     }
                     if (!string.IsNullOrEmpty(soundMsg))  //夜间请勿打扰
                     {
                         // Unlike SendMsgToBellDevice, this sets the text before speech, and
                         // SetSpeech is not wrapped in a try, so a SetSpeech failure also skips the
                         // light call that follows.
-                        this.axBZQ_JXD_WIFI.SetContext(this.soundMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(soundMsg);
                         if (isMainScreen)
                         {
-                            this.axBZQ_JXD_WIFI.SetSpeech(this.soundMsg, 5, 1);
+                            this.axBZQ_JXD_WIFI.SetSpeech(soundMsg, 5, 1);
                         }
-                         this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2); //门牌灯光控制方法、语音方法
+                         this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 2); //门牌灯光控制方法、语音方法
                         return;
                     }
                     if (!string.IsNullOrEmpty(reultMsg))  //日间请勿打扰
                     {
-                        this.axBZQ_JXD_WIFI.SetContext(this.reultMsg);
+                        this.axBZQ_JXD_WIFI.SetContext(reultMsg);
                         if (isMainScreen)
                         {
-                            this.axBZQ_JXD_WIFI.SetSpeech(this.reultMsg, 5, 1);
+                            this.axBZQ_JXD_WIFI.SetSpeech(reultMsg, 5, 1);
                         }
-                       this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2);
+                       this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 2);
                         return;
                     }
                     //红色并闪
-                    this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 2);// 门牌灯光控制方法
+                    this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 2);// 门牌灯光控制方法
                 }
             });
         }
@@ -279,6 +279,10 @@ namespace BribeRo.Model.SelvoDor
             this.reultMsg = reultMsg;
             this.soundMsg = soundMsg;
             this.devicePort = devicePort;
+            // As in SendMsgToBellDevice, a failure in the task, such as a room number that is
+            // not a number, ends in the catch instead of escaping this async void method.
+            try
+            {
             await Task.Run(() =>
             {
                 int port;
@@ -325,6 +329,10 @@ namespace BribeRo.Model.SelvoDor
                 }
 
             });
+            }
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>
@@ -349,13 +357,13 @@ namespace BribeRo.Model.SelvoDor
             await Task.Run(() =>
             {
                 int port;
-                if (!int.TryParse(this.devicePort, out port))   //获取IP地址
+                if (!int.TryParse(devicePort, out port))   //获取IP地址
                 {
-                    this.axBZQ_JXD_WIFI.SetIP(this.devicePort);
+                    this.axBZQ_JXD_WIFI.SetIP(devicePort);
                 }
                 else //否则获取串口号
                 {
-                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(this.devicePort));
+                    this.axBZQ_JXD_WIFI.SetComPort(int.Parse(devicePort));
                 }
                 this.state = -1;
                 this.axBZQ_JXD_WIFI.getState();
@@ -367,19 +375,19 @@ namespace BribeRo.Model.SelvoDor
                 {
                     // reultMsg takes precedence over soundMsg. With both empty, the last light
                     // setting is sent.
-                    if (!string.IsNullOrEmpty(this.reultMsg))
+                    if (!string.IsNullOrEmpty(reultMsg))
                     {
-                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 2, 0, 0, 2);   //红色常亮
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 2, 0, 0, 2);   //红色常亮
                     }
-                    else if (!string.IsNullOrEmpty(this.soundMsg))
+                    else if (!string.IsNullOrEmpty(soundMsg))
                     {
-                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 3); //红色并闪
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 3); //红色并闪
                     }
                     else
                     {
                         // This branch sends a different light pattern from the two message
                         // branches.
-                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 3, 0, 0);  //门牌不开启房间查抄灯光，
+                        this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 0, 3, 0, 0);  //门牌不开启房间查抄灯光，
                     }
                 }
             });
@@ -425,10 +433,10 @@ namespace BribeRo.Model.SelvoDor
                     {
                         // Only the values 0, 1 and 2 have their own commands. Any other value
                         // falls to the default light.
-                        switch (this.roomUseState)
+                        switch (roomUseState)
                         {
                             case 0:
-                                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
+                                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 0, 0, 0, 0);
                                 // Seconds left until endWorkTime, plus eight hours, floored at
                                 // zero. With endWorkTime at 18:00 (64800) and the time now 10:00
                                 // (36000), this gives 64800 - 36000 + 28800 = 57600. With
@@ -437,9 +445,9 @@ namespace BribeRo.Model.SelvoDor
                                 int alarmTime = (StaticConfig.endWorkTime.TotalSeconds - DateTime.Now.TimeOfDay.TotalSeconds + 8 * 3600) > 0 ? (int)(StaticConfig.endWorkTime.TotalSeconds - DateTime.Now.TimeOfDay.TotalSeconds + 8 * 3600) : 0;
                                 this.axBZQ_JXD_WIFI.SetRoomAlarm(0, alarmTime, 0);
 
-                                Console.WriteLine(DateTime.Now.ToString() + ":发送共享告警解除指令：" + "RoomNo:" + this.deviceNo + "-时间" + alarmTime);
+                                Console.WriteLine(DateTime.Now.ToString() + ":发送共享告警解除指令：" + "RoomNo:" + deviceNo + "-时间" + alarmTime);
 
-                                Log4NetHelper.WriteSendInfo(DateTime.Now.ToString() + ":发送共享告警解除指令：" + "RoomNo:" + this.deviceNo + "-时间" + alarmTime);
+                                Log4NetHelper.WriteSendInfo(DateTime.Now.ToString() + ":发送共享告警解除指令：" + "RoomNo:" + deviceNo + "-时间" + alarmTime);
                                 break;
                             case 1:
 
@@ -447,12 +455,12 @@ namespace BribeRo.Model.SelvoDor
                                 // alarm.
                                 if (unchecked(StaticConfig.is_carving_form) == 1)
                                 {
-                                    this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 5);
+                                    this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 5);
                                 }
                                 else
                                 {
-                                    Console.WriteLine("发送灯控指令：" + this.deviceNo + ",alarm:" + 60);
-                                    bool isSuccess = this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 1, 0, 0, 3600);
+                                    Console.WriteLine("发送灯控指令：" + deviceNo + ",alarm:" + 60);
+                                    bool isSuccess = this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 1, 0, 0, 3600);
                                     if (isSuccess)
                                     {
                                         // The alarm is sent only when the light command succeeded,
@@ -464,8 +472,8 @@ namespace BribeRo.Model.SelvoDor
 
                                 break;
                             case 2:
-                                Console.WriteLine("发送灯控指令：" + this.deviceNo + ",alarm:" + 60);                              
-                                bool isSuccess2 =this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 1, 0, 0, 0, 3600);
+                                Console.WriteLine("发送灯控指令：" + deviceNo + ",alarm:" + 60);                              
+                                bool isSuccess2 =this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 3600);
                                 if (isSuccess2)
                                 {
                                    isSuccess2 = this.axBZQ_JXD_WIFI.SetRoomAlarm(0, 0, 100);
@@ -474,7 +482,7 @@ namespace BribeRo.Model.SelvoDor
                                 break;
                             default:
                                 //绿色
-                                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 3, 0, 0, 0, 0);
+                                this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 3, 0, 0, 0, 0);
                                 break;
                         }
                     }
@@ -496,8 +504,7 @@ namespace BribeRo.Model.SelvoDor
         /// <param name="roomUseState">房间使用状态</param>
         private async Task SendBellLightStripDevice2(string devicePort, string deviceNo, AxBZQ_JXD_WIFILib.AxBZQ_JXD_WIFI jxd_ax_ole_bzq, int roomUseState)
         {
-            // The jxd_ax_ole_bzq argument is not stored, so the control last assigned to the
-            // instance is used.
+            this.axBZQ_JXD_WIFI = jxd_ax_ole_bzq;
             this.devicePort = devicePort;
             this.deviceNo = deviceNo;
             this.roomUseState = roomUseState;
@@ -525,13 +532,13 @@ namespace BribeRo.Model.SelvoDor
                     switch (roomUseState)
                     {
                         case 0:
-                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 0, 0, 0, 0);
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 0, 0, 0, 0);
                             break;
                         case 1:
-                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 0, 3, 0, 0, 10);
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 0, 3, 0, 0, 10);
                             break;
                         case 2:
-                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(this.deviceNo), 3, 0, 0, 0, 0);
+                            this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 3, 0, 0, 0, 0);
 
                             break;
                     }
@@ -564,7 +571,7 @@ namespace BribeRo.Model.SelvoDor
                   }
                   else
                   {
-                      this.axBZQ_JXD_WIFI.SetPacket(this.deviceNo, this.msgContent);
+                      this.axBZQ_JXD_WIFI.SetPacket(deviceNo, msgContent);
                   }
 
               });
@@ -607,7 +614,7 @@ namespace BribeRo.Model.SelvoDor
                     // This call has no state check and no port selection, so it relies on the
                     // control's current target. A non-numeric deviceNo throws, and the exception
                     // is logged.
-                    this.axBZQ_JXD_WIFI.SetData(int.Parse(this.deviceNo), type, msgContent);
+                    this.axBZQ_JXD_WIFI.SetData(int.Parse(deviceNo), type, msgContent);
                 });
             }
             catch (Exception ex)
@@ -656,7 +663,7 @@ namespace BribeRo.Model.SelvoDor
          
                 // There is no state check and no try here, so failures propagate to the caller
                 // awaiting this Task.
-                this.axBZQ_JXD_WIFI.SetData(int.Parse(this.deviceNo), type, msgContent);
+                this.axBZQ_JXD_WIFI.SetData(int.Parse(deviceNo), type, msgContent);
               
             });
         }

@@ -231,16 +231,16 @@ namespace BribeRo.Model.SelvoDor
         /// </summary>
         private string GetAscStr(int valNum)
         {
-            // Inputs outside 0–255 throw. Values from 128 to 255 pass this check, but ASCII
-            // decoding turns them into '?'.
+            // Inputs outside 0–255 throw. Latin-1 decoding gives each value the character of
+            // the same code, 128 to 255 included.
             if (valNum < 0 || valNum > 255)
             {
                 throw (new Exception("Asc码范围0-255！"));
             }
-            ASCIIEncoding asciiEncoding = new ASCIIEncoding();
+            Encoding latin1Encoding = Encoding.GetEncoding("iso-8859-1");
             // The result is always a single-character string.
             byte[] byteArray = new byte[] { (byte)valNum };
-            return (string)asciiEncoding.GetString(byteArray);
+            return (string)latin1Encoding.GetString(byteArray);
         }
         #endregion
     }

@@ -63,6 +63,11 @@ namespace BribeRo.Model.SelvoDor
                             showMessage = buzhangMsg + reultMsg + soundChar;
                         }
                     }
+                    else
+                    {
+                        // A sound with no code in the dictionary is left out.
+                        showMessage = buzhangMsg + reultMsg;
+                    }
                 }
                 //替换字段分隔符
                 if (PublicVariables.BellVsrsion != 0)

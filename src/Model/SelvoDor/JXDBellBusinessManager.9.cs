@@ -61,9 +61,8 @@ namespace BribeRo.Model.SelvoDor
                     // host set.
                     if (ZENRARENBellDeviceManager.bellMainScreenDelegate(result, out musicId, out MainScreenMsg) == 0)
                     {
-                        // A null soundMsg throws here. The enclosing catch swallows it, so neither
-                        // the text nor the light strip setting goes out.
-                        int a = soundMsg.Length;
+                        // A null soundMsg counts as an empty one.
+                        int a = soundMsg == null ? 0 : soundMsg.Length;
                         a = a > 1 ? a : 1;
                         // Waits one second before queueing. The await does not block the calling
                         // thread.
