@@ -1,11 +1,11 @@
 // Stand-in for the runtime behind the hidden string table (MelbeToCommandHandler.GetText and
-// JXDBellBusinessManager.LoadString), kept under the name the code calls. It decodes nothing:
-// every id gives a placeholder that names the id, never a text.
-namespace V6Hcoo5x6NxELJFHKB
+// JXDBellBusinessManager.LoadString). It decodes nothing: every id gives a placeholder that
+// names the id, never a text.
+namespace BribeRo
 {
-    internal static class DNw4bwZnRrjTqq7UVi
+    internal static class HiddenStringTable
     {
-        internal static object TODQASlUGo(int id)
+        internal static string GetString(int id)
         {
             return "{" + id + "}";
         }

@@ -398,19 +398,9 @@ namespace BribeRo.MelbeToDevice
             return Handled;
         }
 
-        /// <summary>
-        /// The instance constructor runs the same runtime setup as the static one.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public MelbeToCommandHandler()
-        {
-            InitializeRuntime();
-        }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         static MelbeToCommandHandler()
         {
-            InitializeRuntime();
             CommandCount = 1;
             Handled = false;
             ReplyText = "";
@@ -424,12 +414,7 @@ namespace BribeRo.MelbeToDevice
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetText(int id)
         {
-            return (string)V6Hcoo5x6NxELJFHKB.DNw4bwZnRrjTqq7UVi.TODQASlUGo(id);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InitializeRuntime()
-        {
+            return HiddenStringTable.GetString(id);
         }
     }
 }

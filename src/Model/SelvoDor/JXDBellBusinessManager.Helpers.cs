@@ -106,7 +106,7 @@ namespace BribeRo.Model.SelvoDor
         #region 文本
         private string LoadString(int id)
         {
-            return (string)V6Hcoo5x6NxELJFHKB.DNw4bwZnRrjTqq7UVi.TODQASlUGo(id);
+            return HiddenStringTable.GetString(id);
         }
 
         private Encoding GetTextEncoding()
