@@ -141,17 +141,17 @@ namespace BribeRo.Tests
                 return 0;
             });
 
-            Assert.Equal(CommandCids.FoodLaidGuiMsg, Reply("50;{12088}:7;{12044}:5;{12190}:3;O=2;"));
-            Assert.Equal(CommandCids.AddAManClockSuccess, Reply("51;{12088}:7;A=2;"));
+            Assert.Equal(CommandCids.ClockOnSuccessMsg, Reply("50;{12088}:7;{12044}:5;{12190}:3;O=2;"));
+            Assert.Equal(CommandCids.AddClockSuccessMsg, Reply("51;{12088}:7;A=2;"));
             string msgStr;
             AxBZQ_JXD_WIFI control = Send(Head + "11;{12088}:7;", out msgStr);
-            string temporary = CommandCids.FoodLaiNaoMsg + "30分钟\r8号";
+            string temporary = CommandCids.ChangeClockTypeSuccessMsg + "30分钟\r8号";
             Assert.Equal(temporary, ReplyOf(control));
             Assert.Contains("SetSpeech(" + temporary + ")", control.Sent);
             // Clock off shows the clock text, and the main screen of the device the handler names
             // shows the bell message, which no empty text then wipes.
             control = Send(Head + "52;{12088}:7;{12044}:5;{12226}:请到前台;", out msgStr);
-            WaitUntil(() => control.Sent.Contains(ContextCall + CommandCids.CleanSuccessMsg + "房间3 技师：张三)") && control.Sent.Contains("SetRoomLight(202,1,0,3,0,90)"));
+            WaitUntil(() => control.Sent.Contains(ContextCall + CommandCids.ClockOffSuccessMsg + "房间3 技师：张三)") && control.Sent.Contains("SetRoomLight(202,1,0,3,0,90)"));
             Assert.Contains(ContextCall + "请到前台)", control.Sent);
             Assert.DoesNotContain(ContextCall + ")", control.Sent);
 
@@ -179,9 +179,9 @@ namespace BribeRo.Tests
                 return 0;
             });
 
-            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("15;{12190}:3;M=2;F=4;Y=1;XF=1;"));
-            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("27;{12088}:7;"));
-            Assert.Equal(CommandCids.AlreadyUpdateJiShiModel, Reply("35;{12088}:7;"));
+            Assert.Equal(CommandCids.DispatchedMsg, Reply("15;{12190}:3;M=2;F=4;Y=1;XF=1;"));
+            Assert.Equal(CommandCids.DispatchedMsg, Reply("27;{12088}:7;"));
+            Assert.Equal(CommandCids.DispatchedMsg, Reply("35;{12088}:7;"));
             confirm = true;
             string msgStr;
             AxBZQ_JXD_WIFI control = Send(Head + "21;{12088}:7;", out msgStr);
@@ -214,14 +214,14 @@ namespace BribeRo.Tests
             });
 
             PublicVariables.BellVsrsion = 0;
-            Assert.Equal(CommandCids.BuZhangDefaultMsg, Reply("08;CNTs=2;GID=11;CNTs=3;GID=12;CNTs=4;{12044}:5;"));
+            Assert.Equal(CommandCids.OrderSuccessMsg, Reply("08;CNTs=2;GID=11;CNTs=3;GID=12;CNTs=4;{12044}:5;"));
             Assert.Equal(new[] { "11x3", "12x4" }, order.GoodsInfos.Select(g => g.nGoodsID + "x" + g.nGoodsCount));
             Assert.Equal("5", order.strKeRenCardID);
             Assert.Equal("商品数量错误", Reply("08;CNTs=0;"));
             Assert.Equal(1, calls);
 
             PublicVariables.BellVsrsion = -1;
-            Assert.Equal(CommandCids.BuZhangDefaultMsg, Reply("08;GID=21;CNTs=1;0;0;0;GID=22;CNTs=5;0;0;0;0;"));
+            Assert.Equal(CommandCids.OrderSuccessMsg, Reply("08;GID=21;CNTs=1;0;0;0;GID=22;CNTs=5;0;0;0;0;"));
             Assert.Equal(new[] { "21x1", "22x5" }, order.GoodsInfos.Select(g => g.nGoodsID + "x" + g.nGoodsCount));
             Assert.Equal(2, calls);
         }
@@ -237,11 +237,11 @@ namespace BribeRo.Tests
             });
             string msgStr;
             AxBZQ_JXD_WIFI control = Send(Head + "16;R=9;", out msgStr);
-            Assert.Equal(CommandCids.ChangeTechniciansumMsg, ReplyOf(control));
-            Assert.Contains("SetSpeech(" + CommandCids.ChangeTechniciansumMsg + ")", control.Sent);
-            Assert.Equal(CommandCids.ChangeTechniciansumMsg, Reply("16;{12088}:7;R=9;N=12;"));
+            Assert.Equal(CommandCids.ChangeTechnicianSuccessMsg, ReplyOf(control));
+            Assert.Contains("SetSpeech(" + CommandCids.ChangeTechnicianSuccessMsg + ")", control.Sent);
+            Assert.Equal(CommandCids.ChangeTechnicianSuccessMsg, Reply("16;{12088}:7;R=9;N=12;"));
             // Swapping a technician for the same one succeeds without asking the handler.
-            Assert.Equal(CommandCids.ChangeTechniciansumMsg, Reply("16;{12088}:7;R=9;N=9;"));
+            Assert.Equal(CommandCids.ChangeTechnicianSuccessMsg, Reply("16;{12088}:7;R=9;N=9;"));
             Assert.Equal(2, changes.Count);
             Assert.Equal(new[] { "9", "", "" }, new[] { changes[0].strTechnicianStaffCardID, changes[0].strOutTechnicianStaffCardID, changes[0].strInTechnicianStaffCardID });
             Assert.Equal(new[] { "9", "12" }, new[] { changes[1].strOutTechnicianStaffCardID, changes[1].strInTechnicianStaffCardID });
@@ -261,7 +261,7 @@ namespace BribeRo.Tests
                 mode = r;
                 return 0;
             });
-            Assert.Equal(CommandCids.FoodLaiNaoMsg, Reply("53;{12088}:7;{12190}:4;{12044}:5;"));
+            Assert.Equal(CommandCids.ChangeClockTypeSuccessMsg, Reply("53;{12088}:7;{12190}:4;{12044}:5;"));
             Assert.Equal(new[] { "4", "7", "5" }, new[] { mode.strNewModelNo, mode.strJishiCardID, mode.strKeRenCardID });
         }
 
@@ -325,7 +325,7 @@ namespace BribeRo.Tests
 
             // An empty reservation list counts as a failed query.
             reservations.Clear();
-            Assert.Equal(CommandCids.FoodldouLedouMsg, Reply("59;{12044}:5;"));
+            Assert.Equal(CommandCids.HandleFailedMsg, Reply("59;{12044}:5;"));
         }
 
         [Fact]
@@ -377,8 +377,8 @@ namespace BribeRo.Tests
             });
             Assert.Equal(CommandCids.HasRecivedCommandMsgSmall, Reply("76;"));
             control = Send(Head + "77;", out msgStr);
-            Assert.Equal(CommandCids.OverdoneRecordMsg, ReplyOf(control));
-            Assert.Contains("SetSpeech(" + CommandCids.OverdoneRecordMsg + ")", control.Sent);
+            Assert.Equal(CommandCids.RecordingEndedMsg, ReplyOf(control));
+            Assert.Contains("SetSpeech(" + CommandCids.RecordingEndedMsg + ")", control.Sent);
             Assert.Equal(new[] { "155", "157" }, services);
             Assert.Equal(new[] { "101:" + CommandCids.StartRecording }, notices);
         }
@@ -390,7 +390,7 @@ namespace BribeRo.Tests
             {
                 { "10", CommandCids.HasRecivedCommandMsg },
                 { "19", CommandCids.HasRecivedCommandMsg },
-                { "38", CommandCids.Imuvuyo },
+                { "38", CommandCids.TipPrefixMsg },
                 { "17", CommandCids.JiShiServiceNotFound },
                 { "31", CommandCids.WorkOnTheSchedule },
                 { "41", CommandCids.HasRecivedCommandMsg },
@@ -406,7 +406,7 @@ namespace BribeRo.Tests
             }
 
             AxBZQ_JXD_WIFI control = Send(Head + "99;", out msgStr);
-            Assert.Equal(string.Format(CommandCids.NotForWhat, "99"), ReplyOf(control));
+            Assert.Equal(string.Format(CommandCids.UnsupportedCommandMsg, "99"), ReplyOf(control));
             Assert.Equal(string.Format(CommandCids.NotServiceCidCmdInfo, Head + "99;", "101"), msgStr);
         }
 
@@ -442,7 +442,7 @@ namespace BribeRo.Tests
             Assert.Empty(control.Sent);
 
             ZENRARENBellDeviceManager.SetBellDeviceCleanDelegate(null);
-            Assert.Equal(CommandCids.FoodFeiTuo, Reply("04;"));
+            Assert.Equal(CommandCids.CallFailedMsg, Reply("04;"));
 
             ZENRARENBellDeviceManager.SetBellFunctionDelegate(null);
             control = Send(Head + "18;", out msgStr);

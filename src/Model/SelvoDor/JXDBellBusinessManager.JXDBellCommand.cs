@@ -372,8 +372,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodStuff;
-                                                soundMessage = CommandCids.FoodStuff;
+                                                textMessage = CommandCids.OperationFailedMsg;
+                                                soundMessage = CommandCids.OperationFailedMsg;
                                             }
 
                                             rootBool = true;
@@ -398,8 +398,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodFeiTuo;
-                                                soundMessage = CommandCids.FoodFeiTuo;
+                                                textMessage = CommandCids.CallFailedMsg;
+                                                soundMessage = CommandCids.CallFailedMsg;
                                             }
                                             rootBool = true;
                                             break;
@@ -435,8 +435,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodStuff;
-                                                soundMessage = CommandCids.FoodStuff;
+                                                textMessage = CommandCids.OperationFailedMsg;
+                                                soundMessage = CommandCids.OperationFailedMsg;
                                             }
                                             rootBool = true;
                                             break;
@@ -469,8 +469,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodFeiTuo;
-                                                soundMessage = CommandCids.FoodFeiTuo;
+                                                textMessage = CommandCids.CallFailedMsg;
+                                                soundMessage = CommandCids.CallFailedMsg;
                                             }
 
                                             rootBool = true;
@@ -497,8 +497,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodStuff;
-                                                soundMessage = CommandCids.FoodStuff;
+                                                textMessage = CommandCids.OperationFailedMsg;
+                                                soundMessage = CommandCids.OperationFailedMsg;
                                             }
                                             rootBool = true;
                                             break;
@@ -527,8 +527,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodFeiTuo;
-                                                soundMessage = CommandCids.FoodFeiTuo;
+                                                textMessage = CommandCids.CallFailedMsg;
+                                                soundMessage = CommandCids.CallFailedMsg;
                                             }
 
                                             rootBool = true;
@@ -553,8 +553,8 @@ namespace BribeRo.Model.SelvoDor
 
                                             if (rowReplayResult == 0)
                                             {
-                                                textMessage = CommandCids.FoodLaidGuiMsg;//"上钟成功"
-                                                soundMessage = CommandCids.FoodLaidGuiMsg;
+                                                textMessage = CommandCids.ClockOnSuccessMsg;//"上钟成功"
+                                                soundMessage = CommandCids.ClockOnSuccessMsg;
                                                 textMessage = GetReplaceMessage(textMessage);
                                             }
                                             else
@@ -562,8 +562,8 @@ namespace BribeRo.Model.SelvoDor
                                                 // On failure the text carries the handler's error
                                                 // after a fixed prefix, while the sound uses a
                                                 // separate fixed string without the error detail.
-                                                textMessage = CommandCids.HasGetCardMsg + resultErrorMessage_50;
-                                                soundMessage = CommandCids.FoodFeiTuo;
+                                                textMessage = CommandCids.OperationFailedPrefixMsg + resultErrorMessage_50;
+                                                soundMessage = CommandCids.CallFailedMsg;
                                             }
 
                                             rootBool = true;
@@ -593,14 +593,14 @@ namespace BribeRo.Model.SelvoDor
 
                                             if (rowReplayResult == 0)
                                             {
-                                                textMessage = CommandCids.AddAManClockSuccess;
-                                                soundMessage = CommandCids.AddAManClockSuccess;
+                                                textMessage = CommandCids.AddClockSuccessMsg;
+                                                soundMessage = CommandCids.AddClockSuccessMsg;
                                                 textMessage = GetReplaceMessage(textMessage);
                                             }
                                             else
                                             {
-                                                soundMessage = CommandCids.NoCleaningUpTheBallMsg;
-                                                textMessage = CommandCids.HasUpdateCardMsg + resultErrorMessage_51;
+                                                soundMessage = CommandCids.AddClockFailedMsg;
+                                                textMessage = CommandCids.AddClockFailedPrefixMsg + resultErrorMessage_51;
                                             }
 
                                             rootBool = true;
@@ -634,8 +634,8 @@ namespace BribeRo.Model.SelvoDor
                                                         // built from it.
                                                         if (CommonHelper.IsNullOrEmpty(clockType_52))
                                                         {
-                                                            textMessage = CommandCids.CleanSuccessMsg;//"下钟成功"
-                                                            soundMessage = CommandCids.CleanSuccessMsg;
+                                                            textMessage = CommandCids.ClockOffSuccessMsg;//"下钟成功"
+                                                            soundMessage = CommandCids.ClockOffSuccessMsg;
                                                         }
                                                         else
                                                         {
@@ -643,9 +643,9 @@ namespace BribeRo.Model.SelvoDor
                                                         clockType_52 = CommonHelper.GetBefStringBySpecifyString(clockType_52, "<01>", "");
 
                                            
-                                                        soundMessage = CommandCids.CleanSuccessMsg + CommonHelper.GetStringBySpecifyString(clockType_52, "技师：", "<01>", "");
+                                                        soundMessage = CommandCids.ClockOffSuccessMsg + CommonHelper.GetStringBySpecifyString(clockType_52, "技师：", "<01>", "");
                                                        
-                                                        textMessage = CommandCids.CleanSuccessMsg + clockType_52;
+                                                        textMessage = CommandCids.ClockOffSuccessMsg + clockType_52;
 
                                                         soundMessage = GetTTSHasString(soundMessage);
                                                         // The main-screen message goes out only off the
@@ -664,13 +664,13 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (!CommonHelper.IsNullOrEmpty(errorMessage))
                                                 {
-                                                    textMessage = CommandCids.HasGetCardMsg + errorMessage;
-                                                    soundMessage = CommandCids.HasGetCardMsg + errorMessage;
+                                                    textMessage = CommandCids.OperationFailedPrefixMsg + errorMessage;
+                                                    soundMessage = CommandCids.OperationFailedPrefixMsg + errorMessage;
                                                 }
                                                 else
                                                 {
-                                                    textMessage = CommandCids.FoodLedouMsg;
-                                                    soundMessage = CommandCids.FoodLedouMsg;
+                                                    textMessage = CommandCids.ClockOffFailedMsg;
+                                                    soundMessage = CommandCids.ClockOffFailedMsg;
                                                 }
 
                                             }
@@ -681,8 +681,8 @@ namespace BribeRo.Model.SelvoDor
 
                                         case "38":
                                             #region 协助下钟
-                                            textMessage = CommandCids.Imuvuyo;
-                                            soundMessage = CommandCids.Imuvuyo;
+                                            textMessage = CommandCids.TipPrefixMsg;
+                                            soundMessage = CommandCids.TipPrefixMsg;
                                             break;
                                         #endregion
 
@@ -707,14 +707,14 @@ namespace BribeRo.Model.SelvoDor
                                             string reslutPZ = "";
                                             // messageConfirm comes back from the handler and is
                                             // later forwarded to the bell with the reply. false
-                                            // selects AlreadyUpdateJiShiModel and true selects
+                                            // selects DispatchedMsg and true selects
                                             // SortClockUpMsg.
                                             rowReplayResult = ZENRARENBellDeviceManager.delegateBellDeviceDispatchingTechnician.Invoke(ZENRARENDispatchingTechnicianTypeEnum.DISP_TYPE_PAI_ZHONG, pzTechnicianResult, out messageConfirm, out reslutPZ);
                                             if (rowReplayResult == 0)
                                             {
                                                 if (!messageConfirm)
                                                 {
-                                                    textMessage = CommandCids.AlreadyUpdateJiShiModel;
+                                                    textMessage = CommandCids.DispatchedMsg;
                                                 }
                                                 else
                                                 {
@@ -727,8 +727,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodalipayMsg + reslutPZ;
-                                                soundMessage = CommandCids.FoodalipayMsg;
+                                                textMessage = CommandCids.DispatchFailedPrefixMsg + reslutPZ;
+                                                soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
                                             rootBool = true;
                                             break;
@@ -750,8 +750,8 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (!messageConfirm)
                                                 {
-                                                    textMessage = CommandCids.AlreadyUpdateJiShiModel; ;
-                                                    soundMessage = CommandCids.AlreadyUpdateJiShiModel; ;
+                                                    textMessage = CommandCids.DispatchedMsg; ;
+                                                    soundMessage = CommandCids.DispatchedMsg; ;
                                                 }
                                                 else
                                                 {
@@ -769,8 +769,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodalipayMsg + resultErrorMessage_21;
-                                                soundMessage = CommandCids.FoodalipayMsg;
+                                                textMessage = CommandCids.DispatchFailedPrefixMsg + resultErrorMessage_21;
+                                                soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
                                             rootBool = true;
                                             break;
@@ -796,8 +796,8 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (!messageConfirm)
                                                 {
-                                                    textMessage = CommandCids.AlreadyUpdateJiShiModel;
-                                                    soundMessage = CommandCids.AlreadyUpdateJiShiModel;
+                                                    textMessage = CommandCids.DispatchedMsg;
+                                                    soundMessage = CommandCids.DispatchedMsg;
                                                 }
                                                 else
                                                 {
@@ -812,8 +812,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodalipayMsg + resultErrorMessage;
-                                                soundMessage = CommandCids.FoodalipayMsg;
+                                                textMessage = CommandCids.DispatchFailedPrefixMsg + resultErrorMessage;
+                                                soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
                                             rootBool = true;
                                             break;
@@ -834,8 +834,8 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (!messageConfirm)
                                                 {
-                                                    textMessage = CommandCids.AlreadyUpdateJiShiModel;
-                                                    soundMessage = CommandCids.AlreadyUpdateJiShiModel;
+                                                    textMessage = CommandCids.DispatchedMsg;
+                                                    soundMessage = CommandCids.DispatchedMsg;
                                                 }
                                                 else
                                                 {
@@ -850,8 +850,8 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodalipayMsg + resultErrorMessage_35;
-                                                soundMessage = CommandCids.FoodalipayMsg;
+                                                textMessage = CommandCids.DispatchFailedPrefixMsg + resultErrorMessage_35;
+                                                soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
 
 
@@ -952,14 +952,14 @@ namespace BribeRo.Model.SelvoDor
                                             rowReplayResult = ZENRARENBellDeviceManager.delegateBellDeviceGoodsBill.Invoke(request, out resultErrorMessage_08);
                                             if (rowReplayResult == 0)
                                             {
-                                                textMessage = CommandCids.BuZhangDefaultMsg;
-                                                soundMessage = CommandCids.BuZhangDefaultMsg;
+                                                textMessage = CommandCids.OrderSuccessMsg;
+                                                soundMessage = CommandCids.OrderSuccessMsg;
                                                 textMessage = GetReplaceMessage(textMessage);
                                             }
                                             else
                                             {
-                                                soundMessage = CommandCids.FoodStuff;
-                                                textMessage = CommandCids.FoodStuff + resultErrorMessage_08;
+                                                soundMessage = CommandCids.OperationFailedMsg;
+                                                textMessage = CommandCids.OperationFailedMsg + resultErrorMessage_08;
                                             }
 
                                             rootBool = true;
@@ -1015,12 +1015,12 @@ namespace BribeRo.Model.SelvoDor
 
                                             if (rowReplayResult == 0)
                                             {
-                                                textMessage = CommandCids.ChangeTechniciansumMsg;
+                                                textMessage = CommandCids.ChangeTechnicianSuccessMsg;
                                                 textMessage = GetReplaceMessage(textMessage);
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodStuff;
+                                                textMessage = CommandCids.OperationFailedMsg;
                                             }
                                             // Confirmation is requested whether the change
                                             // succeeded or failed. The spoken reply is the same
@@ -1056,7 +1056,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.ReturnTheTempoHomeMsg;
+                                                textMessage = CommandCids.ReturnTheHomeFailedMsg;
                                             }
                                             messageConfirm = true;
                                             soundMessage = textMessage;
@@ -1077,11 +1077,11 @@ namespace BribeRo.Model.SelvoDor
 
                                             if (rowReplayResult == 0)
                                             {
-                                                textMessage = CommandCids.FoodLaiNaoMsg;//"换钟种成功"
+                                                textMessage = CommandCids.ChangeClockTypeSuccessMsg;//"换钟种成功"
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodldouLedouMsg;
+                                                textMessage = CommandCids.HandleFailedMsg;
                                             }
                                             messageConfirm = true;
                                             soundMessage = textMessage;
@@ -1111,11 +1111,11 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (CommonHelper.IsNullOrEmpty(outClockType))
                                                 {
-                                                    textMessage = CommandCids.FoodLaiNaoMsg;
+                                                    textMessage = CommandCids.ChangeClockTypeSuccessMsg;
                                                 }
                                                 else
                                                 {
-                                                    textMessage = CommandCids.FoodLaiNaoMsg + outClockType;
+                                                    textMessage = CommandCids.ChangeClockTypeSuccessMsg + outClockType;
                                                 }
                                                 textMessage = GetReplaceMessage(textMessage);
                                             }
@@ -1123,11 +1123,11 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (!CommonHelper.IsNullOrEmpty(errorMsg))
                                                 {
-                                                    textMessage = CommandCids.Imuvuyo + errorMsg;
+                                                    textMessage = CommandCids.TipPrefixMsg + errorMsg;
                                                 }
                                                 else
                                                 {
-                                                    textMessage = CommandCids.FoodldouLedouMsg;
+                                                    textMessage = CommandCids.HandleFailedMsg;
                                                 }
                                             }
                                         
@@ -1156,23 +1156,23 @@ namespace BribeRo.Model.SelvoDor
                                                 if (PublicVariables.BellVsrsion != (int)EnumVersion.SmallHouse)
                                                 {
                                                     // Off SmallHouse, the handler's text is reshaped for
-                                                    // the bell. The "[" + GetReadMoreTempo marker is
+                                                    // the bell. The "[" + MoreText marker is
                                                     // removed, and every "result" becomes a carriage
                                                     // return. The removal of "返回" happens only for "25".
-                                                    jishiInfoDetail = jishiInfoDetail.Replace("[" + CommandCids.GetReadMoreTempo, "").Replace("result", "\r");
+                                                    jishiInfoDetail = jishiInfoDetail.Replace("[" + CommandCids.MoreText, "").Replace("result", "\r");
                                                     jishiInfoDetail = jishiInfoDetail.Replace("返回", "");
                                                 }
                                                 textMessage = jishiInfoDetail;
-                                                soundMessage = CommandCids.Maladroit;
+                                                soundMessage = CommandCids.QueryResultMsg;
                                             }
                                             else
                                             {
                                                 // On failure the handler's text is shown behind a
                                                 // prefix and passed through replacement, while the
                                                 // sound is a fixed string.
-                                                textMessage = CommandCids.HasGetCard + jishiInfoDetail;
+                                                textMessage = CommandCids.QueryFailedPrefixMsg + jishiInfoDetail;
                                                 textMessage = GetReplaceMessage(textMessage);
-                                                soundMessage = CommandCids.FoodldouLedouMsg;
+                                                soundMessage = CommandCids.HandleFailedMsg;
                                             }
                                             rootBool = true;
                                             break;
@@ -1192,10 +1192,10 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (PublicVariables.BellVsrsion != (int)EnumVersion.SmallHouse)
                                                 {
-                                                    queryRes_26 = queryRes_26.Replace("[" + CommandCids.GetReadMoreTempo, "").Replace("result", "\r");
+                                                    queryRes_26 = queryRes_26.Replace("[" + CommandCids.MoreText, "").Replace("result", "\r");
                                                 }
                                                 textMessage = queryRes_26;
-                                                soundMessage = CommandCids.Maladroit;
+                                                soundMessage = CommandCids.QueryResultMsg;
                                                 // For "26", "85" and "88", and for "55" and "56",
                                                 // rootBool is set only on success. A failed query
                                                 // therefore lets later rows in the same message run.
@@ -1203,9 +1203,9 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.HasGetCard + queryRes_26;
+                                                textMessage = CommandCids.QueryFailedPrefixMsg + queryRes_26;
                                                 textMessage = GetReplaceMessage(textMessage);
-                                                soundMessage = CommandCids.FoodldouLedouMsg;
+                                                soundMessage = CommandCids.HandleFailedMsg;
                                             }
 
 
@@ -1227,10 +1227,10 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (PublicVariables.BellVsrsion != (int)EnumVersion.SmallHouse)
                                                 {
-                                                    jiuShuiJZ_88 = jiuShuiJZ_88.Replace("[" + CommandCids.GetReadMoreTempo, "").Replace("result", "\r");
+                                                    jiuShuiJZ_88 = jiuShuiJZ_88.Replace("[" + CommandCids.MoreText, "").Replace("result", "\r");
                                                 }
                                                 textMessage = jiuShuiJZ_88;
-                                                soundMessage = CommandCids.Maladroit;
+                                                soundMessage = CommandCids.QueryResultMsg;
                                                 rootBool = true;
                                             }
                                             else
@@ -1238,7 +1238,7 @@ namespace BribeRo.Model.SelvoDor
                                                 // On failure "88" and "85" leave the text as earlier
                                                 // rows set it. If that is empty, the default
                                                 // acknowledgement replaces it before sending.
-                                                soundMessage = CommandCids.FoodldouLedouMsg;
+                                                soundMessage = CommandCids.HandleFailedMsg;
                                             }
 
                                             break;
@@ -1260,15 +1260,15 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 if (PublicVariables.BellVsrsion != (int)EnumVersion.SmallHouse)
                                                 {
-                                                    jishiSort_85 = jishiSort_85.Replace("[" + CommandCids.GetReadMoreTempo, "").Replace("result", "\r");
+                                                    jishiSort_85 = jishiSort_85.Replace("[" + CommandCids.MoreText, "").Replace("result", "\r");
                                                 }
                                                 textMessage = jishiSort_85;
-                                                soundMessage = CommandCids.Maladroit;
+                                                soundMessage = CommandCids.QueryResultMsg;
                                                 rootBool = true;
                                             }
                                             else
                                             {
-                                                soundMessage = CommandCids.FoodldouLedouMsg;
+                                                soundMessage = CommandCids.HandleFailedMsg;
                                             }
                                             break;
                                         #endregion
@@ -1317,15 +1317,15 @@ namespace BribeRo.Model.SelvoDor
                                                 // The empty text is later swapped for the default
                                                 // acknowledgement, so the bell still gets a text.
                                                 textMessage = "";
-                                                soundMessage = CommandCids.Maladroit;
+                                                soundMessage = CommandCids.QueryResultMsg;
                                                 rootBool = true;
 
 
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodldouLedouMsg;
-                                                soundMessage = CommandCids.FoodldouLedouMsg;
+                                                textMessage = CommandCids.HandleFailedMsg;
+                                                soundMessage = CommandCids.HandleFailedMsg;
                                             }
                                             #endregion
 
@@ -1365,9 +1365,9 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 textMessage = "查询会员卡信息失败" + queryVIPInfoResult;
                                             }
-                                            // The sound is Maladroit whether or not the query
+                                            // The sound is QueryResultMsg whether or not the query
                                             // succeeded; "56" does the same.
-                                            soundMessage = CommandCids.Maladroit;
+                                            soundMessage = CommandCids.QueryResultMsg;
                                             break;
                                         #endregion
 
@@ -1395,7 +1395,7 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 textMessage = queryConsumptionInfoResult;
                                             }
-                                            soundMessage = CommandCids.Maladroit;
+                                            soundMessage = CommandCids.QueryResultMsg;
 
                                             break;
                                         #endregion
@@ -1476,7 +1476,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodldouLedouMsg;
+                                                textMessage = CommandCids.HandleFailedMsg;
                                             }
 
                                             rootBool = true;
@@ -1507,7 +1507,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.HasRecived;
+                                                textMessage = CommandCids.StartRecordingFailedMsg;
                                             }
                                             // No confirmation is requested for the start; the end
                                             // in "77" requests one whatever the outcome.
@@ -1526,12 +1526,12 @@ namespace BribeRo.Model.SelvoDor
                                             rowReplayResult = ZENRARENBellDeviceManager.delegateBellDeviceServiceCall.Invoke(clockResultCall1);
                                             if (rowReplayResult == 0)
                                             {
-                                                textMessage = CommandCids.OverdoneRecordMsg;
+                                                textMessage = CommandCids.RecordingEndedMsg;
                                                 textMessage = GetReplaceMessage(textMessage);
                                             }
                                             else
                                             {
-                                                textMessage = CommandCids.FoodStuff;
+                                                textMessage = CommandCids.OperationFailedMsg;
                                             }
                                             messageConfirm = true;
                                             break;
@@ -1541,7 +1541,7 @@ namespace BribeRo.Model.SelvoDor
                                             // Unknown identifiers: the bell gets text naming the
                                             // identifier. msgStr gains one entry per unknown row
                                             // and is the only way the caller learns of it.
-                                            textMessage = String.Format(CommandCids.NotForWhat, subItemResult);
+                                            textMessage = String.Format(CommandCids.UnsupportedCommandMsg, subItemResult);
                                             msgStr += String.Format(CommandCids.NotServiceCidCmdInfo, command, deviceIPAddress);
                                             break;
                                     }
