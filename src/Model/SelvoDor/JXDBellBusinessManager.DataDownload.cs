@@ -140,7 +140,7 @@ namespace BribeRo.Model.SelvoDor
                             // UI callback and the flag updates at the bottom of the method still run.
                             break;
                         }
-                        if (send_to_xihu202(equ.DeviceIP, ctrl_no_config, equ))
+                        if (DownloadDeviceParam(equ.DeviceIP, ctrl_no_config, equ))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}参数下载成功。", downloadIngMessage, equ.m_nEquNo);
@@ -183,7 +183,7 @@ namespace BribeRo.Model.SelvoDor
                         // The last argument is passed as false, the same value used for the goods
                         // sub-category data below.
                         string modeData = AddGroupOfRingTask(equ, config.IF8DlMoshis, false);
-                        if (send_to_xihu101(equ, modeData))
+                        if (DownloadModelSub(equ, modeData))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}模式小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.m_nEquNo, PackageIndex, PackageCount, taskcount, TaskTotalCount);
@@ -214,7 +214,7 @@ namespace BribeRo.Model.SelvoDor
                         PackageType = 0;
                         IsSendingPackage = true;
                         string shangPinData = AddGroupOfRingTask(equ, config.IF8DlShangPins, false);
-                        if (send_to_xihu102(equ, shangPinData))
+                        if (DownloadShangPinSub(equ, shangPinData))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}商品小类第{2}/{3}包下载成功（{4}/{5}）。", downloadIngMessage, equ.m_nEquNo, PackageIndex, PackageCount, taskcount, TaskTotalCount);
@@ -249,7 +249,7 @@ namespace BribeRo.Model.SelvoDor
                         {
                             break;
                         }
-                        if (UPLoadDataToDB(equ))
+                        if (DownloadServiceType(equ))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}服务类别下载成功（{2}/{3}）。", downloadIngMessage, equ.m_nEquNo, taskcount, TaskTotalCount);
@@ -277,7 +277,7 @@ namespace BribeRo.Model.SelvoDor
                         // use 0. The type is echoed in the success message.
                         PackageType = 1;
                         IsSendingPackage = true;
-                        if (send_to_mongoDB(equ, config.IF8DlRoomName))
+                        if (DownloadRoomName(equ, config.IF8DlRoomName))
                         {
                             taskcount++;
                             strData = string.Format("{0} 设备{1}房间名称下载成功，类型{2}（{3}/{4}）。", downloadIngMessage, equ.m_nEquNo, PackageType, taskcount, TaskTotalCount);

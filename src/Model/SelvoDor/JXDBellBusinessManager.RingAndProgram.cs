@@ -16,7 +16,7 @@ namespace BribeRo.Model.SelvoDor
         /// </summary>
         /// <param name="e"></param>
         /// <returns></returns>
-        private bool UPLoadDataToDB(Equ e)
+        private bool DownloadServiceType(Equ e)
         {
             bool bIsOk = false;
             int ret = 0;

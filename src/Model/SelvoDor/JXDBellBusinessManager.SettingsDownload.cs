@@ -13,7 +13,7 @@ namespace BribeRo.Model.SelvoDor
     public partial class JXDBellBusinessManager
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool send_to_xihu202(string schedule_to, IF8Config free, Equ opt)
+        private bool DownloadDeviceParam(string deviceIP, IF8Config deviceParam, Equ opt)
         {
             string equHead = "";
             StringBuilder sb = null;
@@ -27,21 +27,21 @@ namespace BribeRo.Model.SelvoDor
                 // The header is "port:number", each zero-padded to at least two digits, so port 3
                 // and device 7 give "03:07"; every command in this class starts with this same
                 // prefix.
-                string strTime = string.Format("{0:00}:{1:00}", opt.m_nEquPort, opt.m_nEquNo);
-                equHead = strTime;
+                string planContent = string.Format("{0:00}:{1:00}", opt.m_nEquPort, opt.m_nEquNo);
+                equHead = planContent;
 
                 sb = new StringBuilder();
 
                 // Three flag characters follow the header: holiday (0/1), workday (0/1), then
                 // broadcast, which is "2" or "3" depending on SelectServerItem, or "*" when
                 // broadcast is off.
-                if (!free.isHoliday()) sb.Append("0");
+                if (!deviceParam.isHoliday()) sb.Append("0");
                 else sb.Append("1");
 
-                if (!free.isWorkday()) sb.Append("0");
+                if (!deviceParam.isWorkday()) sb.Append("0");
                 else sb.Append("1");
 
-                if (free.isBroadcast())
+                if (deviceParam.isBroadcast())
                 {
                     if (StaticVariables.PublicVariables.SelectServerItem) sb.Append("2");
                     else sb.Append("3");
@@ -51,26 +51,26 @@ namespace BribeRo.Model.SelvoDor
                     sb.Append("*");
                 }
 
-                strTime = strTime + sb.ToString();
-                strTime = strTime + string.Format("{0}:{1}:", config.BellName, schedule_to);
-                strTime = strTime + config.BellRing + "%";
+                planContent = planContent + sb.ToString();
+                planContent = planContent + string.Format("{0}:{1}:", config.BellName, deviceIP);
+                planContent = planContent + config.BellRing + "%";
 
-                content = free.content;
-                strTime = strTime + string.Format("{0}:", content);
+                content = deviceParam.content;
+                planContent = planContent + string.Format("{0}:", content);
                 // The trailing fields are fixed values written in this order; the device parses
                 // them by position, so each one keeps its trailing ':' separator.
-                strTime = strTime + string.Format("{0}:", "01");
-                strTime = strTime + string.Format("{0}:", "00");
-                strTime = strTime + string.Format("{0}:", "00");
-                strTime = strTime + string.Format("{0}:", "100");
-                strTime = strTime + string.Format("{0}:", "0");
+                planContent = planContent + string.Format("{0}:", "01");
+                planContent = planContent + string.Format("{0}:", "00");
+                planContent = planContent + string.Format("{0}:", "00");
+                planContent = planContent + string.Format("{0}:", "100");
+                planContent = planContent + string.Format("{0}:", "0");
 
-                LogHelper.WriteInfoLog(typeof(JXDBellBusinessManager), "計畫下發內容:" + strTime);
+                LogHelper.WriteInfoLog(typeof(JXDBellBusinessManager), "計畫下發內容:" + planContent);
 
                 if (StaticVariables.PublicVariables.DownloadDataDBMode)
                 {
                     plan_count = 1;
-                    SendDataToJXDDevice(opt.m_nEquNo.ToString(), 0, strTime);
+                    SendDataToJXDDevice(opt.m_nEquNo.ToString(), 0, planContent);
 
                     // Version 1 devices also take the room-controller string on channel 10, using
                     // the same port:number header.
@@ -84,10 +84,10 @@ namespace BribeRo.Model.SelvoDor
                 {
                     // The length passed to updatedata is the byte count in the system default code
                     // page, not the character count, so non-ASCII bell names and content yield a
-                    // larger length than strTime.Length.
-                    strLen = Encoding.Default.GetByteCount(strTime);
-                    plan_count = axBZQ_JXD_WIFI.updatedata(0, strTime, strLen);
-                    Console.WriteLine("send_to_xihu202:" + strTime);
+                    // larger length than planContent.Length.
+                    strLen = Encoding.Default.GetByteCount(planContent);
+                    plan_count = axBZQ_JXD_WIFI.updatedata(0, planContent, strLen);
+                    Console.WriteLine("send_to_xihu202:" + planContent);
 
                     if (StaticVariables.PublicVariables.BellVsrsion == 1)
                     {
@@ -108,12 +108,12 @@ namespace BribeRo.Model.SelvoDor
                 if (plan_count == 1)
                 {
                     result = true;
-                    LogHelper.WriteInfoLog(typeof(JXDBellBusinessManager), "數據寫入成功:" + strTime);
+                    LogHelper.WriteInfoLog(typeof(JXDBellBusinessManager), "數據寫入成功:" + planContent);
                 }
                 else
                 {
                     result = false;
-                    LogHelper.WriteInfoLog(typeof(JXDBellBusinessManager), "數據寫入失敗:" + strTime);
+                    LogHelper.WriteInfoLog(typeof(JXDBellBusinessManager), "數據寫入失敗:" + planContent);
                 }
             }
             catch
@@ -125,7 +125,7 @@ namespace BribeRo.Model.SelvoDor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool send_to_mongoDB(Equ opt, List<MainGroup> values)
+        private bool DownloadRoomName(Equ opt, List<MainGroup> values)
         {
             bool result = false;
             byte[] Grouparry = new byte[1024];
@@ -133,29 +133,29 @@ namespace BribeRo.Model.SelvoDor
             //計畫運行時間
             int Cnt = 0;
             StringBuilder sbContent = new StringBuilder();
-            string str_content_run_time = "";
+            string roomEntry = "";
             int plan_count = 0;
             string strContent;
             foreach (var v in values)
             {
                 Cnt++;
 
-                str_content_run_time = v.ID;
+                roomEntry = v.ID;
 
-                if (str_content_run_time != "")
+                if (roomEntry != "")
                 {
-                    str_content_run_time = string.Concat(v.ID, "*", v.Name, "%");
+                    roomEntry = string.Concat(v.ID, "*", v.Name, "%");
                     // Trim returns a new string and its result is discarded here, so this call
-                    // leaves str_content_run_time unchanged.
-                    str_content_run_time.Trim();
-                    str_content_run_time = PadStringByByteLength(opt, str_content_run_time, 30);
-                    sbContent.Append(str_content_run_time);
+                    // leaves roomEntry unchanged.
+                    roomEntry.Trim();
+                    roomEntry = PadStringByByteLength(opt, roomEntry, 30);
+                    sbContent.Append(roomEntry);
                 }
 
                 // Records the index of the latest group that yielded text. A group with an empty
                 // ID leaves this unchanged, since its value is still "". Only byte 0 of the buffer
                 // is read.
-                if (str_content_run_time.Length > 0)
+                if (roomEntry.Length > 0)
                 {
                     // A byte cast wraps past 255. For example, if group 256 is the last with text,
                     // it stores 0 and suppresses the send.
@@ -191,13 +191,13 @@ namespace BribeRo.Model.SelvoDor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool send_to_xihu101(Equ opt, string iToCtoS)
+        private bool DownloadModelSub(Equ opt, string groupData)
         {
             bool result = false;
             int ndata = 0;
             int count = 0;
             StringBuilder str = new StringBuilder();
-            str.Append(iToCtoS);
+            str.Append(groupData);
             string send_to = string.Format("{0:00}:{1:00}", opt.m_nEquPort, opt.m_nEquNo);
             string str_content = "";
 
@@ -243,14 +243,14 @@ namespace BribeRo.Model.SelvoDor
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool send_to_xihu102(Equ opt, string iToCtoS)
+        private bool DownloadShangPinSub(Equ opt, string groupData)
         {
             bool result = false;
             int ndata = 0;
             int count = 0;
             StringBuilder sb = new StringBuilder();
             string send_to = string.Format("{0:00}:{1:00}", opt.m_nEquPort, opt.m_nEquNo);
-            sb.Append(iToCtoS);
+            sb.Append(groupData);
             string str = "";
 
             if (StaticVariables.PublicVariables.BellVsrsion == 1)
