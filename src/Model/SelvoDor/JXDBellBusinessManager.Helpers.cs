@@ -13,11 +13,11 @@ namespace BribeRo.Model.SelvoDor
         private Common _common = new Common();
 
         /// <summary>
-        /// 处理命令出错时回复门铃的文本：strAppLog + 命令头 + strStr2 + 门铃ID + strStr3
+        /// 处理命令出错时回复门铃的文本：errorReplyPrefix + 命令头 + errorReplySeparator + 门铃ID + errorReplySuffix
         /// </summary>
-        private string strAppLog = "";
-        private string strStr2 = "-";
-        private string strStr3 = "-ERROR";
+        private string errorReplyPrefix = "";
+        private string errorReplySeparator = "-";
+        private string errorReplySuffix = "-ERROR";
 
         /// <summary>
         /// 控件用 errormessage 回报 getState 的结果，格式为 "State=" 加状态值

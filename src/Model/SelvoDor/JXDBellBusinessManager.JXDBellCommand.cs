@@ -95,7 +95,7 @@ namespace BribeRo.Model.SelvoDor
                 // it, every later row in the same message skips the switch and only rewrites the
                 // replay cache with the values already held. textMessage, soundMessage and
                 // messageConfirm also carry over from row to row.
-                bool rootBool = false;//是否是根请求，不用传回响铃
+                bool handled = false;//是否是根请求，不用传回响铃
                 String bellMsg = string.Empty;
                 int number = 0;//第几次请求
 
@@ -230,7 +230,7 @@ namespace BribeRo.Model.SelvoDor
                             {
                                 //数组第一个值位命令
                                 int rowReplayResult = 0;//主机回复结果
-                                string subItemResult = subitem[0];
+                                string requestId = subitem[0];
                                 bool UpdateMainScreenStatus = false;
                                 #region   是否存在上一个相同命令
                                 // The stored reply is reused only when this row's request
@@ -244,7 +244,7 @@ namespace BribeRo.Model.SelvoDor
                                     try
                                     {
                                         #region 获取上一次响铃器命令
-                                        if (subItemResult.Equals("S"))//每一次命令都需要保留本次的命令
+                                        if (requestId.Equals("S"))//每一次命令都需要保留本次的命令
                                         {
                                             BellResultMsg model = dicBellMsg[deviceID];
                                             // A null entry is treated as no match, and the request
@@ -254,7 +254,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = model.ReslutTextMessage;
                                                 soundMessage = model.ReslutSoundMessage;
                                                 UpdateMainScreenStatus = model.UpdateMainScreen;
-                                                rootBool = true;
+                                                handled = true;
                                             }
                                             else
                                             {
@@ -277,9 +277,9 @@ namespace BribeRo.Model.SelvoDor
                                     }
                                 }
                                 #endregion
-                                if (!rootBool)
+                                if (!handled)
                                 {
-                                    switch (subItemResult)
+                                    switch (requestId)
                                     {
                                         case "18":
                                             #region 开门命令18[代表请求的命令];S(SerialNumber)[流水号];K(BzCardID)[卡号]
@@ -290,15 +290,15 @@ namespace BribeRo.Model.SelvoDor
                                             openRoomResult.strBzCardID = bzCardID;
 
                                             string openRoomRes = "";
-                                            bool cutTime = false;
-                                            // A result of 0 is success. cutTime only chooses which
+                                            bool isBzCard = false;
+                                            // A result of 0 is success. isBzCard only chooses which
                                             // auth string follows the result text. Failure appends
                                             // the save-failure tip and is logged at error level.
-                                            rowReplayResult = ZENRARENBellDeviceManager.bellFunctionDelegate.Invoke(openRoomResult, out cutTime, out openRoomRes);
+                                            rowReplayResult = ZENRARENBellDeviceManager.bellFunctionDelegate.Invoke(openRoomResult, out isBzCard, out openRoomRes);
 
                                             if (rowReplayResult == 0)
                                             {
-                                                if (cutTime)
+                                                if (isBzCard)
                                                 {
                                                     textMessage = openRoomRes + Common.msgRecevicedBellDataSummaryAuth + m_sBellAuthDataStr;
                                                 }
@@ -339,7 +339,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = "开房失败:" + openBedResultDescription;
                                                 soundMessage = "3";
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
                                         case "02":
@@ -376,7 +376,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.OperationFailedMsg;
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -401,7 +401,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.CallFailedMsg;
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -410,7 +410,7 @@ namespace BribeRo.Model.SelvoDor
                                         // kept; if it is empty, the default acknowledgement fills
                                         // it before sending.
                                         case "41":
-                                            rootBool = true;//不发给客户端，用以判断是不是重复命令
+                                            handled = true;//不发给客户端，用以判断是不是重复命令
                                             break;
 
                                         case "09":
@@ -438,12 +438,12 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.OperationFailedMsg;
                                                 soundMessage = CommandCids.OperationFailedMsg;
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
                                         // "10", "19", "38", "17" and "31" only set a fixed reply
-                                        // and leave rootBool unchanged, so a later row in the same
+                                        // and leave handled unchanged, so a later row in the same
                                         // message still runs its handler.
                                         case "10":
                                             #region 服务请求转房
@@ -473,7 +473,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -500,7 +500,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.OperationFailedMsg;
                                                 soundMessage = CommandCids.OperationFailedMsg;
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -531,7 +531,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -566,7 +566,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -603,7 +603,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.AddClockFailedPrefixMsg + resultErrorMessage_51;
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
 
                                         #endregion
@@ -675,7 +675,7 @@ namespace BribeRo.Model.SelvoDor
 
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -690,8 +690,7 @@ namespace BribeRo.Model.SelvoDor
 
                                         case "15":
                                             //0表示观察状态，1表示上钟，2表示下钟
-                                            var technicianKey = (commandArray.ToList().Where(p => p.StartsWith("XF=")).FirstOrDefault() ?? string.Empty).Replace("XF=", "");
-                                            string isSuccess = "";
+                                            var jiShiType = (commandArray.ToList().Where(p => p.StartsWith("XF=")).FirstOrDefault() ?? string.Empty).Replace("XF=", "");
                                             DispatchingTechnicianResult pzTechnicianResult = new DispatchingTechnicianResult();
                                             pzTechnicianResult.bellDeviceInfo.strDeviceIPAddress = deviceIPAddress;
                                             pzTechnicianResult.bellDeviceInfo.strDeviceID = deviceID;
@@ -703,7 +702,7 @@ namespace BribeRo.Model.SelvoDor
                                             pzTechnicianResult.strMaleJiShiCount = SearchInstruction(subitem, KeyType.MalePAIChengZhong);
                                             pzTechnicianResult.strFeMaleJiShiCount = SearchInstruction(subitem, KeyType.FemalePAIChengZhong);
                                             pzTechnicianResult.strAnyJiShiCount = SearchInstruction(subitem, KeyType.AnyJiShiCount);
-                                            pzTechnicianResult.strJiShiType = technicianKey;
+                                            pzTechnicianResult.strJiShiType = jiShiType;
                                             string reslutPZ = "";
                                             // messageConfirm comes back from the handler and is
                                             // later forwarded to the bell with the reply. false
@@ -730,7 +729,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.DispatchFailedPrefixMsg + reslutPZ;
                                                 soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
 
                                         case "21":
@@ -772,7 +771,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.DispatchFailedPrefixMsg + resultErrorMessage_21;
                                                 soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
 
 
@@ -815,7 +814,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.DispatchFailedPrefixMsg + resultErrorMessage;
                                                 soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
 
                                         case "35":
@@ -856,7 +855,7 @@ namespace BribeRo.Model.SelvoDor
 
 
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
 
                                         case "31":
@@ -888,7 +887,7 @@ namespace BribeRo.Model.SelvoDor
                                                 int.TryParse(goodsCount, out goodsTotal);
 
                                                 // A zero or unparseable count stops here without
-                                                // calling the handler, and rootBool stays false. The
+                                                // calling the handler, and handled stays false. The
                                                 // text that remains is the replaced form of the
                                                 // error string.
                                                 if (goodsTotal == 0)
@@ -962,14 +961,13 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.OperationFailedMsg + resultErrorMessage_08;
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
                                         #region 修改技师
                                         case "16":
                                             string outTechnicianStaffCardID = SearchInstruction(subitem, KeyType.ChangeRoom);
-                                            string inTechnicianStaffCardID = "";
                                             // Without a technician card, the floor-manager card
                                             // stands in as the technician card. The ChangeRoom
                                             // field, or that card if the field is empty, is the
@@ -1030,7 +1028,7 @@ namespace BribeRo.Model.SelvoDor
                                             messageConfirm = true;
                                             soundMessage = textMessage;
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -1060,7 +1058,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             messageConfirm = true;
                                             soundMessage = textMessage;
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -1085,7 +1083,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             messageConfirm = true;
                                             soundMessage = textMessage;
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -1133,14 +1131,14 @@ namespace BribeRo.Model.SelvoDor
                                         
                                             messageConfirm = true;
                                             soundMessage = textMessage;
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
                                         #region 查询技师-25
                                         case "25":
                                             string jishiInfoDetail = "";
-                                            int jishiListColtns = 0;
+                                            int jishiStatus = 0;
 
                                             TechnicianStatusResult queryJiShiInfo = new TechnicianStatusResult();
                                             queryJiShiInfo.bellDeviceInfo.strDeviceIPAddress = deviceIPAddress;
@@ -1150,7 +1148,7 @@ namespace BribeRo.Model.SelvoDor
                                             queryJiShiInfo.strKeRenCardID = kerenCardId;
                                             queryJiShiInfo.strJiShiNumber = jishiCardID;
                                             queryJiShiInfo.strRoomNumber = "";
-                                            rowReplayResult = ZENRARENBellDeviceManager.delegateTechnicianStatusDelegate.Invoke(queryJiShiInfo, out jishiListColtns, out jishiInfoDetail);
+                                            rowReplayResult = ZENRARENBellDeviceManager.delegateTechnicianStatusDelegate.Invoke(queryJiShiInfo, out jishiStatus, out jishiInfoDetail);
                                             if (rowReplayResult == 0)
                                             {
                                                 if (PublicVariables.BellVsrsion != (int)EnumVersion.SmallHouse)
@@ -1174,7 +1172,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = GetReplaceMessage(textMessage);
                                                 soundMessage = CommandCids.HandleFailedMsg;
                                             }
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -1197,9 +1195,9 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = queryRes_26;
                                                 soundMessage = CommandCids.QueryResultMsg;
                                                 // For "26", "85" and "88", and for "55" and "56",
-                                                // rootBool is set only on success. A failed query
+                                                // handled is set only on success. A failed query
                                                 // therefore lets later rows in the same message run.
-                                                rootBool = true;
+                                                handled = true;
                                             }
                                             else
                                             {
@@ -1231,7 +1229,7 @@ namespace BribeRo.Model.SelvoDor
                                                 }
                                                 textMessage = jiuShuiJZ_88;
                                                 soundMessage = CommandCids.QueryResultMsg;
-                                                rootBool = true;
+                                                handled = true;
                                             }
                                             else
                                             {
@@ -1264,7 +1262,7 @@ namespace BribeRo.Model.SelvoDor
                                                 }
                                                 textMessage = jishiSort_85;
                                                 soundMessage = CommandCids.QueryResultMsg;
-                                                rootBool = true;
+                                                handled = true;
                                             }
                                             else
                                             {
@@ -1318,7 +1316,7 @@ namespace BribeRo.Model.SelvoDor
                                                 // acknowledgement, so the bell still gets a text.
                                                 textMessage = "";
                                                 soundMessage = CommandCids.QueryResultMsg;
-                                                rootBool = true;
+                                                handled = true;
 
 
                                             }
@@ -1359,7 +1357,7 @@ namespace BribeRo.Model.SelvoDor
                                                 queryVIPInfoResult = JXDMessageAppendText(queryVIPInfoResult);
 
                                                 textMessage = queryVIPInfoResult;
-                                                rootBool = true;
+                                                handled = true;
                                             }
                                             else
                                             {
@@ -1389,7 +1387,7 @@ namespace BribeRo.Model.SelvoDor
                                                 queryConsumptionInfoResult = JXDMessageAppendText(queryConsumptionInfoResult);
 
                                                 textMessage = queryConsumptionInfoResult;
-                                                rootBool = true;
+                                                handled = true;
                                             }
                                             else
                                             {
@@ -1403,7 +1401,7 @@ namespace BribeRo.Model.SelvoDor
                                         #region 钟房换房
                                         case "57":
                                             textMessage = "钟房不能换房";
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
                                         case "60":
@@ -1415,8 +1413,8 @@ namespace BribeRo.Model.SelvoDor
                                             openFloorResult.strBzCardID = bzCardID;
 
                                             string openFloorRes = "";
-                                            bool cutFloor = false;
-                                            rowReplayResult = ZENRARENBellDeviceManager.bellFloorDelegate.Invoke(openFloorResult, out cutFloor, out openFloorRes);
+                                            bool roomUseState = false;
+                                            rowReplayResult = ZENRARENBellDeviceManager.bellFloorDelegate.Invoke(openFloorResult, out roomUseState, out openFloorRes);
 
                                             if (rowReplayResult == 0)
                                             {
@@ -1426,7 +1424,7 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 textMessage = "记录区域信息失败";
                                             }
-                                            // "60" leaves rootBool unchanged, so later rows still
+                                            // "60" leaves handled unchanged, so later rows still
                                             // run their handlers.
                                             break;
                                         #endregion
@@ -1479,7 +1477,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.HandleFailedMsg;
                                             }
 
-                                            rootBool = true;
+                                            handled = true;
                                             break;
                                         #endregion
 
@@ -1541,7 +1539,7 @@ namespace BribeRo.Model.SelvoDor
                                             // Unknown identifiers: the bell gets text naming the
                                             // identifier. msgStr gains one entry per unknown row
                                             // and is the only way the caller learns of it.
-                                            textMessage = String.Format(CommandCids.UnsupportedCommandMsg, subItemResult);
+                                            textMessage = String.Format(CommandCids.UnsupportedCommandMsg, requestId);
                                             msgStr += String.Format(CommandCids.NotServiceCidCmdInfo, command, deviceIPAddress);
                                             break;
                                     }
@@ -1610,7 +1608,7 @@ namespace BribeRo.Model.SelvoDor
                 // Any exception from parsing, from a handler or from an index out of range ends up
                 // here. The bell gets an error reply built from the reply code and device ID.
                 // acceptData's result is passed on to JXDSendRestMSG and written to the log.
-                string errorMsg = strAppLog + replyCode + strStr2 + deviceID + strStr3;
+                string errorMsg = errorReplyPrefix + replyCode + errorReplySeparator + deviceID + errorReplySuffix;
                 uint errorNumber = jxd_ax_ole_bzq.acceptData(Encoding.UTF8.GetBytes(errorMsg), (uint)errorMsg.Length);
                 JXDSendRestMSG(jxd_ax_ole_bzq, errorMsg, errorNumber);
 
