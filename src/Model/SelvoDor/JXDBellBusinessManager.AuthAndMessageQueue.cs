@@ -184,8 +184,7 @@ namespace BribeRo.Model.SelvoDor
         /// </summary>
         private async void RecyleSendMsg()
         {
-            Task task = new LoopTask(this).Start();
-            await task;
+            await new LoopTask(this).Start();
 
         }
 
@@ -240,7 +239,7 @@ namespace BribeRo.Model.SelvoDor
             Encoding latin1Encoding = Encoding.GetEncoding("iso-8859-1");
             // The result is always a single-character string.
             byte[] byteArray = new byte[] { (byte)valNum };
-            return (string)latin1Encoding.GetString(byteArray);
+            return latin1Encoding.GetString(byteArray);
         }
         #endregion
     }

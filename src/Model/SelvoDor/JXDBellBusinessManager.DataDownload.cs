@@ -119,9 +119,7 @@ namespace BribeRo.Model.SelvoDor
                 {
                     await Task.Delay(100);
 
-                    TimeSpan m_TimeSpan = (DateTime.Now - startdata);
-
-                    if (m_TimeSpan.TotalSeconds >= 1)
+                    if ((DateTime.Now - startdata).TotalSeconds >= 1)
                     {
                         break;
                     }
@@ -314,9 +312,7 @@ namespace BribeRo.Model.SelvoDor
                 while (true)
                 {
                     await Task.Delay(100);
-                    TimeSpan m_TimeSpan = (DateTime.Now - startdata);
-
-                    if (m_TimeSpan.TotalSeconds >= 1)
+                    if ((DateTime.Now - startdata).TotalSeconds >= 1)
                     {
                         break;
                     }

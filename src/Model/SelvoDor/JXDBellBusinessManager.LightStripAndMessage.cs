@@ -59,23 +59,23 @@ namespace BribeRo.Model.SelvoDor
                     case 1:
                         if (!string.IsNullOrEmpty(PublicVariables.BellLightStripOnColor))
                         {
-                            Color strColor = (Color)ColorConverter.ConvertFromString(PublicVariables.BellLightStripOnColor);
+                            Color color = (Color)ColorConverter.ConvertFromString(PublicVariables.BellLightStripOnColor);
                             // Each channel is halved with rounding up, so 0–255 becomes 0–128, and
                             // is then raised to at least 1 so no channel byte is ever zero. For
                             // example, 255 gives 128, 200 gives 100, and 0 gives 1.
-                            lightStripintall_R = (strColor.R + 1) / 2;
+                            lightStripintall_R = (color.R + 1) / 2;
                             if (lightStripintall_R <= 1)
                             {
                                 lightStripintall_R = 1;
                             }
 
-                            lightStripintall_G = (strColor.G + 1) / 2;
+                            lightStripintall_G = (color.G + 1) / 2;
                             if (lightStripintall_G <= 1)
                             {
                                 lightStripintall_G = 1;
                             }
 
-                            lightStripintall_B = (strColor.B + 1) / 2;
+                            lightStripintall_B = (color.B + 1) / 2;
                             if (lightStripintall_B <= 1)
                             {
                                 lightStripintall_B = 1;
@@ -93,20 +93,20 @@ namespace BribeRo.Model.SelvoDor
                     case 0:
                         if (!string.IsNullOrEmpty(PublicVariables.BellLightStripOffColor))
                         {
-                            Color strColor = (Color)ColorConverter.ConvertFromString(PublicVariables.BellLightStripOffColor);
-                            lightStripintall_R = (strColor.R + 1) / 2;
+                            Color color = (Color)ColorConverter.ConvertFromString(PublicVariables.BellLightStripOffColor);
+                            lightStripintall_R = (color.R + 1) / 2;
                             if (lightStripintall_R <= 1)
                             {
                                 lightStripintall_R = 1;
                             }
 
-                            lightStripintall_G = (strColor.G + 1) / 2;
+                            lightStripintall_G = (color.G + 1) / 2;
                             if (lightStripintall_G <= 1)
                             {
                                 lightStripintall_G = 1;
                             }
 
-                            lightStripintall_B = (strColor.B + 1) / 2;
+                            lightStripintall_B = (color.B + 1) / 2;
                             if (lightStripintall_B <= 1)
                             {
                                 lightStripintall_B = 1;
@@ -122,20 +122,20 @@ namespace BribeRo.Model.SelvoDor
                     default:
                         if (!string.IsNullOrEmpty(PublicVariables.BellLightStripClearColor))
                         {
-                            Color strColor = (Color)ColorConverter.ConvertFromString(PublicVariables.BellLightStripClearColor);
-                            lightStripintall_R = (strColor.R + 1) / 2;
+                            Color color = (Color)ColorConverter.ConvertFromString(PublicVariables.BellLightStripClearColor);
+                            lightStripintall_R = (color.R + 1) / 2;
                             if (lightStripintall_R <= 1)
                             {
                                 lightStripintall_R = 1;
                             }
 
-                            lightStripintall_G = (strColor.G + 1) / 2;
+                            lightStripintall_G = (color.G + 1) / 2;
                             if (lightStripintall_G <= 1)
                             {
                                 lightStripintall_G = 1;
                             }
 
-                            lightStripintall_B = (strColor.B + 1) / 2;
+                            lightStripintall_B = (color.B + 1) / 2;
                             if (lightStripintall_B <= 1)
                             {
                                 lightStripintall_B = 1;
@@ -175,17 +175,17 @@ namespace BribeRo.Model.SelvoDor
 
             // Encoding.Default is the machine's ANSI code page, so this is a byte count that can
             // differ from the char count.
-            int messageCode = System.Text.Encoding.Default.GetByteCount(cmdText);
+            int byteLength = System.Text.Encoding.Default.GetByteCount(cmdText);
 
             // The command is queued before the cache is updated, and the full command text is
             // cached.
-            this.AddBellMsgTask(cmdText, messageCode);
+            this.AddBellMsgTask(cmdText, byteLength);
 
             try
             {
                 //写入指令日志
                 LogHelper.WriteInfoLog(typeof(JXDBellBusinessManager), "灯效色值： R" + lightStripintall_R + "_G" + lightStripintall_G + "_B" + lightStripintall_B + " :" + cmdText);
-                Logger.Write(LogLevel.INFO, "发送指令：" + cmdText + "  指令字节：" + messageCode.ToString());
+                Logger.Write(LogLevel.INFO, "发送指令：" + cmdText + "  指令字节：" + byteLength.ToString());
             }
             catch
             {

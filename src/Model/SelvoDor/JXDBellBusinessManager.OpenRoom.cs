@@ -80,13 +80,13 @@ namespace BribeRo.Model.SelvoDor
                 // The length passed is the byte count in the system default code page, not the
                 // character count. A header of "[0#[1-2)]26#" plus "AB" is 14 bytes, and each
                 // Chinese character in a double-byte code page adds 2.
-                int eventHadle = Encoding.Default.GetByteCount(showMessage);
+                int byteLength = Encoding.Default.GetByteCount(showMessage);
 
-                jxd_ax_ole_bzq.senddata(showMessage, eventHadle);
+                jxd_ax_ole_bzq.senddata(showMessage, byteLength);
 
                 try
                 {
-                    LogHelper.WriteInfoLog(this.GetType(), "手动向杰新达门铃发送信息：信息内容：(" + showMessage + "),信息长度(" + eventHadle);
+                    LogHelper.WriteInfoLog(this.GetType(), "手动向杰新达门铃发送信息：信息内容：(" + showMessage + "),信息长度(" + byteLength);
                 }
                 catch
                 { }
@@ -100,9 +100,9 @@ namespace BribeRo.Model.SelvoDor
                     result.bellDeviceInfo.strDeviceID = deviceNo;
                     result.strBzCardID = buzhangCard;
                     string mainScreenInfo = "";
-                    int BellDriverType = 0;
+                    int roomUseState = 0;
                     //通过回调向主屏展示信息信息
-                    var ret = ZENRARENBellDeviceManager.bellMainScreenDelegate(result, out BellDriverType, out mainScreenInfo);
+                    var ret = ZENRARENBellDeviceManager.bellMainScreenDelegate(result, out roomUseState, out mainScreenInfo);
                     if (ret == 0)
                     {
                         int soundLength = SoundHelper.SoundTimesReckon(soundMsg);
@@ -112,8 +112,8 @@ namespace BribeRo.Model.SelvoDor
                         await Task.Delay(1000); //延时1秒发送
                         TimingClearRom(mainScreenInfo);
                         showMessage = "[0#[" + devicePort + "-" + deviceNo + ")]26#" + mainScreenInfo;
-                        eventHadle = Encoding.Default.GetByteCount(showMessage);
-                        AddBellMsgTask(showMessage, eventHadle);
+                        byteLength = Encoding.Default.GetByteCount(showMessage);
+                        AddBellMsgTask(showMessage, byteLength);
                         try
                         {
                             // Only the latest main-screen message per device is kept. An entry
@@ -139,11 +139,11 @@ namespace BribeRo.Model.SelvoDor
 
                         }
                     }
-                    // This runs whether or not the main screen returned 0. BellDriverType comes
+                    // This runs whether or not the main screen returned 0. roomUseState comes
                     // from the delegate's out value.
                     if (PublicVariables.BellHasLightStrip)
                     {
-                        SendBellLightStripDevice(devicePort, deviceNo, this.axBZQ_JXD_WIFI, BellDriverType);
+                        SendBellLightStripDevice(devicePort, deviceNo, this.axBZQ_JXD_WIFI, roomUseState);
                     }
                 }
                 await Task.Delay(1000);

@@ -39,9 +39,8 @@ namespace BribeRo.Model.SelvoDor
             }
             else if (PublicVariables.BellVsrsion == 1)
             {
-                DateTime now = DateTime.Now;
                 // The header time uses unpadded month and day, for example 2024-3-5 08:07:09.
-                string strHeader = now.ToString("yyyy-M-d HH:mm:ss") + "|";
+                string strHeader = DateTime.Now.ToString("yyyy-M-d HH:mm:ss") + "|";
                 Group[] groups = config.Groups;
                 for (int i = 0; i < groups.Length; i++)
                 {
@@ -126,8 +125,7 @@ namespace BribeRo.Model.SelvoDor
             }
             else if (PublicVariables.BellVsrsion == 1)
             {
-                DateTime now = DateTime.Now;
-                strHeader = now.ToString("yyyy-M-d HH:mm:ss") + "|";
+                strHeader = DateTime.Now.ToString("yyyy-M-d HH:mm:ss") + "|";
                 Group[] groups = config.ProgramGroups;
                 for (int i = 0; i < groups.Length; i++)
                 {

@@ -72,7 +72,7 @@ namespace BribeRo.Model.SelvoDor
                             this.axBZQ_JXD_WIFI.SetBuzhang(buzhangCard);                            
                             return;
                         }
-                        else if (unchecked(StaticConfig.checkInNeedAlarm) == 1)  //静态变量为1表示需要锁定门牌进行告警
+                        else if (StaticConfig.checkInNeedAlarm == 1)  //静态变量为1表示需要锁定门牌进行告警
                         {
                             this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 5);  //锁定门牌
                             // Refresh is called only when the control has a window handle.
@@ -109,8 +109,7 @@ namespace BribeRo.Model.SelvoDor
                                 {
                                     // Retry is called a second time only when the first attempt
                                     // returns false, so there are at most two retries.
-                                    var flag = Retry(devicePort, deviceNo, jxd_ax_ole_bzq, reultMsg, level);
-                                    if (!flag)
+                                    if (!Retry(devicePort, deviceNo, jxd_ax_ole_bzq, reultMsg, level))
                                     {
                                         Retry(devicePort, deviceNo, jxd_ax_ole_bzq, reultMsg, level);
                                     }
@@ -453,7 +452,7 @@ namespace BribeRo.Model.SelvoDor
 
                                 // is_carving_form equal to 1 sends only a light command, with no
                                 // alarm.
-                                if (unchecked(StaticConfig.is_carving_form) == 1)
+                                if (StaticConfig.is_carving_form == 1)
                                 {
                                     this.axBZQ_JXD_WIFI.SetRoomLight(int.Parse(deviceNo), 1, 0, 0, 0, 5);
                                 }

@@ -50,16 +50,16 @@ namespace BribeRo.Model.SelvoDor
                 if (StaticVariables.PublicVariables.BellVsrsion!= 0)
                 {
                     string MainScreenMsg = "";
-                    int musicId = 0;
+                    int roomUseState = 0;
                     var result = new BellDeviceOpenRoomResult();
                     result.bellDeviceInfo.strDeviceIPAddress = deviceNo;
                     result.bellDeviceInfo.strDeviceID = deviceNo;
                     result.strBzCardID = buzhangCard;
                     MainScreenMsg = "";
                     // A return of 0 means the host supplied screen text. On any other return the
-                    // text is skipped, but the light strip below still gets whatever musicId the
+                    // text is skipped, but the light strip below still gets whatever roomUseState the
                     // host set.
-                    if (ZENRARENBellDeviceManager.bellMainScreenDelegate(result, out musicId, out MainScreenMsg) == 0)
+                    if (ZENRARENBellDeviceManager.bellMainScreenDelegate(result, out roomUseState, out MainScreenMsg) == 0)
                     {
                         // A null soundMsg counts as an empty one.
                         int a = soundMsg == null ? 0 : soundMsg.Length;
@@ -97,7 +97,7 @@ namespace BribeRo.Model.SelvoDor
                         { }
                     }
                     if (BribeRo.StaticVariables.PublicVariables.BellHasLightStrip)
-                        SendBellLightStripDevice(devicePort, deviceNo, jxd_ax_ole_bzq, musicId);
+                        SendBellLightStripDevice(devicePort, deviceNo, jxd_ax_ole_bzq, roomUseState);
                     MainScreenMsg = null;
                 }
                 }catch{}
@@ -130,7 +130,7 @@ namespace BribeRo.Model.SelvoDor
             try
             {
                 // The key state goes in the same argument slot that Send_TextMsg fills with
-                // musicId.
+                // roomUseState.
                 await SendBellLightStripDevice2(devicePort, deviceNo, jxd_ax_ole_bzq, roomUseState);
             }
             catch (Exception e)

@@ -202,22 +202,21 @@ namespace BribeRo.Model.SelvoDor
         /// <summary>
         /// 统一的回复门铃对象处理模块
         /// </summary>
-        private void PutReply(Config_Command_Type e, return_Type o, String s)
+        private void PutReply(Config_Command_Type command, return_Type replyCode, String info)
         {
             return_state re;
 
             // An empty message is passed on without a timestamp. Any other message gets a
             // 19-character "yyyy-MM-dd HH:mm:ss" prefix plus a space.
-            if (s.Length > 0)
+            if (info.Length > 0)
             {
-                DateTime dt = DateTime.Now;
-                s = dt.ToString("yyyy-MM-dd HH:mm:ss") + " " + s;
+                info = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + info;
             }
 
             re = new return_state();
-            re.Config_Command = e;
-            re.Reply_Code = o;
-            re.Reply_Info = s;
+            re.Config_Command = command;
+            re.Reply_Code = replyCode;
+            re.Reply_Info = info;
 
             // The delegate is copied to a local first, so an unsubscribe between the null test and
             // the call cannot cause a null invocation.
