@@ -27,8 +27,7 @@ namespace BribeRo.MelbeToDevice
             // Only Marshal.SizeOf(T_COMMAND_PARAM) bytes are copied from paramBuffer, whatever
             // paramLength says, so the native buffer must hold at least one full struct or the
             // copy reads past it.
-            T_COMMAND_PARAM emptyParam = default(T_COMMAND_PARAM);
-            int size = Marshal.SizeOf(emptyParam);
+            int size = Marshal.SizeOf(default(T_COMMAND_PARAM));
             byte[] buffer = new byte[size];
             Marshal.Copy(paramBuffer, buffer, 0, size);
             // The raw bytes are turned into the managed struct before any field is read; every
@@ -52,8 +51,7 @@ namespace BribeRo.MelbeToDevice
             PGReceived(port, id, 0, null);
             // The raw command number is cast without range checking; a value outside Command_Type
             // falls through to the default case and gets an empty reply.
-            Command_Type command = (Command_Type)commandType;
-            switch (command)
+            switch ((Command_Type)commandType)
             {
                 case Command_Type.COMMAND_BUZHANG_SET_LUN_ZHONG:
                     InfoText = string.Concat(new string[]

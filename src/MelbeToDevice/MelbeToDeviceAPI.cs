@@ -494,14 +494,14 @@ namespace BribeRo.MelbeToDevice
                 {
                     GuestInfo guestinfo = listGuestInfo[i];
                     T_COMMAND_PARAM_KE_REN_ShouPai_Number_Struct shoupai = new T_COMMAND_PARAM_KE_REN_ShouPai_Number_Struct();
-                    T_COMMAND_PARAM_KE_REN_Room_Number_Struct roombumber = new T_COMMAND_PARAM_KE_REN_Room_Number_Struct();
+                    T_COMMAND_PARAM_KE_REN_Room_Number_Struct roomnumber = new T_COMMAND_PARAM_KE_REN_Room_Number_Struct();
                     T_COMMAND_PARAM_KE_REN_Bed_Number_Struct bednumber = new T_COMMAND_PARAM_KE_REN_Bed_Number_Struct();
                     shoupai.ShouPai_Number = guestinfo.strGuestShouPaiNumber;
-                    roombumber.Room_Number= guestinfo.strGuestRoomNumber;
+                    roomnumber.Room_Number= guestinfo.strGuestRoomNumber;
                     bednumber.Bed_Number = guestinfo.strGuestBedNumber;
 
                     group_Result.ShouPai_Number_Array[i] = shoupai;
-                    group_Result.Room_Number_Array[i] = roombumber;
+                    group_Result.Room_Number_Array[i] = roomnumber;
                     group_Result.Bed_Number_Array[i] = bednumber;
                 }
                 MelbeToGlobal.strResult = MelbeTo_API.Success;

@@ -391,12 +391,10 @@ namespace BribeRo.SelvoDorDevice
 
                         //屏幕显示方式
 
-                        bool hasSend = this.HasSendMsgPanelID.ContainsKey(title);
-
                         // The same title is sent only once until its entry ages out after 6 hours,
                         // and a repeat returns false without sending. The entry is recorded before
                         // the send, so a send that fails still blocks retries.
-                        if (hasSend)
+                        if (this.HasSendMsgPanelID.ContainsKey(title))
                         {
                             return false;
                         }
@@ -451,9 +449,7 @@ namespace BribeRo.SelvoDorDevice
                         string title = strSoundTextContent.Substring(strSoundTextContent.IndexOf("<TITLENEW>")) + "</TITLENEW>";
 
                         //屏幕显示方式
-                        bool hasSend = this.HasSendMsgPanelID.ContainsKey(title);
-
-                        if (hasSend)
+                        if (this.HasSendMsgPanelID.ContainsKey(title))
                         {
                             return false;
                         }
@@ -553,13 +549,10 @@ namespace BribeRo.SelvoDorDevice
                 // This removes entries older than 6 hours. Keys are collected first and removed
                 // afterwards because a Dictionary cannot be changed while it is being enumerated.
                 // It runs only after a new title is added.
-                DateTime maxLimitDate = new DateTime();
-
                 List<string> lsDeleteKey = new List<string>();
                 foreach (KeyValuePair<string, DateTime> kvp in HasSendMsgPanelID)
                 {
-                    maxLimitDate = kvp.Value;
-                    if (maxLimitDate.AddHours(6) < DateTime.Now)
+                    if (kvp.Value.AddHours(6) < DateTime.Now)
                     {
                         lsDeleteKey.Add(kvp.Key);
                     }
@@ -581,11 +574,7 @@ namespace BribeRo.SelvoDorDevice
         /// <returns></returns>
         private string ReturnChar(int i)
         {
-            char ch1;
-            string chc1;
-            ch1 = (char)(i);
-            chc1 = ch1.ToString();
-            return chc1;
+            return ((char)i).ToString();
         }
 
         /// <summary>
@@ -599,8 +588,7 @@ namespace BribeRo.SelvoDorDevice
             int len = Encoding.Default.GetByteCount(tempStr);
             // Channel 7 carries base-station data with an "ISREMIND:" prefix. This throws if
             // InitJXDBellDevice has not created the control.
-            int res = axOCX.updatedata(7, tempStr, len);
-            return res;
+            return axOCX.updatedata(7, tempStr, len);
         }
         #endregion
     }
