@@ -844,10 +844,7 @@ namespace BribeRo
             bool flag = false;
             try
             {
-                // The vendor is read once into a local, so one update goes entirely to one vendor
-                // even if the static field changes during the loop.
-                ZENRARENBellDeviceManufacturerEnum mZENRARENBellDeviceManufacturer = m_BellDeviceManufacturer;
-                switch (mZENRARENBellDeviceManufacturer)
+                switch (m_BellDeviceManufacturer)
                 {
                     case ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_MelbeTo:
                         // Every device is stamped with the port before Start, so the whole list
@@ -902,8 +899,7 @@ namespace BribeRo
         {
             // A vendor value that matches no case returns false without sending anything.
             bool flag = false;
-            ZENRARENBellDeviceManufacturerEnum mZENRARENBellDeviceManufacturer = m_BellDeviceManufacturer;
-            switch (mZENRARENBellDeviceManufacturer)
+            switch (m_BellDeviceManufacturer)
             {
                 case ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor:
                     // Only this vendor uses nPort. The trailing true is passed through to the
@@ -935,9 +931,8 @@ namespace BribeRo
         {
             // As with SendTextMsg, an unmatched vendor value returns false and sends nothing.
             bool flag = false;
-            ZENRARENBellDeviceManufacturerEnum mZENRARENBellDeviceManufacturer = m_BellDeviceManufacturer;
 
-            switch (mZENRARENBellDeviceManufacturer)
+            switch (m_BellDeviceManufacturer)
             {
                 case ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_SelvoDor:
                     // The port is used only by this vendor. The content string is passed through
@@ -970,9 +965,7 @@ namespace BribeRo
             // reports false.
             bool res = true;
 
-            ZENRARENBellDeviceManufacturerEnum mZENRARENBellDeviceManufacturer = m_BellDeviceManufacturer;
-
-            switch (mZENRARENBellDeviceManufacturer)
+            switch (m_BellDeviceManufacturer)
             {
                 case ZENRARENBellDeviceManufacturerEnum.ZENRARENBellDevice_MelbeTo:
                     // For this vendor the call only asks the device for its state and uses the
@@ -996,9 +989,7 @@ namespace BribeRo
 
                     // The indexer is safe to use here because the key was checked just above.
                     // Without that check a missing IP would throw KeyNotFoundException.
-                    DateTime dt = OnlineDevicesDic[deviceIpAddress];
-
-                    if (dt.AddMilliseconds(180000) > DateTime.Now)
+                    if (OnlineDevicesDic[deviceIpAddress].AddMilliseconds(180000) > DateTime.Now)
                     {
                         res = true;
                         break;

@@ -164,9 +164,9 @@ namespace BribeRo.Model.Common
             // Offset subtracted from every looked-up number. When BellVsrsion is 0, each emitted
             // code is one lower than the stored number, so 66 is sent as character code 65. Any
             // other version sends the number unchanged.
-            int start = 0;
+            int offset = 0;
             if (PublicVariables.BellVsrsion == 0)
-                start = 1;
+                offset = 1;
 
             // The table is shared through PublicVariables. It is rebuilt when it is missing or
             // empty, so any table already loaded there with entries is used as it stands.
@@ -178,17 +178,17 @@ namespace BribeRo.Model.Common
             // The list holds overlapping substrings, not a split of the text. One character can
             // therefore contribute to several codes, one for each matching substring that contains
             // it.
-            var gets = GetPY(content);
-            foreach (string get in gets)
+            var substrings = GetPY(content);
+            foreach (string substring in substrings)
             {
                 // Stays 0 when the substring is not a key or its value does not parse. Both cases
                 // fall into the skip branch below.
                 int value = 0;
-                if (PublicVariables.JXDBellDeviceSound_Dic.ContainsKey(get))
+                if (PublicVariables.JXDBellDeviceSound_Dic.ContainsKey(substring))
                 {
                     // A table value counts only if it reads as decimal integer text. Any other
                     // value leaves value at 0 and produces no output.
-                    int.TryParse(PublicVariables.JXDBellDeviceSound_Dic[get], out value);
+                    int.TryParse(PublicVariables.JXDBellDeviceSound_Dic[substring], out value);
                 }
 
                 // Only positive numbers are emitted. Zero, negative and unparsable values add
@@ -201,7 +201,7 @@ namespace BribeRo.Model.Common
 
                     // The cast keeps only the low 16 bits of the number. A number of 0 or 1 in
                     // version 0 gives a code of -1 or 0 before the cast.
-                    sb.Append((char)(value - start));
+                    sb.Append((char)(value - offset));
                 }
                 else
                     continue;
@@ -225,20 +225,20 @@ namespace BribeRo.Model.Common
             {
                 // Length of the substring taken from start index j. It runs from 1 up to the
                 // characters left after j.
-                int compare = 1;
+                int length = 1;
                 // The break below ends the loop before i reaches its bound, so Substring never
                 // reads past the end of the string.
                 for (int i = j; i <= strlen; i++)
                 {
                     // Stops once the length would run past the end. For strlen 3 and j 1, lengths
                     // 1 and 2 are taken and length 3 stops the loop.
-                    if (compare > (strlen - j)) break;
-                    string seg_hz = ((string)_str).Substring(j, compare);
-                    // compare starts at 1 and the loop stops before Substring can run past the
+                    if (length > (strlen - j)) break;
+                    string seg_hz = ((string)_str).Substring(j, length);
+                    // length starts at 1 and the loop stops before Substring can run past the
                     // end, so this check never rejects a substring here.
                     if (!string.IsNullOrEmpty(seg_hz))
                         arrRslt.Add(seg_hz);
-                    compare++;
+                    length++;
                 }
             }
             return arrRslt;
