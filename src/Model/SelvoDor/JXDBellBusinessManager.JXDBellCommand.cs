@@ -95,7 +95,7 @@ namespace BribeRo.Model.SelvoDor
                 // it, every later row in the same message skips the switch and only rewrites the
                 // replay cache with the values already held. textMessage, soundMessage and
                 // messageConfirm also carry over from row to row.
-                bool handled = false;//是否是根请求，不用传回响铃
+                bool rootBool = false;//是否是根请求，不用传回响铃
                 String bellMsg = string.Empty;
                 int number = 0;//第几次请求
 
@@ -254,7 +254,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = model.ReslutTextMessage;
                                                 soundMessage = model.ReslutSoundMessage;
                                                 UpdateMainScreenStatus = model.UpdateMainScreen;
-                                                handled = true;
+                                                rootBool = true;
                                             }
                                             else
                                             {
@@ -277,7 +277,7 @@ namespace BribeRo.Model.SelvoDor
                                     }
                                 }
                                 #endregion
-                                if (!handled)
+                                if (!rootBool)
                                 {
                                     switch (requestId)
                                     {
@@ -339,7 +339,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = "开房失败:" + openBedResultDescription;
                                                 soundMessage = "3";
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
                                         case "02":
@@ -376,7 +376,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.OperationFailedMsg;
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -401,7 +401,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.CallFailedMsg;
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -410,7 +410,7 @@ namespace BribeRo.Model.SelvoDor
                                         // kept; if it is empty, the default acknowledgement fills
                                         // it before sending.
                                         case "41":
-                                            handled = true;//不发给客户端，用以判断是不是重复命令
+                                            rootBool = true;//不发给客户端，用以判断是不是重复命令
                                             break;
 
                                         case "09":
@@ -438,12 +438,12 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.OperationFailedMsg;
                                                 soundMessage = CommandCids.OperationFailedMsg;
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
                                         // "10", "19", "38", "17" and "31" only set a fixed reply
-                                        // and leave handled unchanged, so a later row in the same
+                                        // and leave rootBool unchanged, so a later row in the same
                                         // message still runs its handler.
                                         case "10":
                                             #region 服务请求转房
@@ -473,7 +473,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -500,7 +500,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.OperationFailedMsg;
                                                 soundMessage = CommandCids.OperationFailedMsg;
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -531,7 +531,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -566,7 +566,7 @@ namespace BribeRo.Model.SelvoDor
                                                 soundMessage = CommandCids.CallFailedMsg;
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -603,7 +603,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.AddClockFailedPrefixMsg + resultErrorMessage_51;
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
 
                                         #endregion
@@ -675,7 +675,7 @@ namespace BribeRo.Model.SelvoDor
 
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -729,7 +729,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.DispatchFailedPrefixMsg + reslutPZ;
                                                 soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
 
                                         case "21":
@@ -771,7 +771,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.DispatchFailedPrefixMsg + resultErrorMessage_21;
                                                 soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
 
 
@@ -814,7 +814,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.DispatchFailedPrefixMsg + resultErrorMessage;
                                                 soundMessage = CommandCids.DispatchFailedPrefixMsg;
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
 
                                         case "35":
@@ -855,7 +855,7 @@ namespace BribeRo.Model.SelvoDor
 
 
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
 
                                         case "31":
@@ -887,7 +887,7 @@ namespace BribeRo.Model.SelvoDor
                                                 int.TryParse(goodsCount, out goodsTotal);
 
                                                 // A zero or unparseable count stops here without
-                                                // calling the handler, and handled stays false. The
+                                                // calling the handler, and rootBool stays false. The
                                                 // text that remains is the replaced form of the
                                                 // error string.
                                                 if (goodsTotal == 0)
@@ -961,7 +961,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.OperationFailedMsg + resultErrorMessage_08;
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -1028,7 +1028,7 @@ namespace BribeRo.Model.SelvoDor
                                             messageConfirm = true;
                                             soundMessage = textMessage;
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -1058,7 +1058,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             messageConfirm = true;
                                             soundMessage = textMessage;
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -1083,7 +1083,7 @@ namespace BribeRo.Model.SelvoDor
                                             }
                                             messageConfirm = true;
                                             soundMessage = textMessage;
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -1131,7 +1131,7 @@ namespace BribeRo.Model.SelvoDor
                                         
                                             messageConfirm = true;
                                             soundMessage = textMessage;
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -1172,7 +1172,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = GetReplaceMessage(textMessage);
                                                 soundMessage = CommandCids.HandleFailedMsg;
                                             }
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
@@ -1195,9 +1195,9 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = queryRes_26;
                                                 soundMessage = CommandCids.QueryResultMsg;
                                                 // For "26", "85" and "88", and for "55" and "56",
-                                                // handled is set only on success. A failed query
+                                                // rootBool is set only on success. A failed query
                                                 // therefore lets later rows in the same message run.
-                                                handled = true;
+                                                rootBool = true;
                                             }
                                             else
                                             {
@@ -1229,7 +1229,7 @@ namespace BribeRo.Model.SelvoDor
                                                 }
                                                 textMessage = jiuShuiJZ_88;
                                                 soundMessage = CommandCids.QueryResultMsg;
-                                                handled = true;
+                                                rootBool = true;
                                             }
                                             else
                                             {
@@ -1262,7 +1262,7 @@ namespace BribeRo.Model.SelvoDor
                                                 }
                                                 textMessage = jishiSort_85;
                                                 soundMessage = CommandCids.QueryResultMsg;
-                                                handled = true;
+                                                rootBool = true;
                                             }
                                             else
                                             {
@@ -1316,7 +1316,7 @@ namespace BribeRo.Model.SelvoDor
                                                 // acknowledgement, so the bell still gets a text.
                                                 textMessage = "";
                                                 soundMessage = CommandCids.QueryResultMsg;
-                                                handled = true;
+                                                rootBool = true;
 
 
                                             }
@@ -1357,7 +1357,7 @@ namespace BribeRo.Model.SelvoDor
                                                 queryVIPInfoResult = JXDMessageAppendText(queryVIPInfoResult);
 
                                                 textMessage = queryVIPInfoResult;
-                                                handled = true;
+                                                rootBool = true;
                                             }
                                             else
                                             {
@@ -1387,7 +1387,7 @@ namespace BribeRo.Model.SelvoDor
                                                 queryConsumptionInfoResult = JXDMessageAppendText(queryConsumptionInfoResult);
 
                                                 textMessage = queryConsumptionInfoResult;
-                                                handled = true;
+                                                rootBool = true;
                                             }
                                             else
                                             {
@@ -1401,7 +1401,7 @@ namespace BribeRo.Model.SelvoDor
                                         #region 钟房换房
                                         case "57":
                                             textMessage = "钟房不能换房";
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
                                         case "60":
@@ -1424,7 +1424,7 @@ namespace BribeRo.Model.SelvoDor
                                             {
                                                 textMessage = "记录区域信息失败";
                                             }
-                                            // "60" leaves handled unchanged, so later rows still
+                                            // "60" leaves rootBool unchanged, so later rows still
                                             // run their handlers.
                                             break;
                                         #endregion
@@ -1477,7 +1477,7 @@ namespace BribeRo.Model.SelvoDor
                                                 textMessage = CommandCids.HandleFailedMsg;
                                             }
 
-                                            handled = true;
+                                            rootBool = true;
                                             break;
                                         #endregion
 
